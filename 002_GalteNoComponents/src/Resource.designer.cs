@@ -1,0 +1,4 @@
+namespace GalteNo.Components {
+    public class Resource : _Microsoft.Android.Resource.Designer.Resource {
+    }
+}
