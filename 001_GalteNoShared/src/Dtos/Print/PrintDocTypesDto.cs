@@ -1,4 +1,3 @@
-using GalteNo.Shared.Enums;
 using System;
 using System.Linq;
 

@@ -1,5 +1,4 @@
 using System;
-using GalteNo.Shared.Enums;
 using Newtonsoft.Json;
 
 namespace GalteNo.Shared.Dtos.Print

@@ -1,5 +1,4 @@
 using GalteNo.Shared.Models;
-using GalteNo.Shared.Models.Version;
 
 namespace GalteNo.Shared.Services.Contracts;
 

@@ -1,0 +1,11 @@
+namespace GalteNo.Shared.Models.Contracts
+{
+    /// <summary>
+    /// What a login request carries to ILoginWebService.Login.
+    /// </summary>
+    public interface ILoginModel
+    {
+        string Username { get; set; }
+        string Password { get; set; }
+    }
+}
