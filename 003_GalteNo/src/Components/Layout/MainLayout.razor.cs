@@ -1,10 +1,6 @@
-using GalteNo.Messages;
 using GalteNo.Models.Entities;
-using GalteNo.Pages;
 using GalteNo.Repositories.Contracts;
-using GalteNo.Shared.OperativeConstants;
 using GalteNo.Shared.Services.Contracts;
-using GalteNo.Shared.TransferClasses.Outgoing;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;

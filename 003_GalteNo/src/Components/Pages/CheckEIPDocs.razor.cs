@@ -146,7 +146,7 @@ namespace GalteNo.Components.Pages
 
             // A document with no print type falls back to IsForcePrinted. ToDictionary throws if
             // two selected documents share an ID, so IDs are expected to be unique in the list.
-            var docIDAndPrintEnum = selectedDocs.ToDictionary(s => s.ID, s => s.DocPrintEnum ?? PrintEnumModel.IsForcePrinted);
+            var docIDAndPrintEnum = selectedDocs.ToDictionary(s => s.ID, s => s.DocPrintEnum ?? PrintEnumModel.Unofficial);
 
             var request = new ServerRequestDto
             {

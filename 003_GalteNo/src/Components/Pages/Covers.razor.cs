@@ -1,6 +1,5 @@
 #nullable disable
 using GalteNo;
-using GalteNo.Models.Extensions.Base;
 using GalteNo.Models.Extensions.Orders;
 using GalteNo.Shared.Dtos.Orders;
 using GalteNo.Shared.Dtos.Server;

@@ -1,12 +1,8 @@
-using GalteNo.Services.Contracts;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using GalteNo.Repositories.Contracts;
-using GalteNo.Navigation;
-using GalteNo.Shared.OperativeConstants;
 using GalteNo.Shared.Services.Contracts;
-using GalteNo.Shared.TransferClasses.Outgoing;
 
 namespace GalteNo.Components.Pages
 {

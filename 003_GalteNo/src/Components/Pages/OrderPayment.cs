@@ -1,6 +1,7 @@
 using GalteNo.Shared.ViewModels.Eft;
 using GalteNo.Shared.ViewModels.Orders;
 using GalteNo.Shared.ViewModels.Payments;
+using PaymentMethodType = GalteNo.Shared.ViewModels.Payments.PaymentMethodType;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -275,7 +276,7 @@ namespace GalteNo.Components.Pages
                 };
 
                 await _pylonBoolWebService.ServerRequest(
-                    serverRequestDto: request,
+                    request: request,
                     cancellationToken: default!,
                     showLoading: true);
 
@@ -318,7 +319,7 @@ namespace GalteNo.Components.Pages
             };
 
             var response = await _pylonWebService.ServerRequest(
-                serverRequestDto: request,
+                request: request,
                 cancellationToken: default!,
                 showLoading: true);
 
@@ -328,7 +329,7 @@ namespace GalteNo.Components.Pages
 
                 // Here the payment document is printed before the prep-center tickets, and
                 // navigation happens only after both prints.
-                await _printerService.PrintDocument(result.Item1, PrintEnumModel.Payment);
+                await _printerService.PrintDocument(result.Item1, PrintEnumModel.Receipt);
 
                 await _printerService.PrintPaso(result.Item2);
 
@@ -437,7 +438,7 @@ namespace GalteNo.Components.Pages
             };
 
             var serverResult = await _pylonNewOrderWebService.ServerRequest(
-                            serverRequestDto: request,
+                            request: request,
                             cancellationToken: default!,
                             showLoading: true);
 
@@ -496,7 +497,7 @@ namespace GalteNo.Components.Pages
             };
 
             var result = await _pylonEftWebService.ServerRequest(
-                            serverRequestDto: request,
+                            request: request,
                             cancellationToken: default!,
                             showLoading: true);
 
@@ -563,7 +564,7 @@ namespace GalteNo.Components.Pages
                     };
 
                     var saveEftResponse = await _pylonStringWebService.ServerRequest(
-                        serverRequestDto: saveEftRequest,
+                        request: saveEftRequest,
                         cancellationToken: default!,
                         showLoading: true);
 
@@ -644,7 +645,7 @@ namespace GalteNo.Components.Pages
             };
 
             var response = await _pylonWebService.ServerRequest(
-                            serverRequestDto: request,
+                            request: request,
                             cancellationToken: default!,
                             showLoading: true);
 
@@ -654,20 +655,20 @@ namespace GalteNo.Components.Pages
                 // The print type is picked in this order: Payment; SelfConsumption for
                 // self-consumption methods; Return when the total is negative;
                 // ReturnSelfConsumption when both apply.
-                PrintEnumModel printEnum = PrintEnumModel.Payment;
+                PrintEnumModel printEnum = PrintEnumModel.Receipt;
 
                 if (_selectedPaymentMethod.IsSelfConsumption)
                 {
-                    printEnum = PrintEnumModel.SelfConsumption;
+                    printEnum = PrintEnumModel.SelfCons;
                 }
 
                 if (isReturn)
                 {
-                    printEnum = PrintEnumModel.Return;
+                    printEnum = PrintEnumModel.ReturnReceipt;
 
                     if (_selectedPaymentMethod.IsSelfConsumption)
                     {
-                        printEnum = PrintEnumModel.ReturnSelfConsumption;
+                        printEnum = PrintEnumModel.ReturnSelfCons;
                     }
                 }
 
@@ -786,7 +787,7 @@ namespace GalteNo.Components.Pages
                 };
 
                 var transformResponse = await _pylonTransformWebService.ServerRequest(
-                    serverRequestDto: transformRequest,
+                    request: transformRequest,
                     cancellationToken: default!,
                     showLoading: true);
 
@@ -823,7 +824,7 @@ namespace GalteNo.Components.Pages
                     };
 
                     var response = await _pylonClassWebService.ServerRequest(
-                                    serverRequestDto: request,
+                                    request: request,
                                     cancellationToken: default!,
                                     showLoading: true);
 

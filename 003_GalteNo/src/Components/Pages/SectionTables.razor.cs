@@ -1,7 +1,6 @@
 using Blazorise;
 
 using GalteNo.Auth.Providers;
-using GalteNo.Maui.PaytouchAnywhere.Services;
 using GalteNo.Models.Extensions;
 using GalteNo.Models.Extensions.Orders;
 using GalteNo.Shared.Dtos;
@@ -16,7 +15,6 @@ using GalteNo.Shared.Models;
 using GalteNo.Shared.Services;
 using GalteNo.Shared.Services.Actions;
 using GalteNo.Shared.Services.Contracts;
-using GalteNo.Shared.Services.Extensions;
 using GalteNo.Shared.ViewModels;
 using GalteNo.Shared.ViewModels.Orders;
 
@@ -211,7 +209,7 @@ public class SectionTables : ComponentBase, IDisposable
             return;
         }
 
-        if (swipeDirection == SwipeDirection.Left)
+        if (swipeDirection == SwipeDirection.LeftToRight)
         {
             if (currentSectionIndex - 1 < 0)
                 return;
@@ -220,7 +218,7 @@ public class SectionTables : ComponentBase, IDisposable
             await SectionSelected(_sections[--currentSectionIndex].Id);
         }
 
-        else if (swipeDirection == SwipeDirection.Right)
+        else if (swipeDirection == SwipeDirection.RightToLeft)
         {
             if (currentSectionIndex + 1 > _sections.Count - 1)
                 return;
@@ -360,7 +358,7 @@ public class SectionTables : ComponentBase, IDisposable
         else
         {
             // Any failed table request logs the user out; the logout task is not awaited.
-            _ = ((ExternalAuthStateProvider)AuthenticationStateProvider).Logout();
+            _ = GalteNo.Helpers.Settings.SettingsHelper.Logout(Navigation);
         }
     }
 
@@ -507,7 +505,7 @@ public class SectionTables : ComponentBase, IDisposable
 
             // Sending to the kitchen after a transfer only happens when the action manager returns
             // true for SENDTOKIT; null counts as false.
-            var sendToKitchenWithTableUpdate = PdaActionManagerService.ProcessAction(Shared.Dtos.Server.ActionDto.PDARestActionsEnum.SENDTOKIT);
+            var sendToKitchenWithTableUpdate = (bool?)PdaActionManagerService.ProcessAction(Shared.Dtos.Server.ActionDto.PDARestActionsEnum.Transfer);
             if (sendToKitchenWithTableUpdate.GetValueOrDefault())
                 await SendToKitchenWithUpdateTable();
 
@@ -826,7 +824,7 @@ public class SectionTables : ComponentBase, IDisposable
     /// </summary>
     private Task LogoutClicked()
     {
-        _ = ((ExternalAuthStateProvider)AuthenticationStateProvider).Logout();
+        _ = GalteNo.Helpers.Settings.SettingsHelper.Logout(Navigation);
         return Task.CompletedTask;
     }
 

@@ -65,7 +65,7 @@ namespace GalteNo.Components.Pages
             // the hub IP address has none.
             if (await fluentValidations.ValidateAll())
             {
-                ResponseResult result = await _loginSettingsService.SaveLoginSettingsAsync(_loginSettingsModel.ToLoginSettingDTO(), _cts.Token);
+                var result = await _loginSettingsService.SaveLoginSettingsAsync(_loginSettingsModel.ToLoginSettingDTO(), _cts.Token);
                 // On a failed save nothing is shown and the page stays open with the entered
                 // values.
                 if (result.Success)

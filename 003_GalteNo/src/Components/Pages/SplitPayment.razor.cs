@@ -18,6 +18,7 @@ using GalteNo.Shared.Services.Contracts.Eft;
 using GalteNo.Shared.ViewModels.Eft;
 using GalteNo.Shared.ViewModels.Orders;
 using GalteNo.Shared.ViewModels.Payments;
+using PaymentMethodType = GalteNo.Shared.ViewModels.Payments.PaymentMethodType;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -358,19 +359,19 @@ public class SplitPayment : ComponentBase, IDisposable
             var data = result.Data;
             if (data is not null && data.Item1 is not null && data.Item2 is not null)
             {
-                PrintEnumModel print = PrintEnumModel.NONE;
+                PrintEnumModel print = PrintEnumModel.Receipt;
                 if (_selectedPaymentMethod.IsSelfConsumption)
                 {
-                    print = PrintEnumModel.CONSUMPTION_RECEIPT;
+                    print = PrintEnumModel.SelfCons;
                 }
                 // A return overrides the self-consumption choice. A self-consumption return gets
                 // its own layout.
                 if (isReturn)
                 {
-                    print = PrintEnumModel.FULL_RETURN_ORDER;
+                    print = PrintEnumModel.ReturnReceipt;
                     if (_selectedPaymentMethod.IsSelfConsumption)
                     {
-                        print = PrintEnumModel.FULL_RETURN_CONSUMPTION;
+                        print = PrintEnumModel.ReturnSelfCons;
                     }
                 }
 
@@ -647,7 +648,7 @@ public class SplitPayment : ComponentBase, IDisposable
             var data = result.Data;
             if (data is not null)
             {
-                await _printerService.PrintDocument(data.Item1, PrintEnumModel.NONE);
+                await _printerService.PrintDocument(data.Item1, PrintEnumModel.Receipt);
                 await _printerService.PrintPaso(data.Item2);
             }
 
@@ -682,7 +683,7 @@ public class SplitPayment : ComponentBase, IDisposable
         {
             if (foundSection.IsReceiptSeriesEIP || foundSection.IsReceiptSeriesFiscalSignature)
             {
-                if (_selectedPaymentMethod.Type == PaymentMethodType.Eft && !string.IsNullOrEmpty(foundSection.EftChannels))
+                if (_selectedPaymentMethod.Type == PaymentMethodType.Card && !string.IsNullOrEmpty(foundSection.EftChannels))
                 {
                     List<EftPosDeviceViewModel> connectedDevices = (await EftService.GetAvailableDevices()).ToEftPosDeviceViewModelList();
 

@@ -3,8 +3,6 @@ using Blazorise;
 using GalteNo.Helpers.Orders;
 using GalteNo.Models.Extensions;
 using GalteNo.Models.Extensions.Orders;
-using GalteNo.Services.Contracts;
-using GalteNo.Shared.Constants;
 using GalteNo.Shared.Dtos.Login;
 using GalteNo.Shared.Dtos.Orders;
 using GalteNo.Shared.Dtos.Server;
@@ -98,7 +96,7 @@ public class TableItems : ComponentBase
         // True only when a LineDiscountCombos action exists for this section and its IsVisible is
         // 0. A null action list or a missing entry leaves it false, which keeps the discount
         // button enabled.
-        lineDiscountNoVisible = _initialDataDto.PdaRestActionsList?.FirstOrDefault(s => s.RsssID.Equals(sectionID) && s.PdaAction.Equals(PDARestActionsEnum.LineDiscountCombos))?.IsVisible == 0;
+        lineDiscountNoVisible = _initialDataDto.PdaRestActionsList?.FirstOrDefault(s => s.RsssID.Equals(sectionID) && s.PdaAction.Equals(PDARestActionsEnum.LineDiscount))?.IsVisible == 0;
         // Each visit to the page starts with seat 0 as the seat for new lines, whatever seat was
         // picked before.
         _globalData.SelectedLineSeat = 0;
@@ -253,7 +251,7 @@ public class TableItems : ComponentBase
         // A left swipe moves to the previous category and a right swipe to the next. Nothing
         // happens at either end. For example, with 5 categories a right swipe from index 4 is
         // ignored.
-        if (swipeDirection == SwipeDirection.Left)
+        if (swipeDirection == SwipeDirection.LeftToRight)
         {
             if (currentCategoryIndex - 1 < 0)
             {
@@ -265,7 +263,7 @@ public class TableItems : ComponentBase
             await CategorySelected(_categories[--currentCategoryIndex]);
             
         }
-        else if (swipeDirection == SwipeDirection.Right)
+        else if (swipeDirection == SwipeDirection.RightToLeft)
         {
             if (currentCategoryIndex + 1 > _categories.Count -1)
             {
@@ -625,7 +623,7 @@ public class TableItems : ComponentBase
     /// </summary>
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        builder.OpenComponent<Layout>(0);
+        builder.OpenComponent<Blazorise.Layout>(0);
         builder.AddAttribute(1, "ChildContent", (RenderFragment)(layout =>
         {
             BuildInfoBar(layout);

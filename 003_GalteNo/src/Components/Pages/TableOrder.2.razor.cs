@@ -4,16 +4,13 @@ using System.Data;
 using System.Linq;
 using System.Threading.Tasks;
 using Blazorise;
-using GalteNo.Components.Base;
 using GalteNo.Components.Modals;
 using GalteNo.Helpers.Orders;
-using GalteNo.Models.Extensions.Items;
 using GalteNo.Models.Extensions.Orders;
-using GalteNo.Shared.Dtos.Items;
 using GalteNo.Shared.Dtos.Orders;
 using GalteNo.Shared.Dtos.Print;
 using GalteNo.Shared.Dtos.Server;
-using GalteNo.Shared.Dtos.Server.ActionDto;
+using static GalteNo.Shared.Dtos.Server.ActionDto;
 using GalteNo.Shared.Mappers;
 using GalteNo.Shared.Models;
 using GalteNo.Shared.ViewModels.Items;
@@ -214,7 +211,7 @@ public partial class TableOrder
 
 		switch (actionTypeEnum)
 		{
-			case PDARestActionsEnum.Disc:
+			case PDARestActionsEnum.OrderDiscount:
 
 				// The order is saved and restored from the server first, so the discount works on
 				// the server copy of the order.
@@ -259,7 +256,7 @@ public partial class TableOrder
 				await Navigation.NavigateTo("/sectionTables");
 				break;
 
-			case PDARestActionsEnum.OrderRemarks:
+			case PDARestActionsEnum.Remarks:
 				await _orderRemarksModalRef.Show();
 				break;
 
@@ -274,11 +271,11 @@ public partial class TableOrder
 				await DoNewOrder();
 				break;
 
-			case PDARestActionsEnum.UnofficialPrint:
+			case PDARestActionsEnum.PrintUnofficial:
 				await DoPrintUnofficial();
 				break;
 
-			case PDARestActionsEnum.PriceList:
+			case PDARestActionsEnum.ChangePricelist:
 				// The action manager returns the price list ids that setup allows; they narrow the
 				// lists fetched from the server.
 				List<string> setupPriceList = (List<string>)PdaActionManagerService.ProcessAction(actionTypeEnum);
@@ -286,7 +283,7 @@ public partial class TableOrder
 				await _priceListModal.Show();
 				break;
 
-			case PDARestActionsEnum.PrintPaso:
+			case PDARestActionsEnum.Fire:
 				await ShowPrintPasoModal();
 				break;
 
@@ -484,7 +481,7 @@ public partial class TableOrder
 
 			DataTransferService.SetCurrentOrderEntryViewModel(_pDAOrderEntryViewModel);
 
-			await _printerService.PrintDocument(result.Data.Item2, PrintEnumModel.UnofficialReceipt);
+			await _printerService.PrintDocument(result.Data.Item2, PrintEnumModel.Unofficial);
 		}
 	}
 

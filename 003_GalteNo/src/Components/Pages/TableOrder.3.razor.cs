@@ -57,7 +57,7 @@ namespace GalteNo.Components.Pages
 
             // The cast fails at run time if the action returns anything other than a bool and
             // decimal-list tuple; a null result falls through to the manual discount page.
-            _discountParams = (Tuple<bool, List<decimal>>)PdaActionManagerService.ProcessAction(Shared.Dtos.Server.ActionDto.PDARestActionsEnum.WorkstationGetItemDiscountCategories);
+            _discountParams = (Tuple<bool, List<decimal>>)PdaActionManagerService.ProcessAction(Shared.Dtos.Server.ActionDto.PDARestActionsEnum.LineDiscount);
 
             // With no discount categories the category dialog is skipped and the manual item
             // discount page opens instead.

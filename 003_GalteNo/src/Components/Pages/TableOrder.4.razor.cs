@@ -4,16 +4,9 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
-using GalteNo.Components.Pages.Modal;
-using GalteNo.Configuration;
-using GalteNo.Helpers.Email;
 using GalteNo.Services;
 using GalteNo.Shared.Dtos.Server;
-using GalteNo.Shared.Dtos.Server.ActionDto;
-using GalteNo.Shared.Dtos.Server.Entities.Orders;
-using GalteNo.Shared.Dtos.Server.Entities.Orders.Hotel;
-using GalteNo.Shared.ViewModels.Client;
-using GalteNo.Shared.ViewModels.Item;
+using static GalteNo.Shared.Dtos.Server.ActionDto;
 using GalteNo.Shared.ViewModels.Items;
 using GalteNo.Shared.ViewModels.Orders;
 using Polly;
@@ -1843,9 +1836,7 @@ _modalDiscCatRef = (Blazorise.Modal)__value;
                                 __builder7.AddComponentParameter(863, "Class", (object)"information-item-accordion");
                                 __builder7.AddAttribute(864, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder8) =>
                                 {
-                                    __builder8.AddContent(865, global::GalteNo.StringResources.sBed);
-                                    __builder8.AddContent(866, ": ");
-                                    __builder8.AddContent(867, _pDAOrderEntryViewModel.RoomInfo?.Bed);
+                                    BlazoriseDecoratingMesg(__builder8);
                                 }
                                 ));
                                 __builder7.CloseComponent();
@@ -1854,9 +1845,7 @@ _modalDiscCatRef = (Blazorise.Modal)__value;
                                 __builder7.AddComponentParameter(870, "Class", (object)"information-item-accordion");
                                 __builder7.AddAttribute(871, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder8) =>
                                 {
-                                    __builder8.AddContent(872, global::GalteNo.StringResources.sPetAllowed);
-                                    __builder8.AddContent(873, ": ");
-                                    __builder8.AddContent(874, _pDAOrderEntryViewModel.RoomInfo?.PetAllowed);
+                                    BlazoriseDecoratingMesg2(__builder8);
                                 }
                                 ));
                                 __builder7.CloseComponent();

@@ -2,15 +2,9 @@ using Blazorise;
 using Blazorise.Extensions;
 using GalteNo.Models.Entities;
 using GalteNo.Repositories.Contracts;
-using GalteNo.Semaphore;
-using GalteNo.Shared.Dtos.PylonMessages.v1;
 using GalteNo.Shared.Dtos.Server;
-using GalteNo.Shared.ViewModels.KDS;
-using GalteNo.Shared.ViewModels.Item;
 using GalteNo.Shared.ViewModels.Items;
 using GalteNo.Shared.ViewModels.Orders;
-using GalteNo.Shared.ViewModels.Printing;
-using GalteNo.Shared.ViewModels.TableEntry;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Routing;
@@ -18,7 +12,6 @@ using System;
 using System.Collections.Generic;
 using Microsoft.AspNetCore.Authorization;
 using GalteNo.Shared.ViewModels.Room;
-using GalteNo.Shared.TransferClasses.Outgoing;
 using GalteNo.Shared.Services.Contracts;
 using GalteNo.Helpers;
 using Microsoft.Maui.Devices;
@@ -28,7 +21,6 @@ using Blazorise.LoadingIndicator;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using Microsoft.AspNetCore.Components.Web;
-using GalteNo.Shared.ViewModels.GiftCard;
 
 namespace GalteNo.Components.Pages
 {

@@ -1,12 +1,10 @@
 using Blazorise;
-using GalteNo.Components.Models;
 using GalteNo.Models;
 using GalteNo.Models.Extensions;
 using GalteNo.Models.Extensions.Orders;
 using GalteNo.Shared;
 using GalteNo.Shared.Dtos.Login;
 using GalteNo.Shared.Dtos.Orders;
-using GalteNo.Shared.Dtos.Price;
 using GalteNo.Shared.Dtos.Print;
 using GalteNo.Shared.Dtos.Server;
 using GalteNo.Shared.Mappers;
@@ -15,7 +13,6 @@ using GalteNo.Shared.Services.Actions;
 using GalteNo.Shared.Services.Contracts;
 using GalteNo.Shared.ViewModels.Items;
 using GalteNo.Shared.ViewModels.Orders;
-using GalteNo.Shared.ViewModels.Price;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using System.Data;
@@ -106,7 +103,7 @@ namespace GalteNo.Components.Pages
              if (_actionVisibilityDict.Count > 0) {
                 // If LineDiscountNo is not in the dictionary, FirstOrDefault returns a default
                 // pair whose Value is 0, so a missing entry also counts as hidden.
-                _lineDiscountNoVisible = _actionVisibilityDict.FirstOrDefault(s => s.Key.Equals(PDARestActionsEnum.LineDiscountNo)).Value == 0;
+                _lineDiscountNoVisible = _actionVisibilityDict.FirstOrDefault(s => s.Key.Equals(PDARestActionsEnum.LineDiscount)).Value == 0;
              }
             _sectionSetupDto = _initialDataDto.SectionsSetupList.FirstOrDefault(x => x.SectionId.Equals(globalData.SectionId));
             _courseListViewModel = _initialDataDto.CoursesList.ToCoursesListViewModel();

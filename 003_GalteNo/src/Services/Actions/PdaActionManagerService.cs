@@ -31,11 +31,11 @@ namespace GalteNo.Services.Actions
         {
             return action.PdaAction switch
             {
-                ActionDto.PDARestActionsEnum.DISCOUNT or
-                    ActionDto.PDARestActionsEnum.PERCENT_DISCOUNT => new DiscountService(),
-                ActionDto.PDARestActionsEnum.PRICE_LIST => new ChangePriceListService(),
-                ActionDto.PDARestActionsEnum.TRANSFER => new TransferService(),
-                ActionDto.PDARestActionsEnum.TIP_CHARGEITEM => new TipsService(),
+                ActionDto.PDARestActionsEnum.OrderDiscount or
+                    ActionDto.PDARestActionsEnum.LineDiscount => new DiscountService(),
+                ActionDto.PDARestActionsEnum.ChangePricelist => new ChangePriceListService(),
+                ActionDto.PDARestActionsEnum.Transfer => new TransferService(),
+                ActionDto.PDARestActionsEnum.Tip => new TipsService(),
                 _ => null
             };
         }

@@ -332,27 +332,27 @@ namespace GalteNo.Services.Implementations
                 // back to UnofChannel. A channel left unset in the setup stops the whole batch
                 // before any HTTP call.
                 short? channel;
-                if (printEnum == PrintEnumModel.PrintReceiptType)
+                if (printEnum == PrintEnumModel.Receipt)
                 {
                     channel = sectionSettings.ReceiptChannel;
                 }
-                else if (printEnum == PrintEnumModel.PrintReturnReceiptType)
+                else if (printEnum == PrintEnumModel.ReturnReceipt)
                 {
                     channel = sectionSettings.ReturnReceiptChannel;
                 }
-                else if (printEnum == PrintEnumModel.PrintOrderType)
+                else if (printEnum == PrintEnumModel.Order)
                 {
                     channel = sectionSettings.OrderChannel;
                 }
-                else if (printEnum == PrintEnumModel.PrintReturnOrderType)
+                else if (printEnum == PrintEnumModel.ReturnOrder)
                 {
                     channel = sectionSettings.ReturnOrderChannel;
                 }
-                else if (printEnum == PrintEnumModel.PrintSelfConsType)
+                else if (printEnum == PrintEnumModel.SelfCons)
                 {
                     channel = sectionSettings.SelfConsChannel;
                 }
-                else if (printEnum == PrintEnumModel.PrintReturnSelfConsType)
+                else if (printEnum == PrintEnumModel.ReturnSelfCons)
                 {
                     channel = sectionSettings.ReturnSelfConsChannel;
                 }
@@ -379,7 +379,7 @@ namespace GalteNo.Services.Implementations
                         return response;
                     }
 
-                    if (dataToPrint.AuthenticationMode == AuthModeEnum.Normal || dataToPrint.AuthenticationMode == AuthModeEnum.Offline)
+                    if (dataToPrint.AuthenticationMode == AuthModeEnum.None || dataToPrint.AuthenticationMode == AuthModeEnum.EIP)
                     {
                         var request = new PrintDocumentRequestDto
                         {
@@ -399,8 +399,8 @@ namespace GalteNo.Services.Implementations
                         // an Offline document that has neither a fiscal UID nor a PrintOffline
                         // flag. Normal documents are always marked as printed. Offline documents
                         // are marked only when they have a UID or PrintOffline is true.
-                        if (dataToPrint.AuthenticationMode != AuthModeEnum.Normal
-                            && !(dataToPrint.AuthenticationMode == AuthModeEnum.Offline && !string.IsNullOrEmpty(dataToPrint.FiscalDataForWeb?.FiscalData?.EIPResult?.UID))
+                        if (dataToPrint.AuthenticationMode != AuthModeEnum.None
+                            && !(dataToPrint.AuthenticationMode == AuthModeEnum.EIP && !string.IsNullOrEmpty(dataToPrint.FiscalDataForWeb?.FiscalData?.EIPResult?.UID))
                             && !Convert.ToBoolean(dataToPrint.FiscalDataForWeb?.FiscalData?.EIPResult?.PrintOffline))
                         {
                             continue;
@@ -424,7 +424,7 @@ namespace GalteNo.Services.Implementations
                             return response;
                         }
                     }
-                    else if (dataToPrint.AuthenticationMode == AuthModeEnum.OnLine)
+                    else if (dataToPrint.AuthenticationMode == AuthModeEnum.FiscalSignature)
                     {
                         // Online documents are printed with their fiscal signature on the same
                         // channel and are never marked as printed here.

@@ -206,14 +206,14 @@ public class SignalRHubService : ISignalRHubService
 		{
 			await _hubProxy.Invoke("Send", new HubMessageDto()
 			{
-				Kind = HubMessageKind.NotSaveMessage,
+				Kind = HubMessageKind.MessageBroker,
 				MessageKey = "Poseidon.HubServer.Crud.Update",
 				MessageData = new object(),
-				TargetKind = HubTargetEnum.GroupChannel,
+				TargetKind = HubTargetEnum.Group,
 				Target = "Restaurant.RefreshTables",
 				Audience = new List<HubClientKindEnum>()
 				{
-					HubClientKindEnum.Any
+					HubClientKindEnum.Mobile
 				}
 			});
 		}

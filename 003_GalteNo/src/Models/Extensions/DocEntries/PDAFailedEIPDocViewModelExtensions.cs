@@ -120,15 +120,15 @@ namespace GalteNo.Models.Extensions.DocEntries
         {
             PrintEnumModel? printEnum = cmdType switch
             {
-                PDAFailedEIPDocDto.CommTypeBehaviourEnum.Order or PDAFailedEIPDocDto.CommTypeBehaviourEnum.FastSaleOrder => PrintEnumModel.PrintOrder,
-                PDAFailedEIPDocDto.CommTypeBehaviourEnum.SalesDocument or PDAFailedEIPDocDto.CommTypeBehaviourEnum.FastSaleReceipt 
-                or PDAFailedEIPDocDto.CommTypeBehaviourEnum.QuickSaleOrder => PrintEnumModel.PrintReceipt,
-                PDAFailedEIPDocDto.CommTypeBehaviourEnum.SelfConsumption => PrintEnumModel.PrintSelfConsumption,
-                PDAFailedEIPDocDto.CommTypeBehaviourEnum.ReturnDocument => returnCmdTyoe switch
+                PDAFailedEIPDocDto.CommTypeBehaviourEnum.Order or PDAFailedEIPDocDto.CommTypeBehaviourEnum.WOrder => PrintEnumModel.Order,
+                PDAFailedEIPDocDto.CommTypeBehaviourEnum.Invoice or PDAFailedEIPDocDto.CommTypeBehaviourEnum.Receipt 
+                or PDAFailedEIPDocDto.CommTypeBehaviourEnum.DelivInv => PrintEnumModel.Receipt,
+                PDAFailedEIPDocDto.CommTypeBehaviourEnum.Expenses => PrintEnumModel.SelfCons,
+                PDAFailedEIPDocDto.CommTypeBehaviourEnum.Return => returnCmdTyoe switch
                 {
-                    PDAFailedEIPDocDto.CommReturnTypeEnum.OrderReturn or PDAFailedEIPDocDto.CommReturnTypeEnum.TableReturn
-                    or PDAFailedEIPDocDto.CommReturnTypeEnum.SalesInvoiceReturn => PrintEnumModel.PrintReturnOrder,
-                    PDAFailedEIPDocDto.CommReturnTypeEnum.SalesDocReturn or PDAFailedEIPDocDto.CommReturnTypeEnum.SalesOrderReturn => PrintEnumModel.PrintReturnReceipt,
+                    PDAFailedEIPDocDto.CommReturnTypeEnum.Order or PDAFailedEIPDocDto.CommReturnTypeEnum.WOrder
+                    or PDAFailedEIPDocDto.CommReturnTypeEnum.Invoice => PrintEnumModel.ReturnOrder,
+                    PDAFailedEIPDocDto.CommReturnTypeEnum.Receipt or PDAFailedEIPDocDto.CommReturnTypeEnum.DelivInv => PrintEnumModel.ReturnReceipt,
                     _ => null,
                 },
                 _ => null,
@@ -146,13 +146,13 @@ namespace GalteNo.Models.Extensions.DocEntries
         {
             short? channel = printEnum switch
             {
-                PrintEnumModel.PrintReceipt => sectionSetupDto.ReceiptChannel,
-                PrintEnumModel.PrintReturnReceipt => sectionSetupDto.ReturnReceiptChannel,
-                PrintEnumModel.PrintOrder => sectionSetupDto.OrderChannel,
-                PrintEnumModel.PrintReturnOrder => sectionSetupDto.ReturnOrderChannel,
-                PrintEnumModel.PrintSelfConsumption => sectionSetupDto.SelfConsChannel,
-                PrintEnumModel.PrintReturnSelfConsumption => sectionSetupDto.ReturnSelfConsChannel,
-                PrintEnumModel.PrintRetail => sectionSetupDto.UnofChannel,
+                PrintEnumModel.Receipt => sectionSetupDto.ReceiptChannel,
+                PrintEnumModel.ReturnReceipt => sectionSetupDto.ReturnReceiptChannel,
+                PrintEnumModel.Order => sectionSetupDto.OrderChannel,
+                PrintEnumModel.ReturnOrder => sectionSetupDto.ReturnOrderChannel,
+                PrintEnumModel.SelfCons => sectionSetupDto.SelfConsChannel,
+                PrintEnumModel.ReturnSelfCons => sectionSetupDto.ReturnSelfConsChannel,
+                PrintEnumModel.Unofficial => sectionSetupDto.UnofChannel,
                 _ => null,
             };
 

@@ -1,5 +1,6 @@
 using GalteNo.Shared.Dtos.Server;
 using GalteNo.Shared.ViewModels.Payments;
+using PaymentMethodType = GalteNo.Shared.ViewModels.Payments.PaymentMethodType;
 
 namespace GalteNo.Models.Extensions.Payments
 {

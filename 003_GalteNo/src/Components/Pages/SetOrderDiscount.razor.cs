@@ -11,7 +11,6 @@ using System.Text;
 using GalteNo.Shared;
 using GalteNo.Shared.Dtos.Orders;
 using GalteNo.Shared.Dtos.Server;
-using GalteNo.Shared.Extensions;
 using GalteNo.Shared.Models;
 using GalteNo.Shared.Services.Contracts;
 using GalteNo.Shared.ViewModels.Orders;
