@@ -119,7 +119,7 @@ namespace GalteNo.Components.Pages
                     await Task.Delay(Convert.ToInt32(deltaTime));
                 }
 
-                await Navigation.NavigateTo("");
+                await Navigation.NavigateTo("/sync");
             }
             else
             {

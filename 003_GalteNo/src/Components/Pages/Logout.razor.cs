@@ -22,6 +22,7 @@ namespace GalteNo.Components.Pages
         protected override async Task OnInitializedAsync()
         {
             ((ExternalAuthStateProvider)AuthenticationStateProvider).Logout();
+            await Navigation.NavigateTo("/login");
         }
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
