@@ -1,0 +1,49 @@
+// Stand-in for Android.Content.Intent and ActivityFlags, as VivaPayment, VersioningService and MainActivity use them.
+namespace Android.Content;
+
+public class Intent
+{
+    public const string ActionView = "android.intent.action.VIEW";
+    public const string CategoryDefault = "android.intent.category.DEFAULT";
+    public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
+
+    public Intent(string action) => Action = action;
+
+    public Intent(string action, Net.Uri? uri)
+    {
+        Action = action;
+        Data = uri;
+    }
+
+    public string Action { get; }
+    public Net.Uri? Data { get; private set; }
+    public string? Type { get; private set; }
+    public ActivityFlags Flags { get; private set; }
+
+    public Intent SetFlags(ActivityFlags flags)
+    {
+        Flags = flags;
+        return this;
+    }
+
+    public Intent AddFlags(ActivityFlags flags)
+    {
+        Flags |= flags;
+        return this;
+    }
+
+    public Intent SetDataAndType(Net.Uri? data, string? type)
+    {
+        Data = data;
+        Type = type;
+        return this;
+    }
+}
+
+[Flags]
+public enum ActivityFlags
+{
+    GrantReadUriPermission = 0x1,
+    ExcludeFromRecents = 0x800000,
+    NewTask = 0x10000000,
+}
