@@ -43,7 +43,7 @@ public class Orders(Backoffice bo)
         h["GetOrCreateRetEntryAndRestore"] = c => Recalc(Merge(c.Arg(0)));
         h["OpenNewOrderPDANew"] = c => { var o = Merge(c.Arg(0)); return Recalc(Create(c.Str(2), c.Str(3) ?? o.TableId, c.Str(4))); };
         h["DeleteEmptyOrderPDANew"] = c => DeleteIfEmpty(Merge(c.Arg(0)));
-        h["ChangeLinesQtyPDANew"] = c => ChangeQty(Merge(c.Arg(1)), c.Get<decimal>(0), Listed(c.Arg(5)));
+        h["ChangeLinesQtyPDANew"] = c => ChangeQty(Merge(c.Arg(1)), c.Get<decimal>(0), Listed(c.Arg(5), true));
         h["ChangeLinesPricePDANew"] = c => ChangePrice(Merge(c.Arg(1)), c.Str(0), Listed(c.Arg(5)));
         h["AllowItemChangePrice"] = c => ItemOrError(c.Str(0)).ChangePrice == 1;
         h["SetItemDiscountPDANew"] = c => SetItemDiscount(Merge(c.Arg(2)), c.Get<bool>(0), c.Get<decimal>(1), Listed(c.Arg(6)));
@@ -112,7 +112,10 @@ public class Orders(Backoffice bo)
         return line;
     }
 
-    List<string> Listed(JToken lines) => Flatten(lines?.DeepClone()).Select(l => (string?)l["ID"]).OfType<string>().Distinct().ToList();
+    /// <summary>Ids of the lines the app listed; their nested add-ons only when <paramref name="withAddOns"/>.</summary>
+    static List<string> Listed(JToken lines, bool withAddOns = false) =>
+        (withAddOns ? Flatten(lines?.DeepClone()) : (lines as JArray ?? new JArray()).OfType<JObject>().ToList())
+            .Select(l => (string?)l["ID"]).OfType<string>().Distinct().ToList();
 
     static bool Editable(PDAOrderLineEntryDto l) => (l.Color ?? 0) == 0 && (l.PaidStatus ?? 0) == 0;
 
