@@ -182,23 +182,23 @@ namespace GalteNo.Components
         {
             switch (action)
             {
-                case ActionDto.PDARestActionsEnum.Discounts:
-                case ActionDto.PDARestActionsEnum.BillTips:
+                case ActionDto.PDARestActionsEnum.OrderDiscount:
+                case ActionDto.PDARestActionsEnum.Tip:
                     // Discounts and tips share the same icon.
                     return IconName.Sync;
-                case ActionDto.PDARestActionsEnum.TransferSale:
+                case ActionDto.PDARestActionsEnum.Transfer:
                     return IconName.RightLong;
-                case ActionDto.PDARestActionsEnum.MergeSale:
+                case ActionDto.PDARestActionsEnum.Merge:
                     return IconName.LeftLong;
-                case ActionDto.PDARestActionsEnum.EditCheckRemarks:
+                case ActionDto.PDARestActionsEnum.Remarks:
                     return IconName.CommentDots;
-                case ActionDto.PDARestActionsEnum.TakeNewOrder:
+                case ActionDto.PDARestActionsEnum.NewOrder:
                     return IconName.Plus;
-                case ActionDto.PDARestActionsEnum.PrintUnofficialCheck:
+                case ActionDto.PDARestActionsEnum.PrintUnofficial:
                     return IconName.Print;
-                case ActionDto.PDARestActionsEnum.ChangePriceMode:
+                case ActionDto.PDARestActionsEnum.ChangePricelist:
                     return IconName.ExchangeAlt;
-                case ActionDto.PDARestActionsEnum.SendRedOrderToKitchen:
+                case ActionDto.PDARestActionsEnum.Fire:
                     return IconName.Fire;
                 default:
                     // Any action not listed here gets no icon; the Icon component then receives
@@ -211,23 +211,23 @@ namespace GalteNo.Components
         {
             switch (action)
             {
-                case ActionDto.PDARestActionsEnum.Discounts:
+                case ActionDto.PDARestActionsEnum.OrderDiscount:
                     return Resources.sAddDiscount;
-                case ActionDto.PDARestActionsEnum.TransferSale:
+                case ActionDto.PDARestActionsEnum.Transfer:
                     return Resources.sTransfer;
-                case ActionDto.PDARestActionsEnum.MergeSale:
+                case ActionDto.PDARestActionsEnum.Merge:
                     return Resources.sMerge;
-                case ActionDto.PDARestActionsEnum.EditCheckRemarks:
+                case ActionDto.PDARestActionsEnum.Remarks:
                     return Resources.sRemarks;
-                case ActionDto.PDARestActionsEnum.TakeNewOrder:
+                case ActionDto.PDARestActionsEnum.NewOrder:
                     return Resources.sNewOrder;
-                case ActionDto.PDARestActionsEnum.PrintUnofficialCheck:
+                case ActionDto.PDARestActionsEnum.PrintUnofficial:
                     return Resources.sPrintUnofficial;
-                case ActionDto.PDARestActionsEnum.ChangePriceMode:
+                case ActionDto.PDARestActionsEnum.ChangePricelist:
                     return Resources.sChangePricelist;
-                case ActionDto.PDARestActionsEnum.SendRedOrderToKitchen:
+                case ActionDto.PDARestActionsEnum.Fire:
                     return Resources.sFire;
-                case ActionDto.PDARestActionsEnum.BillTips:
+                case ActionDto.PDARestActionsEnum.Tip:
                     return Resources.sTip;
                 default:
                     // Actions not listed get an empty label.
@@ -246,15 +246,15 @@ namespace GalteNo.Components
             // GetIconName and GetActionLabel, otherwise it renders with no icon and an empty
             // label.
             var mobileActions = new HashSet<ActionDto.PDARestActionsEnum>{
-                    ActionDto.PDARestActionsEnum.Discounts,
-                    ActionDto.PDARestActionsEnum.TransferSale,
-                    ActionDto.PDARestActionsEnum.MergeSale,
-                    ActionDto.PDARestActionsEnum.EditCheckRemarks,
-                    ActionDto.PDARestActionsEnum.TakeNewOrder,
-                    ActionDto.PDARestActionsEnum.PrintUnofficialCheck,
-                    ActionDto.PDARestActionsEnum.ChangePriceMode,
-                    ActionDto.PDARestActionsEnum.SendRedOrderToKitchen,
-                    ActionDto.PDARestActionsEnum.BillTips};
+                    ActionDto.PDARestActionsEnum.OrderDiscount,
+                    ActionDto.PDARestActionsEnum.Transfer,
+                    ActionDto.PDARestActionsEnum.Merge,
+                    ActionDto.PDARestActionsEnum.Remarks,
+                    ActionDto.PDARestActionsEnum.NewOrder,
+                    ActionDto.PDARestActionsEnum.PrintUnofficial,
+                    ActionDto.PDARestActionsEnum.ChangePricelist,
+                    ActionDto.PDARestActionsEnum.Fire,
+                    ActionDto.PDARestActionsEnum.Tip};
             
             return mobileActions;
         }
