@@ -4,10 +4,13 @@
 // (serverSentEvents; negotiate says TryWebSockets false): negotiate, connect/reconnect, start, send, abort.
 // Hub methods the app invokes: Register, JoinGroup, LeaveGroup, Send; each call is answered {"I":id}.
 // The server-to-client method is Broadcast(HubMessageDto), sent to the members of a group.
-// Listens on its own port (GALTENO_HUB_PORT, default 13777 = the app's default HubPort) on 127.0.0.1.
+// Listens on its own port on 127.0.0.1: setting GALTENO_HUB_PORT (env var or --GALTENO_HUB_PORT=n), default 13777,
+// the app's default HubPort.
 using System.Collections.Concurrent;
 using System.Text.Json.Nodes;
 using System.Threading.Channels;
+
+namespace GalteNo.Server;
 
 public static class PushHub
 {
@@ -39,10 +42,13 @@ public static class PushHub
         ["MessageData"] = new JsonObject(), ["Audience"] = new JsonArray(), ["Args"] = new JsonObject()
     });
 
+    /// <summary>The hub's address once started, e.g. http://127.0.0.1:13777.</summary>
+    public static string? Address { get; private set; }
+
     /// <summary>Starts the hub on its own listener alongside <paramref name="app"/> and stops it with it.</summary>
-    public static WebApplication MapPushHub(this WebApplication app, int? port = null)
+    public static WebApplication MapPushHub(this WebApplication app)
     {
-        port ??= int.TryParse(Environment.GetEnvironmentVariable("GALTENO_HUB_PORT"), out var p) ? p : 13777;
+        var port = app.Configuration["GALTENO_HUB_PORT"] is { Length: > 0 } p ? p : "13777";
         var builder = WebApplication.CreateSlimBuilder();
         builder.Logging.SetMinimumLevel(LogLevel.Warning);
         var hub = builder.Build();
@@ -64,7 +70,11 @@ public static class PushHub
                 c.Outbox.Writer.TryComplete();
             return Results.Ok();
         });
-        app.Lifetime.ApplicationStarted.Register(() => hub.StartAsync().GetAwaiter().GetResult());
+        app.Lifetime.ApplicationStarted.Register(() =>
+        {
+            try { hub.StartAsync().GetAwaiter().GetResult(); Address = hub.Urls.First(); }
+            catch (IOException e) { app.Logger.LogWarning("The push hub did not start: {Message}", e.Message); }
+        });
         app.Lifetime.ApplicationStopping.Register(() => hub.StopAsync().GetAwaiter().GetResult());
         return app;
     }

@@ -18,6 +18,9 @@ public static class ServerHost
         builder.Services.AddSingleton(new Backoffice(dataDir ?? Path.Combine(Directory.GetCurrentDirectory(), "serverdata")));
         var app = builder.Build();
         app.MapHercJson();
+        app.MapDeviceManager();
+        app.MapPushHub();
+        app.MapUpdateServer();
         return app;
     }
 
