@@ -70,6 +70,8 @@ public enum Direction { Default, Up }
 
 public enum ButtonType { Button, Submit }
 
+public enum TextRole { Text, Password }
+
 public enum ToasterPlacement { Default }
 
 public enum ValidationMode { Auto, Manual }

@@ -76,7 +76,9 @@ public class TextEdit : InputComponent<string>
     [Parameter] public string Text { get; set; }
     [Parameter] public EventCallback<string> TextChanged { get; set; }
     [Parameter] public Expression<Func<string>> TextExpression { get; set; }
+    [Parameter] public TextRole Role { get; set; }
 
+    protected override string InputType => Role == TextRole.Password ? "password" : "text";
     protected override string CurrentValue => Text;
     protected override LambdaExpression BoundExpression => TextExpression;
 

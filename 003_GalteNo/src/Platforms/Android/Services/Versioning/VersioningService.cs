@@ -16,11 +16,13 @@ namespace GalteNo.Platforms.Android.Services.Versioning
         private IPylonWebService<string> _pylonWebService { get; set; }
         private const string _apiKey = "YOUR_API_KEY";
         private CancellationTokenSource _cts = new();
+        private readonly Microsoft.Extensions.Configuration.IConfiguration _configuration;
 
-        public VersioningService(IHttpClientFactory httpClientFactory, IPylonWebService<string> pylonWebService)
+        public VersioningService(IHttpClientFactory httpClientFactory, IPylonWebService<string> pylonWebService, Microsoft.Extensions.Configuration.IConfiguration configuration)
         {
             _httpClientFactory = httpClientFactory;
             _pylonWebService = pylonWebService;
+            _configuration = configuration;
         }
 
         public async Task<ResponseResult<string>> CheckAppServerVersion()
@@ -43,7 +45,7 @@ namespace GalteNo.Platforms.Android.Services.Versioning
             var httpClient = _httpClientFactory.CreateClient("CustomHttpClient");
             httpClient.DefaultRequestHeaders.Add("ApiKey", _apiKey);
 
-            var vtserverIpAddres = "https://updates.example/v1/hsp/auf/41001/410/";
+            var vtserverIpAddres = _configuration["UpdateServer:VersionsAddress"];
             httpClient.BaseAddress = new Uri(vtserverIpAddres);
 
             VersionInfoDto versionInfo = null;
@@ -86,7 +88,7 @@ namespace GalteNo.Platforms.Android.Services.Versioning
             httpClient.DefaultRequestHeaders.Add("ApiKey", _apiKey);
             httpClient.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("*/*"));
 
-            var vtvserverIpAddress = "https://downloads.example/es3/es/gfsu/";
+            var vtvserverIpAddress = _configuration["UpdateServer:DownloadsAddress"];
             httpClient.BaseAddress = new Uri(vtvserverIpAddress);
 
             using (HttpResponseMessage versionResponse = await httpClient.GetAsync(updateFileToDownload ?? "", cancellationToken))
