@@ -69,7 +69,7 @@ namespace Blazorise.SpinKit
 namespace Blazorise.Components
 {
     /// <summary>select.form-select of Data, with a first option DefaultItemText for the default value.</summary>
-    public class SelectList<TItem, TValue> : BaseComponent
+    public class SelectList<TItem, TValue> : BaseComponent, IDisposable
     {
         [CascadingParameter] public Validation ParentValidation { get; set; }
         [Parameter] public IEnumerable<TItem> Data { get; set; }
@@ -80,7 +80,19 @@ namespace Blazorise.Components
         [Parameter] public EventCallback<TValue> SelectedValueChanged { get; set; }
         [Parameter] public System.Linq.Expressions.Expression<Func<TValue>> SelectedValueExpression { get; set; }
 
-        protected override void OnInitialized() => ParentValidation?.SetField(SelectedValueExpression);
+        protected override void OnInitialized()
+        {
+            if (ParentValidation == null)
+                return;
+            ParentValidation.SetField(SelectedValueExpression);
+            ParentValidation.StatusChanged += StateHasChanged;
+        }
+
+        public void Dispose()
+        {
+            if (ParentValidation != null)
+                ParentValidation.StatusChanged -= StateHasChanged;
+        }
 
         protected override string Tag => "select";
         protected override string OwnClass => "form-select" + (ParentValidation?.IsInvalid == true ? " is-invalid" : "");

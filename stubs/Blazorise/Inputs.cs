@@ -11,7 +11,7 @@ using Microsoft.Extensions.DependencyInjection;
 namespace Blazorise;
 
 /// <summary>An input bound to one value: renders the element, then its child content (Feedback) beside it.</summary>
-public abstract class InputComponent<TValue> : BaseComponent
+public abstract class InputComponent<TValue> : BaseComponent, IDisposable
 {
     private ElementReference _element;
 
@@ -35,7 +35,19 @@ public abstract class InputComponent<TValue> : BaseComponent
 
     protected bool IsImmediate => Immediate ?? Services?.GetService<BlazoriseOptions>()?.Immediate ?? true;
 
-    protected override void OnInitialized() => ParentValidation?.SetField(BoundExpression);
+    protected override void OnInitialized()
+    {
+        if (ParentValidation == null)
+            return;
+        ParentValidation.SetField(BoundExpression);
+        ParentValidation.StatusChanged += StateHasChanged;
+    }
+
+    public void Dispose()
+    {
+        if (ParentValidation != null)
+            ParentValidation.StatusChanged -= StateHasChanged;
+    }
 
     protected override string Tag => "input";
     protected override string OwnClass => "form-control" + (ParentValidation?.IsInvalid == true ? " is-invalid" : "");

@@ -62,6 +62,9 @@ public class Validation : ComponentBase, IDisposable
 
     internal IReadOnlyList<string> Messages => _messages;
 
+    /// <summary>Raised after a validation, so the input and its error message redraw.</summary>
+    internal event Action StatusChanged;
+
     protected override void OnInitialized() => Parent?.Add(this);
 
     internal void SetField(LambdaExpression expression)
@@ -73,7 +76,7 @@ public class Validation : ComponentBase, IDisposable
     internal bool Validate(IValidationHandler handler, object model)
     {
         _messages = FieldName == null || model == null ? new() : handler.Validate(model, FieldName).ToList();
-        StateHasChanged();
+        StatusChanged?.Invoke();
         return _messages.Count == 0;
     }
 
@@ -97,9 +100,21 @@ public class Feedback : ComponentBase
 }
 
 /// <summary>div.invalid-feedback with the field's messages, shown while it is invalid.</summary>
-public class ValidationError : ComponentBase
+public class ValidationError : ComponentBase, IDisposable
 {
     [CascadingParameter] public Validation ParentValidation { get; set; }
+
+    protected override void OnInitialized()
+    {
+        if (ParentValidation != null)
+            ParentValidation.StatusChanged += StateHasChanged;
+    }
+
+    public void Dispose()
+    {
+        if (ParentValidation != null)
+            ParentValidation.StatusChanged -= StateHasChanged;
+    }
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
