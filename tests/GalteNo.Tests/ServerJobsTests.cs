@@ -1,6 +1,7 @@
 using System.Data;
 using GalteNo.Auth.Providers;
 using GalteNo.Helpers.Orders;
+using GalteNo.Models.Extensions;
 using GalteNo.Models.Extensions.Orders;
 using GalteNo.Shared.Dtos.Customers;
 using GalteNo.Shared.Dtos.Login;
@@ -92,7 +93,8 @@ public class ServerJobsTests(ServerFixture server)
         Assert.Equal("", error);
         Assert.True(state.User.Identity!.IsAuthenticated);
         var app = new SignedIn { Services = services };
-        app.Init = await app.Call<InitialDataDto>("GetInitialData", "ΕΤΑΙ-001", "000001", "PDA1", "");
+        // Kept as the loading screen keeps it: stored in SQLite's shape and read back.
+        app.Init = (await app.Call<InitialDataDto>("GetInitialData", "ΕΤΑΙ-001", "000001", "PDA1", "")).ToInitialDataModel().ToInitialDataDto();
         var cashier = await app.Call<Tuple<DataTable, bool, string>>("PDAShouldOpenCashier", app.Init, Section);
         if (cashier.Item2) await app.Call<string>("PDAOpenCashier", app.Init, Section, 50m, null, cashier.Item3);
         app.Cashier = cashier.Item3;
