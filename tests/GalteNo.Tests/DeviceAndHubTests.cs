@@ -33,7 +33,7 @@ public class DeviceAndHubTests
         var saved = await services.GetRequiredService<ILoginSettingsService>().SaveLoginSettingsAsync(new LoginSettingsDto
         {
             IpAddress = server.Host, Port = server.Port, StationName = "PDA1", ApplicationName = "Hercules.Restaurant.Start", DatabaseAlias = "main",
-            Company = "ΕΤΑΙ-001", Branch = "000001", Warehouse = "000001", HubIpAddress = "127.0.0.1", HubPort = new Uri(PushHub.Address!).Port,
+            Company = "ΕΤΑΙ-001", Branch = "000001", Warehouse = "000001", HubIpAddress = "127.0.0.1", HubPort = PushHub.Address is { } hub ? new Uri(hub).Port : 13777,
         });
         Assert.True(saved.Success, saved.ErrorMessage);
         var (_, error) = await ((ExternalAuthStateProvider)services.GetRequiredService<AuthenticationStateProvider>()).LogInAsync(new LoginModelDto("waiter", "1234"));
