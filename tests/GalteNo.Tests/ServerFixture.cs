@@ -17,7 +17,7 @@ public sealed class ServerFixture : IDisposable
     public ServerFixture()
     {
         Environment.SetEnvironmentVariable("GALTENO_DATA", Directory.CreateTempSubdirectory("galteno-app-").FullName);
-        Server = ServerHost.Create(["--urls", "http://127.0.0.1:0"], DataDir);
+        Server = ServerHost.Create(["--urls", "http://127.0.0.1:0", "--GALTENO_HUB_PORT=0"], DataDir);
         Server.StartAsync().GetAwaiter().GetResult();
         BaseAddress = new Uri(Server.Address());
     }
