@@ -23,6 +23,12 @@ public static class Launcher
         {
             args = [.. args, "--urls", DefaultUrl];
         }
+        // The launcher's static web assets (Blazor's script, the libraries' _content) also when it runs in another process (tests).
+        var manifest = Path.Combine(AppContext.BaseDirectory, $"{typeof(Launcher).Assembly.GetName().Name}.staticwebassets.runtime.json");
+        if (File.Exists(manifest))
+        {
+            args = [.. args, "--staticWebAssets", manifest];
+        }
         MauiApp.LaunchArgs = args;
 
         var application = new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
