@@ -159,6 +159,7 @@ public static class HercJson
             try
             {
                 result = handler(new Call(session, args, http));
+                bo.Orders.NotifyIfTablesChanged();
             }
             catch (ServerError e)
             {

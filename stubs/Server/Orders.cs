@@ -29,6 +29,17 @@ public class Orders(Backoffice bo)
 
     public IEnumerable<Order> OpenOn(string tableId) => All.Where(o => !o.Closed && o.TableId == tableId).OrderBy(o => o.OpenedAt);
     public Order Get(string? id) => All.FirstOrDefault(o => o.Dto.ID == id && !o.Closed) ?? throw new ServerError("The order no longer exists");
+    string _tablesShown = "";
+
+    /// <summary>After each operation: when what the tables pages show of the open orders changed (opened, closed, moved,
+    /// merged, deleted, covers, total, customer), the push hub tells every open tables page to reload.</summary>
+    public void NotifyIfTablesChanged()
+    {
+        var shown = string.Join(";", All.Where(o => !o.Closed).Select(o => $"{o.Dto.ID} {o.TableId} {o.Dto.ResCovers} {o.Dto.RunTotal} {o.Dto.CustomerStr}"));
+        if (shown == _tablesShown) return;
+        _tablesShown = shown;
+        PushHub.TablesChanged();
+    }
     public static decimal Round(decimal v) => Math.Round(v, D, MidpointRounding.AwayFromZero);
     static string Fmt(decimal? v) => (v ?? 0).ToString("0.00", CultureInfo.InvariantCulture);
     public decimal VatRate(PDAOrderLineEntryDto line) => Seed.Item(line.ItemID)?.Vat ?? 0;
