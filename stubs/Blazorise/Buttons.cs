@@ -34,7 +34,7 @@ public class Button : BaseComponent
 /// <summary>button.btn-close. Without its own Clicked it closes the Modal it sits in.</summary>
 public class CloseButton : BaseComponent
 {
-    [CascadingParameter] public Modal ParentModal { get; set; }
+    [CascadingParameter] internal Modal ParentModal { get; set; }
     [Parameter] public EventCallback<MouseEventArgs> Clicked { get; set; }
 
     protected override string Tag => "button";

@@ -58,9 +58,9 @@ public enum Shadow { Default, Large }
 
 public enum Visibility { Default, Visible, Invisible }
 
-public enum Size { Default, Large }
+public enum Size { Large }
 
-public enum IconSize { Default, ExtraSmall, Large, x3 }
+public enum IconSize { ExtraSmall, Large, x3 }
 
 public enum HeadingSize { Is1 = 1, Is3 = 3, Is5 = 5 }
 
@@ -74,7 +74,7 @@ public enum TextRole { Text, Password }
 
 public enum ToasterPlacement { Default }
 
-public enum ValidationMode { Auto, Manual }
+public enum ValidationMode { Manual }
 
 /// <summary>
 /// The icons GalteNo shows. Three call sites cast numbers: (IconName)108 is the euro sign, 111 the warning triangle,

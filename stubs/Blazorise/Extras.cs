@@ -71,7 +71,7 @@ namespace Blazorise.Components
     /// <summary>select.form-select of Data, with a first option DefaultItemText for the default value.</summary>
     public class SelectList<TItem, TValue> : BaseComponent, IDisposable
     {
-        [CascadingParameter] public Validation ParentValidation { get; set; }
+        [CascadingParameter] internal Validation ParentValidation { get; set; }
         [Parameter] public IEnumerable<TItem> Data { get; set; }
         [Parameter] public Func<TItem, string> TextField { get; set; }
         [Parameter] public Func<TItem, TValue> ValueField { get; set; }

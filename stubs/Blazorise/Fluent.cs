@@ -9,7 +9,7 @@ public interface IFluentClass
 }
 
 /// <summary>A list of class rules: each is a value with an optional side/axis and breakpoint.</summary>
-public abstract class FluentRules : IFluentClass
+internal abstract class FluentRules : IFluentClass
 {
     protected sealed class Rule
     {
@@ -52,11 +52,10 @@ public interface IFluentSpacingWithSize : IFluentSpacing
     IFluentSpacingFromSide Is3 { get; }
     IFluentSpacingFromSide Is4 { get; }
     IFluentSpacingFromSide Is5 { get; }
-    IFluentSpacingFromSide IsAuto { get; }
 }
 
 /// <summary>m-1, mt-2, mx-auto, ps-1 ... The prefix belongs to the value, whatever parameter receives it.</summary>
-public sealed class FluentSpacing : FluentRules, IFluentSpacingFromSide, IFluentSpacingWithSize
+internal sealed class FluentSpacing : FluentRules, IFluentSpacingFromSide, IFluentSpacingWithSize
 {
     private readonly string _prefix;
 
@@ -138,7 +137,7 @@ public interface IFluentFlexGrow
 }
 
 /// <summary>JustifyContent, AlignItems, Row and Column bring d-flex; Grow does not.</summary>
-public sealed class FluentFlex : IFluentFlex, IFluentFlexJustifyContent, IFluentFlexAlignItems, IFluentFlexGrow
+internal sealed class FluentFlex : IFluentFlex, IFluentFlexJustifyContent, IFluentFlexAlignItems, IFluentFlexGrow
 {
     private readonly List<string> _classes = new();
     private string _pending;
@@ -202,7 +201,7 @@ public interface IFluentSizing : IFluentClass { }
 public interface IFluentTextSize : IFluentClass { }
 
 /// <summary>One fixed class, for the families whose values are single words.</summary>
-public sealed class FluentClass : IFluentGap, IFluentDisplay, IFluentSizing, IFluentTextSize
+internal sealed class FluentClass : IFluentGap, IFluentDisplay, IFluentSizing, IFluentTextSize
 {
     private readonly string _class;
 
@@ -263,7 +262,7 @@ public interface IFluentPositionTranslate
     IFluentPosition Middle { get; }
 }
 
-public sealed class FluentPosition : IFluentPosition, IFluentPositionEdge, IFluentPositionTranslate
+internal sealed class FluentPosition : IFluentPosition, IFluentPositionEdge, IFluentPositionTranslate
 {
     private readonly List<string> _classes = new();
     private string _pending;
@@ -305,9 +304,7 @@ public interface IFluentColumn : IFluentClass
 {
     IFluentColumn Is1 { get; }
     IFluentColumn Is2 { get; }
-    IFluentColumn Is3 { get; }
     IFluentColumn Is4 { get; }
-    IFluentColumn Is5 { get; }
     IFluentColumn Is6 { get; }
     IFluentColumn Is12 { get; }
     IFluentColumn OnMobile { get; }
@@ -316,7 +313,7 @@ public interface IFluentColumn : IFluentClass
 }
 
 /// <summary>col-N, col-sm-N, col-md-N; inside a Grid g-col-N.</summary>
-public sealed class FluentColumn : FluentRules, IFluentColumn
+internal sealed class FluentColumn : FluentRules, IFluentColumn
 {
     internal FluentColumn Size(string size)
     {
@@ -332,9 +329,7 @@ public sealed class FluentColumn : FluentRules, IFluentColumn
 
     public IFluentColumn Is1 => Size("1");
     public IFluentColumn Is2 => Size("2");
-    public IFluentColumn Is3 => Size("3");
     public IFluentColumn Is4 => Size("4");
-    public IFluentColumn Is5 => Size("5");
     public IFluentColumn Is6 => Size("6");
     public IFluentColumn Is12 => Size("12");
     public IFluentColumn OnMobile => On(null);
@@ -363,13 +358,12 @@ public static class ColumnSize
 public interface IFluentGridColumns : IFluentClass
 {
     IFluentGridColumns Are2 { get; }
-    IFluentGridColumns Are3 { get; }
     IFluentGridColumns OnMobile { get; }
     IFluentGridColumns OnDesktop { get; }
 }
 
 /// <summary>g-cols-N, g-cols-md-N (defined in blazorise.css).</summary>
-public sealed class FluentGridColumns : FluentRules, IFluentGridColumns
+internal sealed class FluentGridColumns : FluentRules, IFluentGridColumns
 {
     internal FluentGridColumns Are(string count)
     {
@@ -384,7 +378,6 @@ public sealed class FluentGridColumns : FluentRules, IFluentGridColumns
     }
 
     public IFluentGridColumns Are2 => Are("2");
-    public IFluentGridColumns Are3 => Are("3");
     public IFluentGridColumns OnMobile => On(null);
     public IFluentGridColumns OnDesktop => On("md");
 

@@ -16,7 +16,7 @@ public abstract class InputComponent<TValue> : BaseComponent, IDisposable
     private ElementReference _element;
 
     [Inject] private IServiceProvider Services { get; set; }
-    [CascadingParameter] public Validation ParentValidation { get; set; }
+    [CascadingParameter] internal Validation ParentValidation { get; set; }
     [Parameter] public bool? Immediate { get; set; }
     [Parameter] public string Placeholder { get; set; }
     [Parameter] public bool Disabled { get; set; }
@@ -193,7 +193,6 @@ public class Check<TValue> : BaseComponent
     [Parameter] public TValue Checked { get; set; }
     [Parameter] public EventCallback<TValue> CheckedChanged { get; set; }
     [Parameter] public Expression<Func<TValue>> CheckedExpression { get; set; }
-    [Parameter] public bool Disabled { get; set; }
 
     private bool IsChecked => Checked is true;
 
@@ -212,15 +211,13 @@ public class Check<TValue> : BaseComponent
         builder.OpenElement(20, "input");
         builder.AddAttribute(21, "class", "form-check-input");
         builder.AddAttribute(22, "type", "checkbox");
-        builder.AddAttribute(23, "disabled", Disabled);
         builder.AddAttribute(24, "checked", IsChecked);
         builder.AddAttribute(25, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => SetChecked(e.Value is true)));
         builder.SetUpdatesAttributeName("checked");
         builder.CloseElement();
         builder.OpenElement(26, "label");
         builder.AddAttribute(27, "class", "form-check-label");
-        if (!Disabled)
-            builder.AddAttribute(28, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => SetChecked(!IsChecked)));
+        builder.AddAttribute(28, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => SetChecked(!IsChecked)));
         builder.AddContent(29, ChildContent);
         builder.CloseElement();
     }
@@ -259,7 +256,7 @@ public class RadioGroup<TValue> : BaseComponent
 
 public class Radio<TValue> : BaseComponent
 {
-    [CascadingParameter] public RadioGroup<TValue> Group { get; set; }
+    [CascadingParameter] internal RadioGroup<TValue> Group { get; set; }
     [Parameter] public TValue Value { get; set; }
 
     protected override string OwnClass => "form-check";

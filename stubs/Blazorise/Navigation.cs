@@ -29,7 +29,7 @@ public class Dropdown : ParentComponent<Dropdown>
     [Parameter] public bool Disabled { get; set; }
     [Parameter] public EventCallback<bool> VisibleChanged { get; set; }
 
-    public bool Visible { get; private set; }
+    internal bool Visible { get; private set; }
 
     protected override string OwnClass => (Direction == Direction.Up ? "dropup" : "dropdown") + (Visible ? " show" : "");
 
@@ -60,7 +60,7 @@ public class Dropdown : ParentComponent<Dropdown>
 
 public class DropdownToggle : BaseComponent
 {
-    [CascadingParameter] public Dropdown ParentDropdown { get; set; }
+    [CascadingParameter] internal Dropdown ParentDropdown { get; set; }
     [Parameter] public Color Color { get; set; }
 
     protected override string Tag => "button";
@@ -76,7 +76,7 @@ public class DropdownToggle : BaseComponent
 
 public class DropdownMenu : BaseComponent
 {
-    [CascadingParameter] public Dropdown ParentDropdown { get; set; }
+    [CascadingParameter] internal Dropdown ParentDropdown { get; set; }
 
     protected override string OwnClass => "dropdown-menu" + (ParentDropdown?.Visible == true ? " show" : "");
 
@@ -87,7 +87,7 @@ public class DropdownMenu : BaseComponent
 /// <summary>.dropdown-item; a click runs Clicked and closes the menu.</summary>
 public class DropdownItem : BaseComponent
 {
-    [CascadingParameter] public Dropdown ParentDropdown { get; set; }
+    [CascadingParameter] internal Dropdown ParentDropdown { get; set; }
     [Parameter] public EventCallback<object> Clicked { get; set; }
     [Parameter] public bool Active { get; set; }
 
@@ -139,7 +139,7 @@ public class Tabs : ParentComponent<Tabs>
 
 public class Tab : BaseComponent
 {
-    [CascadingParameter] public Tabs ParentTabs { get; set; }
+    [CascadingParameter] internal Tabs ParentTabs { get; set; }
     [Parameter] public string Name { get; set; }
     [Parameter] public EventCallback<MouseEventArgs> Clicked { get; set; }
 
@@ -252,7 +252,7 @@ public class Steps : ParentComponent<Steps>
 /// <summary>li.step, active when selected and completed when before the selected one.</summary>
 public class Step : BaseComponent, IDisposable
 {
-    [CascadingParameter] public Steps ParentSteps { get; set; }
+    [CascadingParameter] internal Steps ParentSteps { get; set; }
     [Parameter] public string Name { get; set; }
     [Parameter] public RenderFragment Marker { get; set; }
     [Parameter] public RenderFragment Caption { get; set; }
@@ -298,7 +298,7 @@ public class Step : BaseComponent, IDisposable
 /// <summary>div.step-panel, shown only for the selected step.</summary>
 public class StepPanel : BaseComponent
 {
-    [CascadingParameter] public Steps ParentSteps { get; set; }
+    [CascadingParameter] internal Steps ParentSteps { get; set; }
     [Parameter] public string Name { get; set; }
 
     private bool IsActive => ParentSteps?.Selected == Name;
@@ -314,9 +314,11 @@ public abstract class Collapsible : BaseComponent, ICollapsible
 
     [Parameter] public bool Visible { get; set; }
 
-    public bool IsOpen => _visible ?? Visible;
+    bool ICollapsible.IsOpen => IsOpen;
 
-    public void Toggle()
+    private bool IsOpen => _visible ?? Visible;
+
+    void ICollapsible.Toggle()
     {
         _visible = !IsOpen;
         StateHasChanged();
@@ -332,7 +334,7 @@ public abstract class Collapsible : BaseComponent, ICollapsible
     }
 }
 
-public interface ICollapsible
+internal interface ICollapsible
 {
     bool IsOpen { get; }
     void Toggle();
@@ -356,7 +358,7 @@ public class AccordionHeader : BaseComponent
 
 public class AccordionBody : BaseComponent
 {
-    [CascadingParameter] public ICollapsible Parent { get; set; }
+    [CascadingParameter] internal ICollapsible Parent { get; set; }
 
     protected override string OwnClass => "accordion-collapse collapse" + (Parent?.IsOpen == true ? " show" : "");
 
@@ -372,7 +374,7 @@ public class AccordionBody : BaseComponent
 /// <summary>button.accordion-button that opens and closes the item or collapse it sits in.</summary>
 public class AccordionToggle : BaseComponent
 {
-    [CascadingParameter] public ICollapsible Parent { get; set; }
+    [CascadingParameter] internal ICollapsible Parent { get; set; }
 
     protected override string Tag => "button";
     protected override string OwnClass => "accordion-button" + (Parent?.IsOpen == true ? "" : " collapsed");
@@ -396,7 +398,7 @@ public class CollapseHeader : BaseComponent
 
 public class CollapseBody : BaseComponent
 {
-    [CascadingParameter] public ICollapsible Parent { get; set; }
+    [CascadingParameter] internal ICollapsible Parent { get; set; }
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {

@@ -19,8 +19,6 @@ public class Modal : BaseComponent
     [Parameter] public bool Animated { get; set; } = true;
     [Parameter] public Func<ModalClosingEventArgs, Task> Closing { get; set; }
 
-    public bool Visible => _visible;
-
     public Task Show()
     {
         _visible = true;

@@ -68,7 +68,7 @@ public class ThemeProvider : ComponentBase
     }
 
     /// <summary>CSS for the colours set in the theme; unset colours keep Bootstrap's.</summary>
-    public static string ThemeCss(Theme theme)
+    private static string ThemeCss(Theme theme)
     {
         var css = new StringBuilder();
         if (theme?.ColorOptions is { } colors)

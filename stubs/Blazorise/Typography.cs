@@ -35,7 +35,7 @@ public class Heading : BaseComponent
 }
 
 /// <summary>What Row and Grid tell the columns inside them: in a Grid, columns size with g-col-*.</summary>
-public sealed class ColumnContainer
+internal sealed class ColumnContainer
 {
     public static readonly ColumnContainer InRow = new() { IsGrid = false };
     public static readonly ColumnContainer InGrid = new() { IsGrid = true };
@@ -80,7 +80,7 @@ public class Grid : BaseComponent
 
 public class Column : BaseComponent
 {
-    [CascadingParameter] public ColumnContainer Container { get; set; }
+    [CascadingParameter] internal ColumnContainer Container { get; set; }
     [Parameter] public IFluentColumn ColumnSize { get; set; }
 
     protected override string OwnClass

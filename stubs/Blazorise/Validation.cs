@@ -9,7 +9,7 @@ using Microsoft.Extensions.DependencyInjection;
 namespace Blazorise;
 
 /// <summary>Checks one field of a model and returns its error messages.</summary>
-public interface IValidationHandler
+internal interface IValidationHandler
 {
     IEnumerable<string> Validate(object model, string fieldName);
 }
@@ -53,12 +53,12 @@ public class Validation : ComponentBase, IDisposable
 {
     private List<string> _messages = new();
 
-    [CascadingParameter] public Validations Parent { get; set; }
+    [CascadingParameter] internal Validations Parent { get; set; }
     [Parameter] public RenderFragment ChildContent { get; set; }
 
     internal string FieldName { get; private set; }
 
-    public bool IsInvalid => _messages.Count > 0;
+    internal bool IsInvalid => _messages.Count > 0;
 
     internal IReadOnlyList<string> Messages => _messages;
 
@@ -102,7 +102,7 @@ public class Feedback : ComponentBase
 /// <summary>div.invalid-feedback with the field's messages, shown while it is invalid.</summary>
 public class ValidationError : ComponentBase, IDisposable
 {
-    [CascadingParameter] public Validation ParentValidation { get; set; }
+    [CascadingParameter] internal Validation ParentValidation { get; set; }
 
     protected override void OnInitialized()
     {

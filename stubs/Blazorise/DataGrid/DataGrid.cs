@@ -125,7 +125,7 @@ public class DataGrid<TItem> : BaseComponent
 /// <summary>A column showing the item's property named Field under Caption.</summary>
 public class DataGridColumn<TItem> : ComponentBase
 {
-    [CascadingParameter] public DataGrid<TItem> ParentDataGrid { get; set; }
+    [CascadingParameter] internal DataGrid<TItem> ParentDataGrid { get; set; }
     [Parameter] public string Field { get; set; }
     [Parameter] public string Caption { get; set; }
 
@@ -137,7 +137,7 @@ public class DataGridColumn<TItem> : ComponentBase
 /// <summary>The command column; with no editing it renders empty cells.</summary>
 public class DataGridCommandColumn<TItem> : ComponentBase
 {
-    [CascadingParameter] public DataGrid<TItem> ParentDataGrid { get; set; }
+    [CascadingParameter] internal DataGrid<TItem> ParentDataGrid { get; set; }
 
     protected override void OnInitialized() => ParentDataGrid?.AddCommandColumn();
 }
