@@ -210,7 +210,6 @@ public class SetItemDiscount : ComponentBase
                 else
                 {
                     orderLine = _currentPdaOrderEntry.OrderLines.FirstOrDefault(x => x.ID.Equals(_lastInsertedItem.OrderLineID));
-                    _lastInsertedItem.Price = newTotalStr;
                 }
 
                 if (orderLine != null)
@@ -224,6 +223,7 @@ public class SetItemDiscount : ComponentBase
                     else
                     {
                         itemPrice = Convert.ToDecimal(_lastInsertedItem.Price);
+                        _lastInsertedItem.Price = newTotalStr;
                     }
 
                     // Both discount fields are cleared first so the line only ever carries one

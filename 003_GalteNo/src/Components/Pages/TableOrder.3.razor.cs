@@ -142,7 +142,10 @@ namespace GalteNo.Components.Pages
             if (isOrderDiscount)
                 await Navigation.NavigateTo("/setOrderDiscount");
             else
+            {
+                DataTransferService.SetTransferData(_selectedLine);
                 await Navigation.NavigateTo("/setItemDiscount");
+            }
         }
 
         private async Task SetDiscountByCategory(decimal discCatPercent)

@@ -26,7 +26,7 @@ namespace GalteNo.Components.Pages
 {
     public partial class TableOrder : ComponentBase
     {
-        PDAOrderEntryViewModel _pDAOrderEntryViewModel { get; set; } = new PDAOrderEntryViewModel();
+        PDAOrderEntryViewModel _pDAOrderEntryViewModel { get; set; } = new PDAOrderEntryViewModel { OrderLines = [] };
 
         InitialDataDto _initialDataDto = new InitialDataDto();
 
