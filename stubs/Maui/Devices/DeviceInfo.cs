@@ -9,6 +9,4 @@ public static class DeviceInfo
 public readonly record struct DevicePlatform(string Name)
 {
     public static DevicePlatform Android { get; } = new("Android");
-
-    public override string ToString() => Name;
 }
