@@ -149,9 +149,20 @@ public class NumericPicker<TValue> : InputComponent<TValue>
     [Parameter] public int Decimals { get; set; } = 2;
     [Parameter] public string CurrencySymbol { get; set; }
 
+    private bool _hasMin;
+    private bool _hasMax;
+
     protected override string InputType => "text";
     protected override TValue CurrentValue => Value;
     protected override LambdaExpression BoundExpression => ValueExpression;
+
+    /// <summary>An unset Min or Max is no bound (a non-nullable decimal would otherwise read as 0).</summary>
+    public override Task SetParametersAsync(ParameterView parameters)
+    {
+        _hasMin = parameters.TryGetValue<object>(nameof(Min), out var min) && min is not null;
+        _hasMax = parameters.TryGetValue<object>(nameof(Max), out var max) && max is not null;
+        return base.SetParametersAsync(parameters);
+    }
 
     protected override string Format(TValue value) =>
         value is null ? "" : CurrencySymbol + Convert.ToDecimal(value).ToString("F" + Decimals, CultureInfo.InvariantCulture);
@@ -178,9 +189,9 @@ public class NumericPicker<TValue> : InputComponent<TValue>
             return false;
         }
 
-        if (Min is not null && number < Convert.ToDecimal(Min))
+        if (_hasMin && number < Convert.ToDecimal(Min))
             number = Convert.ToDecimal(Min);
-        if (Max is not null && number > Convert.ToDecimal(Max))
+        if (_hasMax && number > Convert.ToDecimal(Max))
             number = Convert.ToDecimal(Max);
         value = (TValue)(object)Math.Round(number, Decimals);
         return true;

@@ -1,9 +1,11 @@
 using Blazorise;
 using Bunit;
 using GalteNo.Components;
+using GalteNo.Components.Modals;
 using GalteNo.Shared.Dtos.Server;
 using GalteNo.Shared.Models;
 using GalteNo.Shared.ViewModels;
+using GalteNo.Shared.ViewModels.Eft;
 using GalteNo.Shared.ViewModels.Orders;
 using GalteNo.Shared.ViewModels.Payments;
 using Microsoft.AspNetCore.Components.Web;
@@ -162,5 +164,37 @@ public class ComponentTests
         Assert.DoesNotContain("bg-", ColourClass((short)ItemColor.Black));
         Assert.Contains("bg-blue", ColourClass((short)ItemColor.Blue));
         Assert.Contains("bg-red", ColourClass(7));
+    }
+
+    [Fact]
+    public async Task EftModal_moves_to_the_payment_step_only_once_a_terminal_is_picked_and_keeps_the_tip()
+    {
+        using var context = NewContext();
+        var picked = new List<string>();
+        var confirmed = 0;
+        var modal = context.Render<EFTPosModal>(p => p
+            .Add(c => c.EftDevicesList, new List<EftPosDeviceViewModel> { new() { TerminalID = "T1", Description = "Bar" }, new() { TerminalID = "T2", Description = "Terrace" } })
+            .Add(c => c.OnEftDeviceClick, id => picked.Add(id))
+            .Add(c => c.EftDialogConfirmationClick, () => confirmed++));
+        await modal.InvokeAsync(modal.Instance.ShowModal);
+        string ActivePanel() => modal.Find(".step-panel.active").TextContent;
+
+        await modal.InvokeAsync(modal.Instance.NextStep);
+        Assert.Contains("Terrace", ActivePanel());
+        Assert.True(modal.FindAll("button").Single(b => b.TextContent == "Next").HasAttribute("disabled"));
+
+        modal.FindAll("button").Single(b => b.TextContent == "Terrace").Click();
+        modal.Find("input.tips-input").Change("2.5");
+        Assert.Equal(new[] { "T2" }, picked);
+        Assert.Equal(2.50m, modal.Instance.GetTipAmount());
+
+        await modal.InvokeAsync(modal.Instance.NextStep);
+        Assert.Contains("Payment Completed", ActivePanel());
+        modal.FindAll("button").Single(b => b.TextContent == "Ok").Click();
+        Assert.Equal(1, confirmed);
+
+        await modal.InvokeAsync(() => { modal.Instance.ClearEftData(); modal.Render(); });
+        Assert.Contains("Terrace", ActivePanel());
+        Assert.True(modal.FindAll("button").Single(b => b.TextContent == "Next").HasAttribute("disabled"));
     }
 }
