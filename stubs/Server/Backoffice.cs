@@ -37,6 +37,7 @@ public partial class Backoffice
         RegisterSetup();
         Orders = new Orders(this);
         Orders.Register(Handlers);
+        new Payments(this).Register(Handlers);
     }
 
     public Session NewSession(SeedUser user, string? company, string? branch)

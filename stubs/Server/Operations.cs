@@ -13,7 +13,9 @@ public partial class Backoffice
 {
     void RegisterSetup()
     {
-        Handlers["GetAppServerVersion"] = _ => HercJson.MobileServerVersion.ToString();
+        // Setting GALTENO_SERVER_VERSION (env var or --GALTENO_SERVER_VERSION=n), default the app's own version: a
+        // newer one makes the app look for an update on the update server (UpdateServer.cs).
+        Handlers["GetAppServerVersion"] = c => c.Http.RequestServices.GetRequiredService<IConfiguration>()["GALTENO_SERVER_VERSION"] ?? HercJson.MobileServerVersion.ToString();
         Handlers["GetInitialData"] = GetInitialData;
         Handlers["GetMobileSyncData"] = GetMobileSyncData;
         Handlers["GetSections"] = GetSections;
@@ -47,7 +49,7 @@ public partial class Backoffice
             CmbrId = Seed.Company.CmbrId,
             PDARoleId = station.PDARoleId,
             SubnetKey = station.SubnetKey,
-            IsCompany1155 = false,
+            IsCompany1155 = station.IsCompany1155,
             SectionIDList = station.Sections.ToList(),
             SectionsSetupList = station.Sections.Select(id => SectionSetup(SectionOrError(id), c.Http)).ToList(),
             MeasurementUnitList = Seed.Units,
