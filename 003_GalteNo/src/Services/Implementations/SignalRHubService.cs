@@ -147,13 +147,14 @@ public class SignalRHubService : ISignalRHubService
 
 		try
 		{
+			// Before Stop, whose Closed event would otherwise connect again 15 s later.
+			_shouldKeepAlive = false;
+
 			if (_hubConnection != null && _hubConnection.State == ConnectionState.Connected)
 			{
 				await _hubProxy.Invoke("LeaveGroup", "Restaurant.RefreshTables");
 				_hubConnection.Stop();
 			}
-
-			_shouldKeepAlive = false;
 		}
 		catch (Exception ex)
 		{
