@@ -85,6 +85,7 @@ public class TableItems : ComponentBase
     protected override async Task OnInitializedAsync()
     {
         _currentPdaOrderEntry = DataTransferService.GetCurrentOrderEntryViewModel();
+        _currentPdaOrderEntry.CalculateOrderTotal();
         _globalData = DataTransferService.GetGlobalData();
         _tableNo = _globalData.TableNo;
         _initialDataDto = _globalData.InitialDataDto;

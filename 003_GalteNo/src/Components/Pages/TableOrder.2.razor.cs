@@ -504,6 +504,8 @@ public partial class TableOrder
 			PDAOrderEntryViewModel pdaOrderEntryVM = pDAOrderEntryResponse.Data.ToPDAOrderEntrySingleViewModel();
 			DataTransferService.SetCurrentOrderEntryViewModel(pdaOrderEntryVM);
 			_pDAOrderEntryViewModel = pdaOrderEntryVM;
+			globalDataLocal.OrderId = pdaOrderEntryVM.ID;
+			globalDataLocal.Covers = Convert.ToInt32(pdaOrderEntryVM.ResCovers);
 
 			// A new order first goes through covers when the section asks for them automatically,
 			// then on to items.
