@@ -102,9 +102,9 @@ public class StartJobsTests(ServerFixture server)
     }
 
     [Fact]
-    public async Task Update_check_finds_the_build_for_the_server_version_and_hands_it_to_the_installer()
+    public async Task Update_check_on_sign_in_finds_the_build_for_the_server_version_and_hands_it_to_the_installer()
     {
-        var (_, app, _) = await Pages();
+        var (ctx, app, notes) = await Pages();
         var updates = Directory.CreateDirectory(Path.Combine(server.DataDir, "updates")).FullName;
         File.WriteAllBytes(Path.Combine(updates, "240501.apk"), [1, 2, 3]);
         var config = app.GetRequiredService<IConfiguration>();
@@ -115,16 +115,22 @@ public class StartJobsTests(ServerFixture server)
         try
         {
             Assert.Null((await versioning.NewerUpdateExists(240413, 240413)).Data);
-            var update = await versioning.NewerUpdateExists(240600, 240413);
-            Assert.Equal("240501.apk", update.Data);
+            Assert.Equal("240501.apk", (await versioning.NewerUpdateExists(240600, 240413)).Data);
 
-            var installed = await versioning.DownloadAndInstallCompatibleVersion(240600, 240413, update.Data);
-            Assert.True(installed.Success, installed.ErrorMessage);
+            // The server reports a newer version: signing in downloads the build and stays on the sign-in page.
+            server.Server.Configuration["GALTENO_SERVER_VERSION"] = "240600";
+            var page = ctx.Render<StateContainerComponent>(p => p.AddChildContent<Login>());
+            page.Find("input[type=text]").Change("waiter");
+            page.Find("input[type=password]").Change("1234");
+            await page.Find("form").SubmitAsync();
+            page.WaitForAssertion(() => Assert.Contains("content://com.galtetra.mobile.provider/files/com.galtetra.mobile.apk", PackageInstaller.Requests), TimeSpan.FromSeconds(10));
             Assert.Equal([1, 2, 3], File.ReadAllBytes(Path.Combine(Microsoft.Maui.Storage.FileSystem.AppDataDirectory, "com.galtetra.mobile.apk")));
-            Assert.Contains("content://com.galtetra.mobile.provider/files/com.galtetra.mobile.apk", PackageInstaller.Requests);
+            Assert.Empty(notes.Errors);
+            Assert.DoesNotContain("loadingScreen", ctx.Services.GetRequiredService<NavigationManager>().Uri);
         }
         finally
         {
+            server.Server.Configuration["GALTENO_SERVER_VERSION"] = null;
             File.Delete(Path.Combine(updates, "240501.apk"));
         }
     }
