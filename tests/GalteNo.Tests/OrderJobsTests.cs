@@ -1,0 +1,338 @@
+using AngleSharp.Dom;
+using Bunit;
+using GalteNo.Auth.Providers;
+using GalteNo.Components.Layout;
+using GalteNo.Components.Pages;
+using GalteNo.Helpers.Orders;
+using GalteNo.Models.Extensions.Orders;
+using GalteNo.Shared.Dtos.Login;
+using GalteNo.Shared.Dtos.Orders;
+using GalteNo.Shared.Dtos.Sections;
+using GalteNo.Shared.Dtos.Server;
+using GalteNo.Shared.Models;
+using GalteNo.Shared.Services.Actions;
+using GalteNo.Shared.Services.Contracts;
+using GalteNo.Shared.ViewModels.Items;
+using GalteNo.Shared.ViewModels.Orders;
+using GalteNo.Services.Implementations;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Authorization;
+using Microsoft.AspNetCore.Components.Web;
+using Microsoft.Extensions.DependencyInjection;
+using System.Data;
+
+namespace GalteNo.Tests;
+
+/// <summary>The ordering jobs (issue 6) as the pages run them, rendered with bUnit on the app's own services
+/// (MauiProgram's DI), against stubs/Server; each checks what the server then holds.</summary>
+[Collection("Server")]
+public class OrderJobsTests(ServerFixture server)
+{
+    const string Section = "sec-1";
+
+    sealed class Notes : IMessageNotificationService
+    {
+        public readonly List<string> Errors = [];
+        public Task ShowSuccessMessage(string message) => Task.CompletedTask;
+        public Task ShowErrorMessage(string errorMessage) { Errors.Add(errorMessage); return Task.CompletedTask; }
+        public Task ShowWarningMessage(string message) => Task.CompletedTask;
+    }
+
+    /// <summary>A waiter signed in, with the section chosen and the cashier open, as the login, loading and
+    /// sections pages leave the app; pages are rendered on its services.</summary>
+    sealed class Waiter
+    {
+        public BunitContext Ctx = null!;
+        public IServiceProvider App = null!;
+        public IGlobalDataService Data => App.GetRequiredService<IGlobalDataService>();
+        public GlobalData Global => Data.GetGlobalData();
+        public PDAOrderEntryViewModel Order => Data.GetCurrentOrderEntryViewModel();
+        public string Uri => Ctx.Services.GetRequiredService<NavigationManager>().Uri;
+
+        public async Task<T> Call<T>(string operation, params object?[] args)
+        {
+            var result = await App.GetRequiredService<IPylonWebService<T>>().ServerRequest(
+                new ServerRequestDto { Domain = "Hercules", Logic = "PDAServer", Operation = operation, Args = args! });
+            Assert.True(result.Success, $"{operation}: {result.ErrorMessage}");
+            return result.Data;
+        }
+
+        /// <summary>The current order as the server holds it (what reopening the table shows).</summary>
+        public async Task<PDAOrderEntryViewModel> Stored(string? orderId = null) =>
+            (await Call<PDAOrderEntryDto>("OrderSelectionAction", Global.InitialDataDto, orderId ?? Order.ID, Global.CashierId, Section)).ToPDAOrderEntrySingleViewModel();
+
+        public async Task<List<TablesPerSectionDto>> Tables() => await Call<List<TablesPerSectionDto>>("GetTablesForSection", Section);
+
+        /// <summary>Opens a free table and adds items, saved as leaving the items page saves them.</summary>
+        public async Task<PDAOrderEntryViewModel> Seat(string tableId, params string[] itemIds)
+        {
+            var order = (await Call<PDAOrderEntryDto>("CreateNewOrderSelection", Global.InitialDataDto, tableId, Global.CashierId, Section)).ToPDAOrderEntrySingleViewModel();
+            var menu = Global.InitialDataDto.SectionsSetupList!.Single(s => s.SectionId == Section).PDACategories!.SelectMany(c => c.Items).ToList();
+            ItemViewModel last = null!;
+            foreach (var id in itemIds) ItemHelper.ItemAdd(menu.Single(i => i.Id == id).ToItemSingleViewModel(), order, ref last, 0);
+            if (itemIds.Length > 0) await Call<string>("GetOrCreateRetEntry", order.ToPDAOrderEntrySingleDto(), Global.InitialDataDto, Section, Global.CashierId, true);
+            (Global.OrderId, Global.TableId, Global.TableNo, Global.Covers) = (order.ID, tableId, tableId[2..], 0);
+            (Global.CurrentPricelistId, Global.CurrentDocSeriesId) = (order.PricelistID, order.DcsrID);
+            Data.SetCurrentOrderEntryViewModel(itemIds.Length > 0 ? await Stored(order.ID) : order);
+            return Order;
+        }
+
+        public IRenderedComponent<T> Render<T>(Action<ComponentParameterCollectionBuilder<T>>? parameters = null) where T : IComponent =>
+            Ctx.Render(parameters ?? (_ => { }));
+
+        /// <summary>Waits for the page to navigate (some handlers are async void, so this awaits, not blocks).</summary>
+        public async Task Went(string to)
+        {
+            for (var i = 0; i < 200 && !Uri.EndsWith(to); i++) await Task.Delay(50);
+            Assert.EndsWith(to, Uri);
+        }
+    }
+
+    async Task<Waiter> SignIn()
+    {
+        var w = new Waiter { App = MauiProgram.CreateMauiApp().Services, Ctx = new BunitContext() };
+        w.Ctx.JSInterop.Mode = JSRuntimeMode.Loose;
+        w.Ctx.Services.AddSingleton<IMessageNotificationService>(new Notes());
+        w.Ctx.Services.AddScoped<ICustomNavigationManager, CustomNavigationManager>();
+        w.Ctx.Services.AddSingleton(w.App.GetRequiredService<AuthenticationStateProvider>());
+        w.Ctx.Services.AddSingleton(w.App.GetRequiredService<Blazorise.BlazoriseOptions>());
+        w.Ctx.Services.AddSingleton(w.App.GetRequiredService<IPdaActionManagerService>());
+        w.Ctx.Services.AddFallbackServiceProvider(w.App);
+        w.Ctx.Services.GetRequiredService<ICustomNavigationManager>().Initialize(new MainLayout());
+        Assert.True((await w.App.GetRequiredService<ILoginSettingsService>().SaveLoginSettingsAsync(new LoginSettingsDto
+        {
+            IpAddress = server.Host, Port = server.Port, StationName = "PDA1", ApplicationName = "Hercules.Restaurant.Start", DatabaseAlias = "main",
+            Company = "ΕΤΑΙ-001", Branch = "000001", Warehouse = "000001", HubIpAddress = "127.0.0.1", HubPort = 1,
+        })).Success);
+        Assert.Equal("", (await ((ExternalAuthStateProvider)w.App.GetRequiredService<AuthenticationStateProvider>()).LogInAsync(new LoginModelDto("waiter", "1234"))).Item2);
+        var init = await w.Call<InitialDataDto>("GetInitialData", "ΕΤΑΙ-001", "000001", "PDA1", "");
+        // As Sections.CardClicked: the section's menu cached on its setup, its actions, the cashier.
+        var setup = init.SectionsSetupList!.Single(s => s.SectionId == Section);
+        setup.PDACategories = await w.Call<List<PDACategoryDto>>("GetCategoriesAndItems", Section, init.PDARoleId, setup.BUId, setup.CategoryId, setup.DefaultPriceListId, setup.RequiredBU, false, setup.DefaultRestDcsrTypeId);
+        w.Ctx.Services.GetRequiredService<IPdaActionManagerService>().InitializeActions(init.PdaRestActionsList!.Where(a => a.RsssID == Section).ToList());
+        var cashier = await w.Call<Tuple<DataTable, bool, string>>("PDAShouldOpenCashier", init, Section);
+        if (cashier.Item2) await w.Call<string>("PDAOpenCashier", init, Section, 0m, null, cashier.Item3);
+        (w.Global.InitialDataDto, w.Global.SectionId, w.Global.CashierId) = (init, Section, cashier.Item3);
+        return w;
+    }
+
+    static IElement Button<T>(IRenderedComponent<T> page, string text) where T : IComponent => ByText(page, "button", text);
+
+    /// <summary>Presses Numpad keys: digits, "." and "C" by their text, "✓" the confirm key.</summary>
+    static async Task Keys<T>(IRenderedComponent<T> page, string keys) where T : IComponent
+    {
+        foreach (var key in keys)
+        {
+            var buttons = page.FindAll(".numpad button");
+            await (key == '✓' ? buttons[^1] : buttons.First(b => b.TextContent.Trim() == key.ToString())).ClickAsync(new MouseEventArgs());
+        }
+    }
+
+    /// <summary>The order page's line actions, in their order on screen.</summary>
+    enum LineAction { Specifics, Course, Unit, Price, Discount, Quantity, Duplicate, Return }
+
+    static async Task Select(IRenderedComponent<TableOrder> order, int line, LineAction action)
+    {
+        order.WaitForAssertion(() => Assert.True(order.FindAll(".order-item__click").Count > line));
+        await order.FindAll(".order-item__click")[line].ClickAsync(new MouseEventArgs());
+        await order.FindAll("button.text-success.bg-light:not(.seat-icon)")[(int)action].ClickAsync(new MouseEventArgs());
+    }
+
+    static async Task InfoBarAction<T>(IRenderedComponent<T> page, string label) where T : IComponent =>
+        await page.FindAll(".dropdown-item").First(i => i.TextContent.Contains(label)).ClickAsync(new MouseEventArgs());
+
+    static IElement Shown<T>(IRenderedComponent<T> page) where T : IComponent => page.Find(".modal.show");
+
+    static Task Tap(IElement element) => element.ClickAsync(new MouseEventArgs());
+
+    static PDAOrderLineEntryViewModel Line(PDAOrderEntryViewModel order, string itemId) => order.OrderLines!.First(l => l.ItemID == itemId && l.LinkedLineID == null);
+
+    [Fact]
+    public async Task Tapping_a_free_table_goes_through_covers_to_the_items_and_leaving_saves_or_deletes_the_order()
+    {
+        var w = await SignIn();
+        var tables = w.Render<SectionTables>();
+        tables.WaitForAssertion(() => Assert.Equal(10, tables.FindAll(".section-tables__container").Count));
+        await Tap(tables.FindAll(".section-tables__container")[0]);
+        await w.Went("/covers");
+        Assert.Equal(("t-1", "1"), (w.Global.TableId, w.Global.TableNo));
+
+        var covers = w.Render<Covers>();
+        await Keys(covers, "2✓");
+        await w.Went("/tableItems");
+        var cover = Assert.Single(w.Order.OrderLines!);
+        Assert.Equal(("it-cover", 2m, "3.00"), (cover.ItemID, cover.AQty, cover.TTotalVal));
+        Assert.Equal((short)2, (await w.Stored()).ResCovers);
+
+        // Leaving the items page saves the order; the table then shows it open.
+        var items = w.Render<TableItems>();
+        await Tap(items.Find(".button-back"));
+        await w.Went("/sectionTables");
+        Assert.Equal(3.00m, (await w.Stored()).RunTotal);
+        Assert.NotNull((await w.Tables()).Single(t => t.TableId == "t-1").OpenTime);
+
+        // Reopening it goes straight to the order; an order left empty is deleted on the way out.
+        tables = w.Render<SectionTables>();
+        tables.WaitForAssertion(() => Assert.Equal(10, tables.FindAll(".section-tables__container").Count));
+        await Tap(tables.FindAll(".section-tables__container")[0]);
+        await w.Went("/tableOrder");
+        Assert.Equal(2, w.Global.Covers);
+        await w.Seat("t-2");
+        var order = w.Render<TableOrder>();
+        await Tap(order.Find(".button-back"));
+        await w.Went("/sectionTables");
+        Assert.Null((await w.Tables()).Single(t => t.TableId == "t-2").OpenTime);
+    }
+
+    static IElement ByText<T>(IRenderedComponent<T> page, string selector, string text) where T : IComponent
+    {
+        page.WaitForAssertion(() => Assert.Contains(page.FindAll(selector), e => e.TextContent.Trim() == text));
+        return page.FindAll(selector).First(e => e.TextContent.Trim() == text);
+    }
+
+    static IElement ItemKey<T>(IRenderedComponent<T> page, string item, string key) where T : IComponent =>
+        page.FindAll(".card").Last(c => c.TextContent.Contains(item)).QuerySelector($".product-item--{key}")!;
+
+    [Fact]
+    public async Task Items_page_adds_by_category_and_search_edits_the_last_item_and_removes_a_line()
+    {
+        var w = await SignIn();
+        await w.Seat("t-3");
+        w.Global.Covers = 2;
+        var items = w.Render<TableItems>();
+        await Tap(ByText(items, ".nav-link", "Drinks"));
+        await Tap(ItemKey(items, "Beer", "plus"));
+        await Tap(ItemKey(items, "Beer", "plus"));
+
+        items.Find(".search-filter-input").Change("moussa");
+        await Tap(items.Find(".search-filter-input__container .search-filter-search-icon"));
+        Assert.Single(items.FindAll(".product-item--plus"));
+        await Tap(ItemKey(items, "Moussaka", "plus"));
+        // The last item: one more, and served as a starter.
+        await Tap(items.Find(".modal--up .button-plus"));
+        await Tap(Button(items, "Starters"));
+        // New lines go to the seat picked in the seat panel.
+        await Tap(items.Find(".fa-users"));
+        await Tap(ByText(items, ".offcanvas button", "2"));
+        await Tap(ByText(items, ".nav-link", "Drinks"));
+        await Tap(ItemKey(items, "Water", "plus"));
+        Assert.Contains("Order Total: 34.00", items.Markup);
+
+        // Beer is on two lines: the minus key asks which one goes.
+        await Tap(ItemKey(items, "Beer", "minus"));
+        await w.Went("removeOrderItem/it-beer");
+        var remove = w.Render<RemoveOrderItem>(p => p.Add(r => r.ItemId, "it-beer"));
+        await Tap(remove.FindAll("button").First(b => b.QuerySelector(".fa-trash") != null));
+        await Tap(remove.Find(".button-back"));
+        items = w.Render<TableItems>();
+        Assert.Contains("Order Total: 29.00", items.Markup);
+
+        await Tap(items.Find(".button-back"));
+        await w.Went("/sectionTables");
+        var stored = await w.Stored();
+        Assert.Equal(29.00m, stored.RunTotal);
+        Assert.Equal((2m, "crs-start"), (Line(stored, "it-moussaka").AQty, Line(stored, "it-moussaka").RsmcID));
+        Assert.Equal((1m, 2), (Line(stored, "it-beer").AQty, Line(stored, "it-water").Seat));
+    }
+
+    [Fact]
+    public async Task Order_page_sets_specifics_quantity_return_and_price_of_saved_lines()
+    {
+        var w = await SignIn();
+        await w.Seat("t-4", "it-steak", "it-beer", "it-esp");
+        var order = w.Render<TableOrder>();
+        await Select(order, 0, LineAction.Specifics);
+        await w.Went("/itemSpecifics/it-steak");
+        var specifics = w.Render<ItemSpecifics>(p => p.Add(s => s.ItemId, "it-steak"));
+        specifics.WaitForAssertion(() => Assert.Contains("Bacon", specifics.Markup));
+        await Tap(ByText(specifics, "label", "Medium"));
+        await Tap(ByText(specifics, "label", "Bacon"));
+        await Tap(Button(specifics, "Save"));
+        await w.Went("/tableOrder");
+        var steak = Line(await w.Stored(), "it-steak");
+        Assert.Equal(("Medium", "Bacon"), (steak.GetComments(), steak.LinkedLines.Single().ItemDescription));
+
+        order = w.Render<TableOrder>();
+        await Select(order, 1, LineAction.Quantity);
+        var quantity = w.Render<ChangeItemQuantity>();
+        await Keys(quantity, "C3✓");
+        await w.Went("/tableOrder");
+        Assert.Equal("15.00", Line(await w.Stored(), "it-beer").TTotalVal);
+
+        // A return is a copy of the line with a negative quantity, kept when the order is saved.
+        order = w.Render<TableOrder>();
+        await Select(order, 1, LineAction.Return);
+        quantity = w.Render<ChangeItemQuantity>();
+        await Keys(quantity, "C1✓");
+        order = w.Render<TableOrder>();
+        await Tap(order.Find(".button-back"));
+        await w.Went("/sectionTables");
+        Assert.Equal([3m, -1m], (await w.Stored()).OrderLines!.Where(l => l.ItemID == "it-beer").Select(l => l.AQty));
+
+        w.Data.SetCurrentOrderEntryViewModel(await w.Stored());
+        order = w.Render<TableOrder>();
+        await Select(order, 1, LineAction.Price);
+        await w.Went("/changeItemPrice");
+        var price = w.Render<ChangeItemPrice>();
+        await Keys(price, "C4.5✓");
+        await w.Went("/tableOrder");
+        Assert.Equal("13.50", Line(await w.Stored(), "it-beer").TTotalVal);
+
+        // Espresso's price is fixed: the page says so and stays.
+        var notes = (Notes)w.Ctx.Services.GetRequiredService<IMessageNotificationService>();
+        order = w.Render<TableOrder>();
+        await Select(order, 2, LineAction.Price);
+        Assert.Single(notes.Errors);
+        Assert.EndsWith("/tableOrder", w.Uri);
+    }
+
+    [Fact]
+    public async Task Line_discounts_by_category_and_by_hand_and_order_discounts_reach_the_line_totals()
+    {
+        var w = await SignIn();
+        await w.Seat("t-5", "it-steak", "it-beer", "it-salad");
+        var order = w.Render<TableOrder>();
+        await Select(order, 0, LineAction.Discount);
+        await Tap(Button(order, "10%"));
+        order.WaitForAssertion(() => Assert.Equal("16.20", Line(w.Order, "it-steak").TTotalVal));
+
+        // "Manual" opens the discount page for the selected line: 2 € off the beer.
+        await Select(order, 1, LineAction.Discount);
+        await Tap(Button(order, "Manual"));
+        await w.Went("/setItemDiscount");
+        var discount = w.Render<SetItemDiscount>();
+        discount.Find("input[type=checkbox]").Change(false);
+        await Keys(discount, "2✓");
+        await w.Went("/tableOrder");
+        var stored = await w.Stored();
+        Assert.Equal(("16.20", "3.00", 27.20m), (Line(stored, "it-steak").TTotalVal, Line(stored, "it-beer").TTotalVal, stored.RunTotal));
+
+        // The order discount replaces the line discounts: 10 % by category, then 5 € by hand.
+        order = w.Render<TableOrder>();
+        await InfoBarAction(order, "Add Discount");
+        order.WaitForAssertion(() => Shown(order));
+        await Tap(Shown(order).QuerySelectorAll("button").First(b => b.TextContent.Trim() == "10%"));
+        order.WaitForAssertion(() => Assert.Equal(27.90m, w.Order.RunTotal));
+        await InfoBarAction(order, "Add Discount");
+        await Tap(Shown(order).QuerySelectorAll("button").First(b => b.TextContent.Trim() == "Manual"));
+        await w.Went("/setOrderDiscount");
+        var orderDiscount = w.Render<SetOrderDiscount>();
+        orderDiscount.Find("input[type=checkbox]").Change(false);
+        await Keys(orderDiscount, "C5✓");
+        await w.Went("/tableOrder");
+        stored = await w.Stored();
+        Assert.Equal((26.00m, 5.00m), (stored.RunTotal, stored.TotalDiscount));
+
+        // From the items page, the discount of the item just added: 1 € off the unit price.
+        var items = w.Render<TableItems>();
+        await Tap(ByText(items, ".nav-link", "Drinks"));
+        await Tap(ItemKey(items, "Beer", "plus"));
+        await Tap(Button(items, "Discount"));
+        discount = w.Render<SetItemDiscount>();
+        discount.Find("input[type=checkbox]").Change(false);
+        await Keys(discount, "1✓");
+        await w.Went("/tableItems");
+        var added = w.Order.OrderLines!.Last();
+        Assert.Equal(((short?)2, 1m), (added.DiscKindLine, added.TDiscLineVal));
+    }
+}
