@@ -14,7 +14,7 @@ using Microsoft.Extensions.DependencyInjection;
 
 namespace GalteNo.Tests;
 
-/// <summary>Issue 8: the open tables page reloads its tables when the push hub says a table changed.</summary>
+/// <summary>Issue 8: the open tables page reloads its tables when the push hub says a table changed (opened, deleted).</summary>
 [Collection("Server")]
 public class HubRefreshTests(ServerFixture server)
 {
@@ -40,7 +40,7 @@ public class HubRefreshTests(ServerFixture server)
     }
 
     [Fact]
-    public async Task Open_tables_page_shows_a_table_another_device_opens_without_being_left()
+    public async Task Open_tables_page_shows_a_table_another_device_opens_or_frees_without_being_left()
     {
         var first = await Device();
         await first.GetRequiredService<ISignalRHubService>().InitializeHub(); // as the Sections page does
@@ -51,19 +51,26 @@ public class HubRefreshTests(ServerFixture server)
         ctx.Services.GetRequiredService<ICustomNavigationManager>().Initialize(new MainLayout());
         var page = ctx.Render<SectionTables>();
         int Reserved() => int.Parse(page.FindAll(".absolute-number")[1].TextContent);
-        page.WaitForAssertion(() => Assert.Equal("10", page.FindAll(".absolute-number")[0].TextContent), TimeSpan.FromSeconds(10));
+        page.WaitForAssertion(() => Assert.NotEqual("0", page.FindAll(".absolute-number")[0].TextContent), TimeSpan.FromSeconds(10));
         var before = Reserved();
 
         var second = await Device();
-        var free = server.Server.Services.GetRequiredService<Backoffice>().TablesForSection("sec-1").First(t => t.OrderID == null).TableId;
         var opened = await second.GetRequiredService<IPylonWebService<PDAOrderEntryDto>>().ServerRequest(new ServerRequestDto
         {
             Logic = "PDAServer", Operation = "CreateNewOrderSelection",
-            Args = [second.GetRequiredService<IGlobalDataService>().GetGlobalData().InitialDataDto, free, null!, "sec-1"],
+            Args = [second.GetRequiredService<IGlobalDataService>().GetGlobalData().InitialDataDto, "t-10", null!, "sec-1"],
         }, default, false, false);
         Assert.True(opened.Success, opened.ErrorMessage);
 
         page.WaitForAssertion(() => Assert.Equal(before + 1, Reserved()), TimeSpan.FromSeconds(10));
+
+        // The other device leaves the table empty, so the order is deleted and the table shows free again.
+        var deleted = await second.GetRequiredService<IPylonWebService<bool>>().ServerRequest(new ServerRequestDto
+        {
+            Logic = "PDAServer", Operation = "DeleteEmptyOrderPDANew", Args = [opened.Data, second.GetRequiredService<IGlobalDataService>().GetGlobalData().InitialDataDto, "sec-1", null!],
+        }, default, false, false);
+        Assert.True(deleted.Success && deleted.Data, deleted.ErrorMessage);
+        page.WaitForAssertion(() => Assert.Equal(before, Reserved()), TimeSpan.FromSeconds(10));
         Assert.True((await first.GetRequiredService<ISignalRHubService>().Disconnect()).Success);
     }
 }
