@@ -335,4 +335,136 @@ public class OrderJobsTests(ServerFixture server)
         var added = w.Order.OrderLines!.Last();
         Assert.Equal(((short?)2, 1m), (added.DiscKindLine, added.TDiscLineVal));
     }
+
+    /// <summary>The innermost element with a click handler that shows the text.</summary>
+    static IElement Tappable<T>(IRenderedComponent<T> page, string text) where T : IComponent =>
+        page.FindAll("*").Last(e => e.HasAttribute("blazor:onclick") && e.TextContent.Contains(text));
+
+    static async Task Until(Func<bool> done)
+    {
+        for (var i = 0; i < 200 && !done(); i++) await Task.Delay(50);
+        Assert.True(done());
+    }
+
+    static IElement InShown<T>(IRenderedComponent<T> page, string text) where T : IComponent
+    {
+        page.WaitForAssertion(() => Assert.Contains(page.FindAll(".modal.show button"), b => b.TextContent.Trim() == text));
+        return page.FindAll(".modal.show button").First(b => b.TextContent.Trim() == text);
+    }
+
+    [Fact]
+    public async Task Seat_course_and_unit_of_a_line_and_duplicating_and_deleting_lines()
+    {
+        var w = await SignIn();
+        await w.Seat("t-6", "it-wine", "it-beer", "it-water");
+        w.Global.Covers = 2;
+        var order = w.Render<TableOrder>();
+        order.WaitForAssertion(() => Assert.Equal(3, order.FindAll("button.seat-icon").Count));
+        await Tap(order.FindAll("button.seat-icon")[0]);
+        await Tap(InShown(order, "2"));
+        await Select(order, 0, LineAction.Course);
+        await Tap(InShown(order, "Mains"));
+        await Select(order, 0, LineAction.Unit);
+        await Tap(InShown(order, "Glass"));
+        await Until(() => w.Order.OrderLines![0].AlterMsntID == "mu-glass");
+        var wine = Line(await w.Stored(), "it-wine");
+        Assert.Equal((2, "crs-main", 4.50m, "mu-glass"), (wine.Seat, wine.RsmcID, wine.Price, wine.AlterMsntID));
+
+        // Duplicating and deleting stay on the device until the order is saved.
+        order = w.Render<TableOrder>();
+        await Select(order, 1, LineAction.Duplicate);
+        await order.FindAll(".order-item__click")[2].ClickAsync(new MouseEventArgs());
+        await Tap(order.Find("button.btn-outline-danger"));
+        Assert.Equal("it-wine it-beer it-beer", string.Join(" ", w.Order.OrderLines!.Select(l => l.ItemID)));
+        await Tap(order.Find(".button-back"));
+        await w.Went("/sectionTables");
+        var stored = await w.Stored();
+        Assert.Equal(("it-wine it-beer it-beer", 14.50m), (string.Join(" ", stored.OrderLines!.Select(l => l.ItemID)), stored.RunTotal));
+    }
+
+    [Fact]
+    public async Task Customer_price_list_and_remarks_of_an_order_and_its_information_panel()
+    {
+        var w = await SignIn();
+        await w.Seat("t-7", "it-beer", "it-steak");
+        var order = w.Render<TableOrder>();
+        await Tap(Button(order, "Retail customer"));
+        await w.Went("/changeOrderCustomer");
+        var customers = w.Render<ChangeOrderCustomer>();
+        customers.WaitForAssertion(() => Assert.Contains("Papadopoulos", customers.Markup));
+        customers.Find("input[placeholder='Filter Customers']").Change("acme");
+        await Tap(Button(customers, "Search"));
+        await Until(() => !customers.Markup.Contains("Papadopoulos"));
+        await Tap(Tappable(customers, "ACME SA"));
+        await Tap(InShown(customers, "Yes, I'm Sure"));
+        await w.Went("/tableOrder");
+        Assert.Equal("ACME SA", (await w.Stored()).CustomerStr);
+
+        order = w.Render<TableOrder>();
+        await InfoBarAction(order, "Change pricelist");
+        order.WaitForAssertion(() => Assert.Contains("Happy hour", Shown(order).TextContent));
+        await Tap(Shown(order).QuerySelectorAll("tr").First(r => r.TextContent.Contains("Happy hour")));
+        await Tap(InShown(order, "Select"));
+        await Until(() => w.Order.PricelistID == "pl-2");
+        Assert.Equal(("Happy hour", 21.50m), ((await w.Stored()).PricelistName, (await w.Stored()).RunTotal));
+
+        await InfoBarAction(order, "Remarks");
+        order.Find(".modal.show textarea").Change("no ice");
+        await Tap(InShown(order, "Ok"));
+        await Until(() => order.FindAll(".modal.show").Count == 0);
+        Assert.Equal("no ice", (await w.Stored()).Remarks);
+
+        await Tap(order.FindAll("button.min-width")[1]);
+        var panel = order.Find(".offcanvas.show").TextContent;
+        Assert.Contains("Happy hour", panel);
+        Assert.Contains("21.50", panel);
+    }
+
+    [Fact]
+    public async Task New_order_on_the_same_table_has_its_own_covers_then_moves_to_another_table_and_merges_back()
+    {
+        var w = await SignIn();
+        var first = await w.Seat("t-8", "it-beer");
+        w.Global.Covers = 4;
+        var order = w.Render<TableOrder>();
+        await InfoBarAction(order, "New Order");
+        await w.Went("/covers");
+        var covers = w.Render<Covers>();
+        await Keys(covers, "2✓");
+        await w.Went("/tableItems");
+        var second = w.Order;
+        Assert.NotEqual(first.ID, second.ID);
+        Assert.Equal((2, second.ID), (w.Global.Covers, w.Global.OrderId));
+        Assert.Equal((short)2, (await w.Stored()).ResCovers);
+        var items = w.Render<TableItems>();
+        await Tap(items.Find(".button-back"));
+        await w.Went("/sectionTables");
+        Assert.Equal(2, (await w.Tables()).Count(t => t.TableId == "t-8"));
+
+        // Transfer the new order to table 9.
+        w.Data.SetCurrentOrderEntryViewModel(await w.Stored(second.ID));
+        order = w.Render<TableOrder>();
+        await InfoBarAction(order, "Transfer");
+        await w.Went("/sectionTables");
+        var tables = w.Render<SectionTables>();
+        tables.WaitForAssertion(() => Assert.Equal(11, tables.FindAll(".section-tables__container").Count));
+        await Tap(tables.FindAll(".section-tables__container").First(c => c.TextContent.Contains("9")));
+        await Tap(InShown(tables, "Yes, I'm Sure"));
+        await Until(() => !w.Global.IsInTableTransferMode);
+        Assert.Equal(second.ID, (await w.Tables()).Single(t => t.TableId == "t-9").OrderID);
+
+        // Merge it back into the first order of table 8.
+        w.Data.SetCurrentOrderEntryViewModel(await w.Stored(second.ID));
+        (w.Global.OrderId, w.Global.TableId, w.Global.TableNo) = (second.ID, "t-9", "9");
+        order = w.Render<TableOrder>();
+        await InfoBarAction(order, "Merge");
+        tables = w.Render<SectionTables>();
+        tables.WaitForAssertion(() => Assert.Equal(10, tables.FindAll(".section-tables__container").Count));
+        await Tap(tables.FindAll(".section-tables__container").First(c => c.TextContent.Contains("8")));
+        await Tap(InShown(tables, "Yes, I'm Sure"));
+        await Until(() => !w.Global.IsInTableMergeMode);
+        var merged = await w.Stored(first.ID);
+        Assert.Equal(("it-beer it-cover", (short)2), (string.Join(" ", merged.OrderLines!.Select(l => l.ItemID)), merged.ResCovers));
+        Assert.Null((await w.Tables()).Single(t => t.TableId == "t-9").OrderID);
+    }
 }
