@@ -28,7 +28,8 @@ namespace GalteNo.Tests;
 [Collection("Server")]
 public class OrderJobsTests(ServerFixture server)
 {
-    const string Section = "sec-1";
+    /// <summary>The terrace: its tables are this class's alone (the main hall's are shared with other tests).</summary>
+    const string Section = "sec-2";
 
     sealed class Notes : IMessageNotificationService
     {
@@ -148,40 +149,53 @@ public class OrderJobsTests(ServerFixture server)
     static PDAOrderLineEntryViewModel Line(PDAOrderEntryViewModel order, string itemId) => order.OrderLines!.First(l => l.ItemID == itemId && l.LinkedLineID == null);
 
     [Fact]
-    public async Task Tapping_a_free_table_goes_through_covers_to_the_items_and_leaving_saves_or_deletes_the_order()
+    public async Task Tapping_a_free_table_opens_an_order_covers_are_added_and_leaving_saves_or_deletes_it()
     {
         var w = await SignIn();
         var tables = w.Render<SectionTables>();
-        tables.WaitForAssertion(() => Assert.Equal(10, tables.FindAll(".section-tables__container").Count));
-        await Tap(tables.FindAll(".section-tables__container")[0]);
-        await w.Went("/covers");
-        Assert.Equal(("t-1", "1"), (w.Global.TableId, w.Global.TableNo));
-
-        var covers = w.Render<Covers>();
-        await Keys(covers, "2✓");
+        await Tap(Table(tables, "T1"));
         await w.Went("/tableItems");
-        var cover = Assert.Single(w.Order.OrderLines!);
-        Assert.Equal(("it-cover", 2m, "3.00"), (cover.ItemID, cover.AQty, cover.TTotalVal));
-        Assert.Equal((short)2, (await w.Stored()).ResCovers);
+        Assert.Equal(("t-21", "T1"), (w.Global.TableId, w.Global.TableNo));
 
         // Leaving the items page saves the order; the table then shows it open.
         var items = w.Render<TableItems>();
+        await Tap(ByText(items, ".nav-link", "Drinks"));
+        await Tap(ItemKey(items, "Beer", "plus"));
         await Tap(items.Find(".button-back"));
         await w.Went("/sectionTables");
-        Assert.Equal(3.00m, (await w.Stored()).RunTotal);
-        Assert.NotNull((await w.Tables()).Single(t => t.TableId == "t-1").OpenTime);
+        Assert.Equal(3.50m, (await w.Stored()).RunTotal);
+        Assert.NotNull((await w.Tables()).Single(t => t.TableId == "t-21").OpenTime);
 
-        // Reopening it goes straight to the order; an order left empty is deleted on the way out.
+        // Reopened, it goes straight to the order; covers add a cover line.
         tables = w.Render<SectionTables>();
-        tables.WaitForAssertion(() => Assert.Equal(10, tables.FindAll(".section-tables__container").Count));
-        await Tap(tables.FindAll(".section-tables__container")[0]);
+        await Tap(Table(tables, "T1"));
         await w.Went("/tableOrder");
-        Assert.Equal(2, w.Global.Covers);
-        await w.Seat("t-2");
         var order = w.Render<TableOrder>();
+        await Tap(order.FindAll("button.min-width")[0]);
+        await w.Went("/covers");
+        var covers = w.Render<Covers>();
+        await Keys(covers, "2✓");
+        await w.Went("/tableOrder");
+        var cover = w.Order.OrderLines!.Last();
+        Assert.Equal(("it-cover", 2m, "3.00"), (cover.ItemID, cover.AQty, cover.TTotalVal));
+        Assert.Equal((short)2, (await w.Stored()).ResCovers);
+        order = w.Render<TableOrder>();
         await Tap(order.Find(".button-back"));
         await w.Went("/sectionTables");
-        Assert.Null((await w.Tables()).Single(t => t.TableId == "t-2").OpenTime);
+        Assert.Equal(6.50m, (await w.Stored()).RunTotal);
+
+        // An order left empty is deleted on the way out.
+        var empty = await w.Seat("t-22");
+        order = w.Render<TableOrder>();
+        await Tap(order.Find(".button-back"));
+        await w.Went("/sectionTables");
+        Assert.DoesNotContain(await w.Tables(), t => t.OrderID == empty.ID);
+    }
+
+    static IElement Table(IRenderedComponent<SectionTables> tables, string code)
+    {
+        tables.WaitForAssertion(() => Assert.Contains(tables.FindAll(".section-tables__container"), c => c.TextContent.Contains(code)));
+        return tables.FindAll(".section-tables__container").First(c => c.TextContent.Contains(code));
     }
 
     static IElement ByText<T>(IRenderedComponent<T> page, string selector, string text) where T : IComponent
@@ -197,7 +211,7 @@ public class OrderJobsTests(ServerFixture server)
     public async Task Items_page_adds_by_category_and_search_edits_the_last_item_and_removes_a_line()
     {
         var w = await SignIn();
-        await w.Seat("t-3");
+        await w.Seat("t-22");
         w.Global.Covers = 2;
         var items = w.Render<TableItems>();
         await Tap(ByText(items, ".nav-link", "Drinks"));
@@ -216,7 +230,7 @@ public class OrderJobsTests(ServerFixture server)
         await Tap(ByText(items, ".offcanvas button", "2"));
         await Tap(ByText(items, ".nav-link", "Drinks"));
         await Tap(ItemKey(items, "Water", "plus"));
-        Assert.Contains("Order Total: 34.00", items.Markup);
+        Assert.Contains("Order Total: 31.00", items.Markup);
 
         // Beer is on two lines: the minus key asks which one goes.
         await Tap(ItemKey(items, "Beer", "minus"));
@@ -225,12 +239,12 @@ public class OrderJobsTests(ServerFixture server)
         await Tap(remove.FindAll("button").First(b => b.QuerySelector(".fa-trash") != null));
         await Tap(remove.Find(".button-back"));
         items = w.Render<TableItems>();
-        Assert.Contains("Order Total: 29.00", items.Markup);
+        Assert.Contains("Order Total: 27.50", items.Markup);
 
         await Tap(items.Find(".button-back"));
         await w.Went("/sectionTables");
         var stored = await w.Stored();
-        Assert.Equal(29.00m, stored.RunTotal);
+        Assert.Equal(27.50m, stored.RunTotal);
         Assert.Equal((2m, "crs-start"), (Line(stored, "it-moussaka").AQty, Line(stored, "it-moussaka").RsmcID));
         Assert.Equal((1m, 2), (Line(stored, "it-beer").AQty, Line(stored, "it-water").Seat));
     }
@@ -239,7 +253,7 @@ public class OrderJobsTests(ServerFixture server)
     public async Task Order_page_sets_specifics_quantity_return_and_price_of_saved_lines()
     {
         var w = await SignIn();
-        await w.Seat("t-4", "it-steak", "it-beer", "it-esp");
+        await w.Seat("t-23", "it-steak", "it-beer", "it-esp");
         var order = w.Render<TableOrder>();
         await Select(order, 0, LineAction.Specifics);
         await w.Went("/itemSpecifics/it-steak");
@@ -257,7 +271,7 @@ public class OrderJobsTests(ServerFixture server)
         var quantity = w.Render<ChangeItemQuantity>();
         await Keys(quantity, "C3✓");
         await w.Went("/tableOrder");
-        Assert.Equal("15.00", Line(await w.Stored(), "it-beer").TTotalVal);
+        Assert.Equal("10.50", Line(await w.Stored(), "it-beer").TTotalVal);
 
         // A return is a copy of the line with a negative quantity, kept when the order is saved.
         order = w.Render<TableOrder>();
@@ -290,7 +304,7 @@ public class OrderJobsTests(ServerFixture server)
     public async Task Line_discounts_by_category_and_by_hand_and_order_discounts_reach_the_line_totals()
     {
         var w = await SignIn();
-        await w.Seat("t-5", "it-steak", "it-beer", "it-salad");
+        await w.Seat("t-24", "it-steak", "it-beer", "it-salad");
         var order = w.Render<TableOrder>();
         await Select(order, 0, LineAction.Discount);
         await Tap(Button(order, "10%"));
@@ -305,14 +319,14 @@ public class OrderJobsTests(ServerFixture server)
         await Keys(discount, "2✓");
         await w.Went("/tableOrder");
         var stored = await w.Stored();
-        Assert.Equal(("16.20", "3.00", 27.20m), (Line(stored, "it-steak").TTotalVal, Line(stored, "it-beer").TTotalVal, stored.RunTotal));
+        Assert.Equal(("16.20", "1.50", 25.70m), (Line(stored, "it-steak").TTotalVal, Line(stored, "it-beer").TTotalVal, stored.RunTotal));
 
         // The order discount replaces the line discounts: 10 % by category, then 5 € by hand.
         order = w.Render<TableOrder>();
         await InfoBarAction(order, "Add Discount");
         order.WaitForAssertion(() => Shown(order));
         await Tap(Shown(order).QuerySelectorAll("button").First(b => b.TextContent.Trim() == "10%"));
-        order.WaitForAssertion(() => Assert.Equal(27.90m, w.Order.RunTotal));
+        order.WaitForAssertion(() => Assert.Equal(26.55m, w.Order.RunTotal));
         await InfoBarAction(order, "Add Discount");
         await Tap(Shown(order).QuerySelectorAll("button").First(b => b.TextContent.Trim() == "Manual"));
         await w.Went("/setOrderDiscount");
@@ -321,7 +335,7 @@ public class OrderJobsTests(ServerFixture server)
         await Keys(orderDiscount, "C5✓");
         await w.Went("/tableOrder");
         stored = await w.Stored();
-        Assert.Equal((26.00m, 5.00m), (stored.RunTotal, stored.TotalDiscount));
+        Assert.Equal((24.50m, 5.00m), (stored.RunTotal, stored.TotalDiscount));
 
         // From the items page, the discount of the item just added: 1 € off the unit price.
         var items = w.Render<TableItems>();
@@ -356,7 +370,7 @@ public class OrderJobsTests(ServerFixture server)
     public async Task Seat_course_and_unit_of_a_line_and_duplicating_and_deleting_lines()
     {
         var w = await SignIn();
-        await w.Seat("t-6", "it-wine", "it-beer", "it-water");
+        await w.Seat("t-22", "it-wine", "it-beer", "it-water");
         w.Global.Covers = 2;
         var order = w.Render<TableOrder>();
         order.WaitForAssertion(() => Assert.Equal(3, order.FindAll("button.seat-icon").Count));
@@ -368,7 +382,7 @@ public class OrderJobsTests(ServerFixture server)
         await Tap(InShown(order, "Glass"));
         await Until(() => w.Order.OrderLines![0].AlterMsntID == "mu-glass");
         var wine = Line(await w.Stored(), "it-wine");
-        Assert.Equal((2, "crs-main", 4.50m, "mu-glass"), (wine.Seat, wine.RsmcID, wine.Price, wine.AlterMsntID));
+        Assert.Equal((2, "crs-main", 3.50m, "mu-glass"), (wine.Seat, wine.RsmcID, wine.Price, wine.AlterMsntID));
 
         // Duplicating and deleting stay on the device until the order is saved.
         order = w.Render<TableOrder>();
@@ -379,14 +393,14 @@ public class OrderJobsTests(ServerFixture server)
         await Tap(order.Find(".button-back"));
         await w.Went("/sectionTables");
         var stored = await w.Stored();
-        Assert.Equal(("it-wine it-beer it-beer", 14.50m), (string.Join(" ", stored.OrderLines!.Select(l => l.ItemID)), stored.RunTotal));
+        Assert.Equal(("it-wine it-beer it-beer", 10.50m), (string.Join(" ", stored.OrderLines!.Select(l => l.ItemID)), stored.RunTotal));
     }
 
     [Fact]
     public async Task Customer_price_list_and_remarks_of_an_order_and_its_information_panel()
     {
         var w = await SignIn();
-        await w.Seat("t-7", "it-beer", "it-steak");
+        await w.Seat("t-23", "it-beer", "it-steak");
         var order = w.Render<TableOrder>();
         await Tap(Button(order, "Retail customer"));
         await w.Went("/changeOrderCustomer");
@@ -402,11 +416,11 @@ public class OrderJobsTests(ServerFixture server)
 
         order = w.Render<TableOrder>();
         await InfoBarAction(order, "Change pricelist");
-        order.WaitForAssertion(() => Assert.Contains("Happy hour", Shown(order).TextContent));
-        await Tap(Shown(order).QuerySelectorAll("tr").First(r => r.TextContent.Contains("Happy hour")));
+        order.WaitForAssertion(() => Assert.Contains("Main price list", Shown(order).TextContent));
+        await Tap(Shown(order).QuerySelectorAll("tr").First(r => r.TextContent.Contains("Main price list")));
         await Tap(InShown(order, "Select"));
-        await Until(() => w.Order.PricelistID == "pl-2");
-        Assert.Equal(("Happy hour", 21.50m), ((await w.Stored()).PricelistName, (await w.Stored()).RunTotal));
+        await Until(() => w.Order.PricelistID == "pl-1");
+        Assert.Equal(("Main price list", 23.00m), ((await w.Stored()).PricelistName, (await w.Stored()).RunTotal));
 
         await InfoBarAction(order, "Remarks");
         order.Find(".modal.show textarea").Change("no ice");
@@ -416,55 +430,60 @@ public class OrderJobsTests(ServerFixture server)
 
         await Tap(order.FindAll("button.min-width")[1]);
         var panel = order.Find(".offcanvas.show").TextContent;
-        Assert.Contains("Happy hour", panel);
-        Assert.Contains("21.50", panel);
+        Assert.Contains("Main price list", panel);
+        Assert.Contains("23.00", panel);
     }
 
     [Fact]
     public async Task New_order_on_the_same_table_has_its_own_covers_then_moves_to_another_table_and_merges_back()
     {
         var w = await SignIn();
-        var first = await w.Seat("t-8", "it-beer");
+        var first = await w.Seat("t-25", "it-beer");
         w.Global.Covers = 4;
         var order = w.Render<TableOrder>();
         await InfoBarAction(order, "New Order");
-        await w.Went("/covers");
-        var covers = w.Render<Covers>();
-        await Keys(covers, "2✓");
         await w.Went("/tableItems");
         var second = w.Order;
         Assert.NotEqual(first.ID, second.ID);
-        Assert.Equal((2, second.ID), (w.Global.Covers, w.Global.OrderId));
-        Assert.Equal((short)2, (await w.Stored()).ResCovers);
+        Assert.Equal(second.ID, w.Global.OrderId);
         var items = w.Render<TableItems>();
-        await Tap(items.Find(".button-back"));
+        await Tap(ByText(items, ".nav-link", "Desserts"));
+        await Tap(ItemKey(items, "Baklava", "plus"));
+        await Tap(Tappable(items, "Order Total"));
+        await w.Went("/tableOrder");
+        order = w.Render<TableOrder>();
+        await Tap(order.FindAll("button.min-width")[0]);
+        var covers = w.Render<Covers>();
+        await Keys(covers, "2✓");
+        await w.Went("/tableOrder");
+        Assert.Equal((short)2, (await w.Stored()).ResCovers);
+        order = w.Render<TableOrder>();
+        await Tap(order.Find(".button-back"));
         await w.Went("/sectionTables");
-        Assert.Equal(2, (await w.Tables()).Count(t => t.TableId == "t-8"));
+        Assert.Equal(2, (await w.Tables()).Count(t => t.TableId == "t-25"));
 
-        // Transfer the new order to table 9.
+        // Transfer the new order to table T6.
         w.Data.SetCurrentOrderEntryViewModel(await w.Stored(second.ID));
         order = w.Render<TableOrder>();
         await InfoBarAction(order, "Transfer");
         await w.Went("/sectionTables");
         var tables = w.Render<SectionTables>();
-        tables.WaitForAssertion(() => Assert.Equal(11, tables.FindAll(".section-tables__container").Count));
-        await Tap(tables.FindAll(".section-tables__container").First(c => c.TextContent.Contains("9")));
+        await Tap(Table(tables, "T6"));
         await Tap(InShown(tables, "Yes, I'm Sure"));
         await Until(() => !w.Global.IsInTableTransferMode);
-        Assert.Equal(second.ID, (await w.Tables()).Single(t => t.TableId == "t-9").OrderID);
+        Assert.Equal(second.ID, (await w.Tables()).Single(t => t.TableId == "t-26").OrderID);
 
-        // Merge it back into the first order of table 8.
+        // Merge it back into the first order of table T5.
         w.Data.SetCurrentOrderEntryViewModel(await w.Stored(second.ID));
-        (w.Global.OrderId, w.Global.TableId, w.Global.TableNo) = (second.ID, "t-9", "9");
+        (w.Global.OrderId, w.Global.TableId, w.Global.TableNo) = (second.ID, "t-26", "T6");
         order = w.Render<TableOrder>();
         await InfoBarAction(order, "Merge");
         tables = w.Render<SectionTables>();
-        tables.WaitForAssertion(() => Assert.Equal(10, tables.FindAll(".section-tables__container").Count));
-        await Tap(tables.FindAll(".section-tables__container").First(c => c.TextContent.Contains("8")));
+        await Tap(Table(tables, "T5"));
         await Tap(InShown(tables, "Yes, I'm Sure"));
         await Until(() => !w.Global.IsInTableMergeMode);
         var merged = await w.Stored(first.ID);
-        Assert.Equal(("it-beer it-cover", (short)2), (string.Join(" ", merged.OrderLines!.Select(l => l.ItemID)), merged.ResCovers));
-        Assert.Null((await w.Tables()).Single(t => t.TableId == "t-9").OrderID);
+        Assert.Equal(("it-beer it-baklava it-cover", (short)2), (string.Join(" ", merged.OrderLines!.Select(l => l.ItemID)), merged.ResCovers));
+        Assert.Null((await w.Tables()).Single(t => t.TableId == "t-26").OrderID);
     }
 }
