@@ -125,7 +125,7 @@ public partial class Payments
         {
             var folio = o.Dto.HlblID ?? o.Dto.RoomCode!;
             Folios.Add((folio, doc.Code, doc.Total));
-            doc.Notes.Add($"Charged to {(o.Dto.HlblID != null ? "bill" : "room")} {o.Dto.RoomCode ?? o.Dto.HlblID}{(o.Dto.RsrvID == null ? "" : $" · reservation {o.Dto.RsrvID}")}");
+            doc.Notes.Add($"Charged to {(o.Dto.HlblID != null ? $"bill {o.Dto.HlblID}" : $"room {o.Dto.RoomCode}")}{(o.Dto.RsrvID == null ? "" : $" · reservation {o.Dto.RsrvID}")}");
         }
         if (doc.Uid == null) Transmit(doc);
         return doc;
@@ -172,9 +172,10 @@ public partial class Payments
             if (All.Any(p => p.EftTransId == eft.Id)) throw new ServerError("The terminal transaction is already booked");
         }
         var prep = SendToPrep(o, c);
-        Book(o, m, amount, eft, c.Str(4), c);
         var docs = new List<PrintServerWebResultDto>();
-        if (c.Get<bool>(6) || o.Dto.BalanceDue <= 0)
+        var paid = balance == 0 && o.Lines.Count > 0 && o.Lines.All(l => l.PaidStatus == 2); // paid before: only closing is left
+        if (!paid) Book(o, m, amount, eft, c.Str(4), c);
+        if (!paid && (c.Get<bool>(6) || o.Dto.BalanceDue <= 0))
             docs.Add(PrintResult(IssueReceipt(o, m, Docs.FirstOrDefault(d => d.Id == eft?.DocId && d.AwaitingPayment))));
         if (c.Get<bool>(7) && o.Dto.BalanceDue <= 0) Close(o);
         else PushHub.TablesChanged();

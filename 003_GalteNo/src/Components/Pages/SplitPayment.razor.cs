@@ -141,6 +141,7 @@ public class SplitPayment : ComponentBase, IDisposable
             // count of zero throws DivideByZeroException.
             decimal? amountPerPayment = _unpaidAmount / (decimal)_splitNo;
             CreatePayments(_splitNo, Math.Round(Convert.ToDecimal(amountPerPayment), 2));
+            _selectedStep = "1";
         }
         else if (transferData is decimal decimalVal)
         {
