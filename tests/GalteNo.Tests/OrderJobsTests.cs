@@ -214,8 +214,13 @@ public class OrderJobsTests(ServerFixture server)
         await w.Seat("t-22");
         w.Global.Covers = 2;
         var items = w.Render<TableItems>();
-        await Tap(ByText(items, ".nav-link", "Drinks"));
+        // A right-to-left swipe over the items shows the next category.
+        items.WaitForAssertion(() => Assert.Contains("Espresso", items.Find(".swipe-area").TextContent));
+        await items.Find(".swipe-area").TouchStartAsync(new TouchEventArgs { ChangedTouches = [new TouchPoint { ClientX = 300, ClientY = 200 }] });
+        await items.Find(".swipe-area").TouchEndAsync(new TouchEventArgs { ChangedTouches = [new TouchPoint { ClientX = 60, ClientY = 210 }] });
+        await Until(() => items.Find(".swipe-area").TextContent.Contains("Beer"));
         await Tap(ItemKey(items, "Beer", "plus"));
+        await Tap(ByText(items, ".nav-link", "Drinks"));
         await Tap(ItemKey(items, "Beer", "plus"));
 
         items.Find(".search-filter-input").Change("moussa");
