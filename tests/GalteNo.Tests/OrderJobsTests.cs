@@ -148,6 +148,37 @@ public class OrderJobsTests(ServerFixture server)
 
     static PDAOrderLineEntryViewModel Line(PDAOrderEntryViewModel order, string itemId) => order.OrderLines!.First(l => l.ItemID == itemId && l.LinkedLineID == null);
 
+    static IElement Table(IRenderedComponent<SectionTables> tables, string code)
+    {
+        tables.WaitForAssertion(() => Assert.Contains(tables.FindAll(".section-tables__container"), c => c.TextContent.Contains(code)));
+        return tables.FindAll(".section-tables__container").First(c => c.TextContent.Contains(code));
+    }
+
+    static IElement ByText<T>(IRenderedComponent<T> page, string selector, string text) where T : IComponent
+    {
+        page.WaitForAssertion(() => Assert.Contains(page.FindAll(selector), e => e.TextContent.Trim() == text));
+        return page.FindAll(selector).First(e => e.TextContent.Trim() == text);
+    }
+
+    static IElement ItemKey<T>(IRenderedComponent<T> page, string item, string key) where T : IComponent =>
+        page.FindAll(".card").Last(c => c.TextContent.Contains(item)).QuerySelector($".product-item--{key}")!;
+
+    /// <summary>The innermost element with a click handler that shows the text.</summary>
+    static IElement Tappable<T>(IRenderedComponent<T> page, string text) where T : IComponent =>
+        page.FindAll("*").Last(e => e.HasAttribute("blazor:onclick") && e.TextContent.Contains(text));
+
+    static async Task Until(Func<bool> done)
+    {
+        for (var i = 0; i < 200 && !done(); i++) await Task.Delay(50);
+        Assert.True(done());
+    }
+
+    static IElement InShown<T>(IRenderedComponent<T> page, string text) where T : IComponent
+    {
+        page.WaitForAssertion(() => Assert.Contains(page.FindAll(".modal.show button"), b => b.TextContent.Trim() == text));
+        return page.FindAll(".modal.show button").First(b => b.TextContent.Trim() == text);
+    }
+
     [Fact]
     public async Task Tapping_a_free_table_opens_an_order_covers_are_added_and_leaving_saves_or_deletes_it()
     {
@@ -191,21 +222,6 @@ public class OrderJobsTests(ServerFixture server)
         await w.Went("/sectionTables");
         Assert.DoesNotContain(await w.Tables(), t => t.OrderID == empty.ID);
     }
-
-    static IElement Table(IRenderedComponent<SectionTables> tables, string code)
-    {
-        tables.WaitForAssertion(() => Assert.Contains(tables.FindAll(".section-tables__container"), c => c.TextContent.Contains(code)));
-        return tables.FindAll(".section-tables__container").First(c => c.TextContent.Contains(code));
-    }
-
-    static IElement ByText<T>(IRenderedComponent<T> page, string selector, string text) where T : IComponent
-    {
-        page.WaitForAssertion(() => Assert.Contains(page.FindAll(selector), e => e.TextContent.Trim() == text));
-        return page.FindAll(selector).First(e => e.TextContent.Trim() == text);
-    }
-
-    static IElement ItemKey<T>(IRenderedComponent<T> page, string item, string key) where T : IComponent =>
-        page.FindAll(".card").Last(c => c.TextContent.Contains(item)).QuerySelector($".product-item--{key}")!;
 
     [Fact]
     public async Task Items_page_adds_by_category_and_search_edits_the_last_item_and_removes_a_line()
@@ -353,22 +369,6 @@ public class OrderJobsTests(ServerFixture server)
         await w.Went("/tableItems");
         var added = w.Order.OrderLines!.Last();
         Assert.Equal(((short?)2, 1m), (added.DiscKindLine, added.TDiscLineVal));
-    }
-
-    /// <summary>The innermost element with a click handler that shows the text.</summary>
-    static IElement Tappable<T>(IRenderedComponent<T> page, string text) where T : IComponent =>
-        page.FindAll("*").Last(e => e.HasAttribute("blazor:onclick") && e.TextContent.Contains(text));
-
-    static async Task Until(Func<bool> done)
-    {
-        for (var i = 0; i < 200 && !done(); i++) await Task.Delay(50);
-        Assert.True(done());
-    }
-
-    static IElement InShown<T>(IRenderedComponent<T> page, string text) where T : IComponent
-    {
-        page.WaitForAssertion(() => Assert.Contains(page.FindAll(".modal.show button"), b => b.TextContent.Trim() == text));
-        return page.FindAll(".modal.show button").First(b => b.TextContent.Trim() == text);
     }
 
     [Fact]
