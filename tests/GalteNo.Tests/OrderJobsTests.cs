@@ -251,7 +251,12 @@ public class OrderJobsTests(ServerFixture server)
         await Tap(ByText(items, ".offcanvas button", "2"));
         await Tap(ByText(items, ".nav-link", "Drinks"));
         await Tap(ItemKey(items, "Water", "plus"));
-        Assert.Contains("Order Total: 31.00", items.Markup);
+        // House wine by the glass.
+        await Tap(ItemKey(items, "House wine", "plus"));
+        await Tap(Button(items, "ALT M.U."));
+        await Tap(InShown(items, "Glass"));
+        await Until(() => w.Order.OrderLines!.Last().AlterMsntID == "mu-glass");
+        Assert.Contains("Order Total: 34.50", items.Markup);
 
         // Beer is on two lines: the minus key asks which one goes.
         await Tap(ItemKey(items, "Beer", "minus"));
@@ -260,14 +265,15 @@ public class OrderJobsTests(ServerFixture server)
         await Tap(remove.FindAll("button").First(b => b.QuerySelector(".fa-trash") != null));
         await Tap(remove.Find(".button-back"));
         items = w.Render<TableItems>();
-        Assert.Contains("Order Total: 27.50", items.Markup);
+        Assert.Contains("Order Total: 31.00", items.Markup);
 
         await Tap(items.Find(".button-back"));
         await w.Went("/sectionTables");
         var stored = await w.Stored();
-        Assert.Equal(27.50m, stored.RunTotal);
+        Assert.Equal(31.00m, stored.RunTotal);
         Assert.Equal((2m, "crs-start"), (Line(stored, "it-moussaka").AQty, Line(stored, "it-moussaka").RsmcID));
         Assert.Equal((1m, 2), (Line(stored, "it-beer").AQty, Line(stored, "it-water").Seat));
+        Assert.Equal((3.50m, "mu-glass"), (Line(stored, "it-wine").Price, Line(stored, "it-wine").AlterMsntID));
     }
 
     [Fact]
