@@ -214,7 +214,6 @@ public partial class Payments(Backoffice bo)
         t.Append($"\n{"TOTAL",-33} {Fmt(d.Total),18}\n\nVAT      NET      VAT\n");
         foreach (var (rate, net, vat) in VatAnalysis(d)) t.Append($"{rate,3:0}% {Fmt(net),8} {Fmt(vat),8}\n");
         foreach (var n in d.Notes) t.Append(n).Append('\n');
-        if (d.Uid != null) t.Append($"\nUID {d.Uid}\nMARK {d.Mark}\n{d.QRCode}\n");
         if (d.EipError != null) t.Append($"\nNOT TRANSMITTED: {d.EipError}\n");
         if (d.Signature != null) t.Append($"\nSignature {d.Signature}\n{d.QRCode}\n");
         return t.ToString();

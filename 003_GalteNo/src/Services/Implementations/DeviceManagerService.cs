@@ -98,13 +98,12 @@ namespace GalteNo.Services.Implementations
                     using HttpContent httpcontent = httpResponse.Content;
                     var jsonResult = await httpcontent.ReadAsStringAsync();
                     var stateResp = JsonHelper.Deserialize<EftCalneniaDevManagerResponse>(jsonResult);
-                    // A null result from deserialization reaches the stateResp.Status access,
-                    // which throws; the catch block then reports it as the print-failure message.
-                    if (stateResp is null)
+                    // A reply without the terminal's result reports the terminal's status message.
+                    if (stateResp?.Data is null)
                     {
-                        response.ErrorMessage = stateResp.Status.ResultMessage;
+                        response.ErrorMessage = stateResp?.Status?.ResultMessage;
                     }
-                    response.Data = stateResp.Data;
+                    response.Data = stateResp?.Data;
                 }
                 else
                 {
