@@ -1,4 +1,5 @@
 using System.Data;
+using Bunit;
 using GalteNo.Auth.Providers;
 using GalteNo.Helpers.Orders;
 using GalteNo.Models.Extensions;
@@ -312,6 +313,34 @@ public class PaymentJobsTests
         await till.Print(final.Data.Item1, PrintEnumModel.Receipt);
         Assert.Contains("Paid Card 18.00\nPaid Cash 1.75\nPaid Cash 1.75", Printed("RECEIPT", Head(order, "T4")));
         Assert.False(await till.IsOpen(order));
+    }
+
+    sealed class Navigation : ICustomNavigationManager
+    {
+        public List<string> Pages { get; } = new();
+        public Task NavigateTo(string pageName) { Pages.Add(pageName); return Task.CompletedTask; }
+        public Task NavigateToLogin(string pageName) => NavigateTo(pageName);
+        public void Initialize(object mainLayout) { }
+    }
+
+    [Fact]
+    public async Task Split_into_equal_payments_starts_on_the_first_whose_lines_can_be_selected()
+    {
+        var till = await SignIn("PDA1", "sec-2");
+        var order = await till.Order("t-23", "it-salad", "it-beer");
+        till.Get<IGlobalDataService>().SetCurrentOrderEntryViewModel(order);
+        till.Get<IGlobalDataService>().SetTransferData(2); // the count chosen on /splitPaymentNo
+        using var context = new BunitContext();
+        context.JSInterop.Mode = JSRuntimeMode.Loose;
+        var navigation = new Navigation();
+        context.Services.AddSingleton<ICustomNavigationManager>(navigation);
+        context.Services.AddFallbackServiceProvider(till.Services);
+        context.Services.AddSingleton(till.Get<IVivaPayment>());
+        var page = context.Render<GalteNo.Components.Pages.SplitPayment>();
+        page.WaitForAssertion(() => Assert.Contains("€5.75", page.Markup));
+        page.FindAll("button").Single(b => b.TextContent.Contains("Select Lines")).Click();
+        Assert.Equal(["/selectLinesForPayment"], navigation.Pages);
+        Assert.True(Assert.Single(till.Get<IGlobalDataService>().GetSplitPaymentList(), p => p.IsCurrentPayment).PaymentNo == 1);
     }
 
     [Fact]
