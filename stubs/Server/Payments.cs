@@ -176,7 +176,12 @@ public partial class Payments
         var paid = balance == 0 && o.Lines.Count > 0 && o.Lines.All(l => l.PaidStatus == 2); // paid before: only closing is left
         if (!paid) Book(o, m, amount, eft, c.Str(4), c);
         if (!paid && (c.Get<bool>(6) || o.Dto.BalanceDue <= 0))
-            docs.Add(PrintResult(IssueReceipt(o, m, Docs.FirstOrDefault(d => d.Id == eft?.DocId && d.AwaitingPayment))));
+        {
+            // the receipt the terminal's sale was made for becomes the order's receipt
+            var pending = Docs.FirstOrDefault(d => d.Id == eft?.DocId && d.AwaitingPayment);
+            if (pending != null) (pending.Total, pending.Lines) = (o.Dto.RunTotal ?? 0, LinesOf(o, o.Lines));
+            docs.Add(PrintResult(IssueReceipt(o, m, pending)));
+        }
         if (c.Get<bool>(7) && o.Dto.BalanceDue <= 0) Close(o);
         else PushHub.TablesChanged();
         return new JObject { ["Item1"] = JToken.FromObject(docs, Json.Serializer), ["Item2"] = JToken.FromObject(prep, Json.Serializer) };
