@@ -60,8 +60,6 @@ public partial class Payments
     public List<Payment> All { get; } = new();
     public List<EftTrans> EftTransactions { get; } = new();
     public List<EipRequest> EipRequests { get; } = new();
-    /// <summary>Charges posted to rooms and house-ledger bills: (room or bill, document code, amount).</summary>
-    public List<(string Folio, string DocCode, decimal Amount)> Folios { get; } = new();
     int _source;
 
     void RegisterPayments(Dictionary<string, Func<Call, object?>> h)
@@ -122,11 +120,7 @@ public partial class Payments
             doc.Notes.Add($"Paid {method} {Fmt(p.Amount)}{(p.Tip > 0 ? $" · tip {Fmt(p.Tip)}" : "")}{(p.EftTransId == null ? "" : $" · card {EftTransactions.FirstOrDefault(t => t.Id == p.EftTransId)?.DeviceResult?["AuthorizationCode"]}")}");
         }
         if (m.IsRoomCharge)
-        {
-            var folio = o.Dto.HlblID ?? o.Dto.RoomCode!;
-            Folios.Add((folio, doc.Code, doc.Total));
             doc.Notes.Add($"Charged to {(o.Dto.HlblID != null ? $"bill {o.Dto.HlblID}" : $"room {o.Dto.RoomCode}")}{(o.Dto.RsrvID == null ? "" : $" · reservation {o.Dto.RsrvID}")}");
-        }
         if (doc.Uid == null) Transmit(doc);
         return doc;
     }
@@ -302,7 +296,7 @@ public partial class Payments
         }
         t.Signature = Sign($"{t.DocId};{t.SourceTransId};{Fmt(t.Amount)};{Fmt(t.Tip)};{t.TerminalID}");
         EftTransactions.Add(t);
-        var original2 = EftTransactions.FirstOrDefault(x => x.Id == t.OriginalId)?.DeviceResult?["TransactionID"];
+        var originalTerminalId = EftTransactions.FirstOrDefault(x => x.Id == t.OriginalId)?.DeviceResult?["TransactionID"];
         var ecr = new JObject
         {
             ["TotalAmount"] = t.Amount + t.Tip, ["DentID"] = t.DocId, ["Signature"] = t.Signature, ["EftTransType"] = t.TransType, ["EFTPosChannel"] = t.Channel,
@@ -310,7 +304,7 @@ public partial class Payments
             ["RequestDict"] = new JObject
             {
                 ["Amount"] = t.Amount, ["Tip"] = t.Tip, ["TerminalID"] = t.TerminalID, ["DentID"] = t.DocId, ["SourceTransId"] = t.SourceTransId,
-                ["Signature"] = t.Signature, ["OriginalTransactionID"] = original2,
+                ["Signature"] = t.Signature, ["OriginalTransactionID"] = originalTerminalId,
             },
         };
         return Reply(null, ecr, prep, t.SourceTransId);
