@@ -99,11 +99,11 @@ namespace GalteNo.Services.Implementations
                     var jsonResult = await httpcontent.ReadAsStringAsync();
                     var stateResp = JsonHelper.Deserialize<EftCalneniaDevManagerResponse>(jsonResult);
                     // A reply without the terminal's result reports the terminal's status message.
-                    if (stateResp?.Data is null)
+                    if (stateResp.Data is null)
                     {
-                        response.ErrorMessage = stateResp?.Status?.ResultMessage;
+                        response.ErrorMessage = stateResp.Status.ResultMessage;
                     }
-                    response.Data = stateResp?.Data;
+                    response.Data = stateResp.Data;
                 }
                 else
                 {
