@@ -144,7 +144,7 @@ namespace GalteNo.Components.Pages
                 return;
             }
 
-            // A document with no print type falls back to IsForcePrinted. ToDictionary throws if
+            // A document with no print type falls back to Unofficial. ToDictionary throws if
             // two selected documents share an ID, so IDs are expected to be unique in the list.
             var docIDAndPrintEnum = selectedDocs.ToDictionary(s => s.ID, s => s.DocPrintEnum ?? PrintEnumModel.Unofficial);
 

@@ -504,7 +504,7 @@ public class SectionTables : ComponentBase, IDisposable
             await ChangeTable(_currentSelectedTable.TableId, globalData);
 
             // Sending to the kitchen after a transfer only happens when the action manager returns
-            // true for SENDTOKIT; null counts as false.
+            // true for Transfer; null counts as false.
             var sendToKitchenWithTableUpdate = (bool?)PdaActionManagerService.ProcessAction(Shared.Dtos.Server.ActionDto.PDARestActionsEnum.Transfer);
             if (sendToKitchenWithTableUpdate.GetValueOrDefault())
                 await SendToKitchenWithUpdateTable();
