@@ -11,7 +11,7 @@ namespace GalteNo.Components
     /// </summary>
     public partial class SwipeArea : ComponentBase
     {
-        public const double SwipeThreshold = 50;
+        private const double SwipeThreshold = 50;
 
         [Parameter]
         public EventCallback<SwipeDirection> OnSwipe { get; set; }

@@ -5,7 +5,5 @@ namespace GalteNo.Shared.Models.Contracts
     /// </summary>
     public interface ILoginModel
     {
-        string Username { get; set; }
-        string Password { get; set; }
     }
 }
