@@ -11,7 +11,6 @@ public class CashierSession
     public string User { get; set; } = "";
     public string? Station { get; set; }
     public string? Section { get; set; }
-    public decimal? StartingBalance { get; set; }
     public bool Open { get; set; }
 }
 
@@ -40,10 +39,10 @@ public partial class Backoffice
         new Payments(this).Register(Handlers);
     }
 
-    public Session NewSession(SeedUser user, string? company, string? branch)
+    public Session NewSession(SeedUser user)
     {
         var now = DateTime.UtcNow;
-        var s = new Session { Cookie = Guid.NewGuid().ToString("N"), User = user, Company = company, Branch = branch, Created = now, Expires = now.AddHours(SessionHours) };
+        var s = new Session { Cookie = Guid.NewGuid().ToString("N"), User = user, Created = now, Expires = now.AddHours(SessionHours) };
         Sessions[s.Cookie] = s;
         return s;
     }
@@ -51,8 +50,7 @@ public partial class Backoffice
     public Session? FindSession(string? cookie) =>
         cookie != null && Sessions.TryGetValue(cookie, out var s) && s.Expires > DateTime.UtcNow ? s : null;
 
-    public SeedStation Station(Session s) =>
-        Seed.Stations.FirstOrDefault(x => string.Equals(x.Name, s.Station, StringComparison.OrdinalIgnoreCase)) ?? Seed.Stations[0];
+    public SeedStation Station(Session s) => Seed.Station(s.Station) ?? Seed.Stations[0];
 
     public string CashierName(string? cashierId)
     {

@@ -17,7 +17,6 @@ using System.Text.Json;
 using System.Text.Json.Nodes;
 using GalteNo.Shared.Dtos.Eft;
 using GalteNo.Shared.Dtos.Print;
-using Newtonsoft.Json.Linq;
 
 namespace GalteNo.Server;
 
@@ -31,9 +30,7 @@ public static class DeviceManager
 
     public static WebApplication MapDeviceManager(this WebApplication app)
     {
-        var dataDir = app.Services.GetRequiredService<Backoffice>().DataDir;
-        var seedFile = File.Exists(Path.Combine(dataDir, "seed.json")) ? Path.Combine(dataDir, "seed.json") : Path.Combine(AppContext.BaseDirectory, "seed.json");
-        var terminals = JObject.Parse(File.ReadAllText(seedFile))["EftTerminals"]?.ToObject<List<EftPosDeviceDto>>() ?? [];
+        var terminals = app.Services.GetRequiredService<Backoffice>().Seed.EftTerminals;
         var api = app.MapGroup("/devicesmanager/web/api");
 
         api.MapPost("/ReportItem/PrintDocument", (PrintDocumentRequestDto request) =>

@@ -81,7 +81,8 @@ public partial class Payments(Backoffice bo)
 
     Doc DocOrError(string? id) => Docs.FirstOrDefault(d => d.Id == id) ?? throw new ServerError($"Unknown document {id}");
     SectionsSetupDto Setup(string sectionId) => (Seed.Section(sectionId) ?? throw new ServerError($"Unknown section {sectionId}")).Setup.ToObject<SectionsSetupDto>(Json.Serializer)!;
-    string TableCode(Order o) => Seed.Sections.SelectMany(s => s.Tables).FirstOrDefault(t => t.Id == o.TableId)?.Code ?? o.TableId;
+    string? TableCode(string? tableId) => Seed.Sections.SelectMany(s => s.Tables).FirstOrDefault(t => t.Id == tableId)?.Code;
+    string TableCode(Order o) => TableCode(o.TableId) ?? o.TableId;
     static string Local(HttpContext http) => $"{http.Connection.LocalIpAddress?.MapToIPv4()}:{http.Connection.LocalPort}";
 
     // ---------------------------------------------------------------- prep centres
@@ -109,7 +110,7 @@ public partial class Payments(Backoffice bo)
     {
         var unsent = o.Lines.Where(l => l.IsSentToPrepCenter != 1).ToList();
         var result = new List<PrepCentersResultDto>();
-        var from = Seed.Sections.SelectMany(s => s.Tables).FirstOrDefault(t => t.Id == movedFrom)?.Code;
+        var from = TableCode(movedFrom);
         foreach (var group in unsent.Where(l => l.LinkedLineID == null).GroupBy(l => PrepCenterOf(o, l)).Where(g => g.Key != null))
         {
             var text = new StringBuilder($"{group.Key!.PrinterName}\nTable {TableCode(o)} · order {o.Dto.OrderNo} · {bo.CashierName(o.Dto.CashID)}\n{DateTime.Now:yyyy-MM-dd HH:mm}\n");
@@ -317,7 +318,7 @@ public partial class Payments(Backoffice bo)
         else
         {
             var cash = setup.PaymentMethods?.FirstOrDefault(m => m.Type == PaymentMethodType.Cash && !m.IsSelfConsumption && !m.IsRoomCharge) ?? throw new ServerError("The section has no cash payment method");
-            if (o.Dto.BalanceDue != 0) Book(o, cash, o.Dto.BalanceDue ?? 0, null, cashierId, c);
+            if (o.Dto.BalanceDue != 0) Book(o, cash, o.Dto.BalanceDue ?? 0, null, cashierId);
             docs.Add(PrintResult(IssueReceipt(o, cash, null)));
             Close(o);
             result = null;

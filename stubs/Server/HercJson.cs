@@ -19,8 +19,6 @@ public class Session
 {
     public string Cookie { get; set; } = "";
     public SeedUser User { get; set; } = new();
-    public string? Company { get; set; }
-    public string? Branch { get; set; }
     public string? Station { get; set; }
     public DateTime Created { get; set; }
     public DateTime Expires { get; set; }
@@ -127,7 +125,7 @@ public static class HercJson
             if (seedUser == null) return ErrorReply("Wrong user name or password", "AUTH");
             var company = (string?)extras["Company"];
             if (company != null && company != bo.Seed.Company.Code) return ErrorReply($"Unknown company {company}", "AUTH");
-            var session = bo.NewSession(seedUser, company, (string?)extras["Branch"]);
+            var session = bo.NewSession(seedUser);
             return OkReply(CookieInfo(session));
         }
     }

@@ -33,8 +33,7 @@ public partial class Backoffice
         var company = c.Str(0);
         if (company != null && company != Seed.Company.Code) throw new ServerError($"Unknown company {company}");
         var stationName = c.Str(2);
-        var station = Seed.Stations.FirstOrDefault(s => string.Equals(s.Name, stationName, StringComparison.OrdinalIgnoreCase))
-            ?? throw new ServerError($"Unknown station '{stationName}'");
+        var station = Seed.Station(stationName) ?? throw new ServerError($"Unknown station '{stationName}'");
         c.Session.Station = station.Name;
         var actions = new List<ActionDto>();
         foreach (var sectionId in station.Sections)
@@ -62,8 +61,7 @@ public partial class Backoffice
     /// <summary>Args: StationName, Company. The master data as a DataSet of the nine tables the app stores.</summary>
     object GetMobileSyncData(Call c)
     {
-        var station = Seed.Stations.FirstOrDefault(s => string.Equals(s.Name, c.Str(0), StringComparison.OrdinalIgnoreCase))
-            ?? throw new ServerError($"Unknown station '{c.Str(0)}'");
+        var station = Seed.Station(c.Str(0)) ?? throw new ServerError($"Unknown station '{c.Str(0)}'");
         var sections = station.Sections.Select(id => SectionOrError(id)).ToList();
         int Level(SeedCategory cat) => cat.ParentId == null ? 0 : 1 + Level(Seed.Category(cat.ParentId)!);
         var tables = new List<(string, JObject)>
@@ -71,7 +69,7 @@ public partial class Backoffice
             ("Categories", Json.Table("HEID S, HEPARENTID S, HECODE S, HENAME S, HECOLOR I, HEPDADISPLAYORDER I, HEITEMSUM I, HELEVEL I, HEFORDELETE B",
                 Seed.Categories.Select(k => new object?[] { k.Id, k.ParentId, k.Code, k.Name, k.Color, (int)k.Order, Seed.Items.Count(i => i.CategoryId == k.Id), Level(k), false }))),
             ("Items", Json.Table("RETAILPRICE D, SECTIONID S, TREECATEGORYID S, ITEMID S",
-                sections.SelectMany(s => Seed.Items.Select(i => new object?[] { Seed.Price(i, (string?)s.Setup["DefaultPriceListId"] ?? (string?)s.Setup["DefaultSeriesPriceListId"]), s.Id, i.CategoryId, i.Id })))),
+                sections.SelectMany(s => Seed.Items.Select(i => new object?[] { Seed.Price(i, s.PriceListId), s.Id, i.CategoryId, i.Id })))),
             ("TablesPerSection", Json.Table("SECTIONID S, SECTIONCODE S, TABLECODE S, TABLEORDER I",
                 sections.SelectMany(s => s.Tables.Select((t, n) => new object?[] { s.Id, s.Code, t.Code, n + 1 })))),
             ("PriceLists", Json.Table("HEID S, HEDOMAIN I, HECOMPID S, HEACTIVE I, HEASSOCIATEDPRLSID S, HECURRID S, HECODE S, HEREVISIONNUMBER I, HETYPE I, HEDISCNOTALLOW S, HEINTERCOMPANY I, HEINTERCOMPANYCODE S, HEREPLREVNUM I, HEDPRLID S, HEDISCDPRLID S",
@@ -139,7 +137,7 @@ public partial class Backoffice
     List<PDACategoryDto> CategoriesAndItems(string? sectionId, string? rootId, string? priceListId)
     {
         var section = SectionOrError(sectionId);
-        priceListId ??= (string?)section.Setup["DefaultPriceListId"] ?? (string?)section.Setup["DefaultSeriesPriceListId"];
+        priceListId ??= section.PriceListId;
         rootId ??= (string?)section.Setup["CategoryId"];
         int Depth(SeedCategory k) { int d = 0; for (var p = k; p != null && p.Id != rootId; p = Seed.Category(p.ParentId)) d++; return d; }
         bool Under(SeedCategory k) { for (var p = k; p != null; p = Seed.Category(p.ParentId)) if (p.Id == rootId) return true; return rootId == null; }
@@ -172,9 +170,7 @@ public partial class Backoffice
     {
         var id = c.Str(4);
         var cashier = Cashiers.FirstOrDefault(x => x.Id == id && x.User == c.Session.User.Username) ?? throw new ServerError($"Unknown cashier {id}");
-        var balance = c.Get<decimal?>(2);
-        if (balance < 0) throw new ServerError("The starting balance cannot be negative");
-        cashier.StartingBalance = balance;
+        if (c.Get<decimal?>(2) < 0) throw new ServerError("The starting balance cannot be negative");
         cashier.Open = true;
         return cashier.Id;
     }

@@ -82,7 +82,7 @@ public class Orders(Backoffice bo)
     {
         var section = bo.Seed.Section(sectionId) ?? throw new ServerError($"Unknown section {sectionId}");
         if (section.Tables.All(t => t.Id != tableId)) throw new ServerError($"Unknown table {tableId}");
-        var priceListId = (string?)section.Setup["DefaultPriceListId"] ?? (string?)section.Setup["DefaultSeriesPriceListId"];
+        var priceListId = section.PriceListId;
         var customer = Seed.Customer((string?)section.Setup["DefaultCstmId"]);
         var order = new Order
         {
@@ -128,6 +128,12 @@ public class Orders(Backoffice bo)
         (withAddOns ? Flatten(lines?.DeepClone()) : (lines as JArray ?? new JArray()).OfType<JObject>().ToList())
             .Select(l => (string?)l["ID"]).OfType<string>().Distinct().ToList();
 
+    /// <summary>The specifics sent with a line, owned by the stored line <paramref name="lineId"/>.</summary>
+    static List<PDASpecificsPerEntryLineDto> SpecificsOf(PDAOrderLineEntryDto sent, string? lineId) =>
+        (sent.SpecificsPerEntryLines ?? new()).Select(s => { s.RtelID = lineId; s.ID ??= Guid.NewGuid().ToString(); return s; }).ToList();
+
+    static decimal Gross(PDAOrderLineEntryDto l) => Round((l.AQty ?? 0) * (l.Price ?? 0));
+
     static bool Editable(PDAOrderLineEntryDto l) => (l.Color ?? 0) == 0 && (l.PaidStatus ?? 0) == 0;
 
     /// <summary>Brings the stored order up to what the app sent (server-a §4.2).</summary>
@@ -169,7 +175,7 @@ public class Orders(Backoffice bo)
             stored.TDiscLineVal = line.TDiscLineVal;
             stored.DiscountType = line.DiscountType;
             stored.LinkedLineID = line.LinkedLineID;
-            stored.SpecificsPerEntryLines = (line.SpecificsPerEntryLines ?? new()).Select(s => { s.RtelID = stored.ID; s.ID ??= Guid.NewGuid().ToString(); return s; }).ToList();
+            stored.SpecificsPerEntryLines = SpecificsOf(line, stored.ID);
         }
         var sentIds = sent.Select(l => l.ID).ToHashSet();
         order.Lines.RemoveAll(l => Editable(l) && !sentIds.Contains(l.ID));
@@ -188,7 +194,7 @@ public class Orders(Backoffice bo)
         {
             var parent = l.LinkedLineID == null ? null : order.Lines.FirstOrDefault(p => p.ID == l.LinkedLineID);
             if (parent != null) l.AQty = parent.AQty;
-            var g = Round((l.AQty ?? 0) * (l.Price ?? 0));
+            var g = Gross(l);
             decimal d = 0;
             if (l.DiscKindLine == 1 && l.TDiscLinePerc != null) l.TDiscLineVal = d = Round(g * l.TDiscLinePerc.Value / 100);
             else if (l.DiscKindLine == 2 && l.TDiscLineVal != null) l.TDiscLineVal = d = Math.Sign(l.TDiscLineVal.Value) * Math.Min(Math.Abs(l.TDiscLineVal.Value), Math.Abs(g));
@@ -256,7 +262,7 @@ public class Orders(Backoffice bo)
         if (discount < 0 || (isPercent && discount > 100)) throw new ServerError("The discount must be between 0 and 100 %");
         foreach (var l in lines)
         {
-            var gross = Round((l.AQty ?? 0) * (l.Price ?? 0));
+            var gross = Gross(l);
             if (!isPercent && discount > Math.Abs(gross)) throw new ServerError("The discount is larger than the line value");
             l.DiscKindLine = (short)(discount == 0 ? 0 : isPercent ? 1 : 2);
             l.TDiscLinePerc = isPercent && discount != 0 ? discount : null;
@@ -268,7 +274,7 @@ public class Orders(Backoffice bo)
     PDAOrderEntryDto SetOrderDiscount(Order order, decimal discount, bool isPercent)
     {
         var lines = order.Lines.Where(l => (l.PaidStatus ?? 0) == 0).ToList();
-        var grossOf = lines.ToDictionary(l => l.ID, l => Round((l.AQty ?? 0) * (l.Price ?? 0)));
+        var grossOf = lines.ToDictionary(l => l.ID, Gross);
         var baseTotal = grossOf.Values.Where(g => g > 0).Sum();
         if (discount < 0 || (isPercent && discount > 100)) throw new ServerError("The discount must be between 0 and 100 %");
         if (!isPercent && discount > baseTotal) throw new ServerError("The discount is larger than the order value");
@@ -324,7 +330,7 @@ public class Orders(Backoffice bo)
         var line = ToLine((JObject)lineToken);
         var stored = order.Lines.FirstOrDefault(l => l.ID == line.ID) ?? throw new ServerError("The line is not in the order");
         if (!Editable(stored)) throw new ServerError("The line has already been sent or paid");
-        stored.SpecificsPerEntryLines = (line.SpecificsPerEntryLines ?? new()).Select(s => { s.RtelID = stored.ID; s.ID ??= Guid.NewGuid().ToString(); return s; }).ToList();
+        stored.SpecificsPerEntryLines = SpecificsOf(line, stored.ID);
         var addOns = Flatten(lineToken["LinkedLines"]?.DeepClone(), stored.ID).Select(ToLine).ToList();
         order.Lines.RemoveAll(l => l.LinkedLineID == stored.ID && Editable(l) && addOns.All(a => a.ID != l.ID));
         foreach (var a in addOns.Where(a => order.Lines.All(l => l.ID != a.ID)))
@@ -399,7 +405,7 @@ public class Orders(Backoffice bo)
     {
         var item = ItemOrError(itemId);
         if (unitId != null && unitId != item.Unit && item.AltUnits.All(a => a.Unit != unitId)) throw new ServerError($"{item.Name} is not sold in this unit");
-        priceListId ??= (string?)Seed.Section(sectionId)?.Setup["DefaultPriceListId"];
+        priceListId ??= Seed.Section(sectionId)?.PriceListId;
         return bo.ItemDto(item, priceListId, unitId);
     }
 

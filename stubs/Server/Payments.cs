@@ -23,8 +23,6 @@ public class Payment
     public decimal Tip { get; set; }
     public string? EftTransId { get; set; }
     public string? CashierId { get; set; }
-    public string? Station { get; set; }
-    public DateTime Time { get; set; }
 }
 
 public class EftTrans
@@ -47,12 +45,10 @@ public class EftTrans
 public class EipRequest
 {
     public string DocId { get; set; } = "";
-    public string? EftId { get; set; }
     public string Signature { get; set; } = "";
     public string TimeStamp { get; set; } = "";
     public int Cents { get; set; }
     public string Status { get; set; } = "requested";
-    public string? AadeTransactionId { get; set; }
 }
 
 public partial class Payments
@@ -77,8 +73,7 @@ public partial class Payments
         h["UpdateRoomInfoPDANew"] = c => AttachRoom(Orders.Merge(c.Arg(0)), c.Arg(0));
         h["GeBillingOnAccountInfoPDANew"] = c => Bills(c.Get<short>(0), c.Str(1));
         h["UpdateBillingInfoPDANew"] = c => AttachBill(Orders.Merge(c.Arg(0)), c.Arg(0));
-        h["GetTipPDAItem"] = c => bo.ItemDto(Seed.Item(c.Str(0)) ?? throw new ServerError($"Unknown tip item {c.Str(0)}"),
-            (string?)Seed.Section(c.Str(1))?.Setup["DefaultPriceListId"] ?? (string?)Seed.Section(c.Str(1))?.Setup["DefaultSeriesPriceListId"]);
+        h["GetTipPDAItem"] = c => bo.ItemDto(Seed.Item(c.Str(0)) ?? throw new ServerError($"Unknown tip item {c.Str(0)}"), Seed.Section(c.Str(1))?.PriceListId);
     }
 
     // ---------------------------------------------------------------- booking
@@ -87,12 +82,12 @@ public partial class Payments
         Setup(o.SectionId).PaymentMethods?.FirstOrDefault(m => m.ID == id) ?? throw new ServerError($"Unknown payment method {id}");
 
     /// <summary>Records a payment of <paramref name="amount"/> (at most the balance; cash beyond it is change).</summary>
-    Payment Book(Order o, PaymentMethodDto m, decimal amount, EftTrans? eft, string? cashierId, Call c, string? docId = null)
+    Payment Book(Order o, PaymentMethodDto m, decimal amount, EftTrans? eft, string? cashierId, string? docId = null)
     {
         var p = new Payment
         {
             Id = "pay-" + Guid.NewGuid().ToString("N")[..10], OrderId = o.Dto.ID, DocId = docId, MethodId = m.ID!, Amount = Math.Min(amount, o.Dto.BalanceDue ?? 0),
-            Tip = eft?.Tip ?? 0, EftTransId = eft?.Id, CashierId = cashierId ?? o.Dto.CashID, Station = c.Session.Station, Time = DateTime.Now,
+            Tip = eft?.Tip ?? 0, EftTransId = eft?.Id, CashierId = cashierId ?? o.Dto.CashID,
         };
         All.Add(p);
         o.Dto.TotalPayment = All.Where(x => x.OrderId == o.Dto.ID).Sum(x => x.Amount);
@@ -116,7 +111,7 @@ public partial class Payments
         foreach (var p in payments)
         {
             p.DocId ??= doc.Id;
-            var method = Setup(o.SectionId).PaymentMethods?.FirstOrDefault(x => x.ID == p.MethodId)?.Name ?? p.MethodId;
+            var method = s.PaymentMethods?.FirstOrDefault(x => x.ID == p.MethodId)?.Name ?? p.MethodId;
             doc.Notes.Add($"Paid {method} {Fmt(p.Amount)}{(p.Tip > 0 ? $" · tip {Fmt(p.Tip)}" : "")}{(p.EftTransId == null ? "" : $" · card {EftTransactions.FirstOrDefault(t => t.Id == p.EftTransId)?.DeviceResult?["AuthorizationCode"]}")}");
         }
         if (m.IsRoomCharge)
@@ -168,7 +163,7 @@ public partial class Payments
         var prep = SendToPrep(o, c);
         var docs = new List<PrintServerWebResultDto>();
         var paid = balance == 0 && o.Lines.Count > 0 && o.Lines.All(l => l.PaidStatus == 2); // paid before: only closing is left
-        if (!paid) Book(o, m, amount, eft, c.Str(4), c);
+        if (!paid) Book(o, m, amount, eft, c.Str(4));
         if (!paid && (c.Get<bool>(6) || o.Dto.BalanceDue <= 0))
         {
             // the receipt the terminal's sale was made for becomes the order's receipt
@@ -208,7 +203,7 @@ public partial class Payments
         if (d.Total <= 0) throw new ServerError("Nothing to pay");
         var vat = VatAnalysis(d);
         int Cents(decimal v) => (int)Math.Round(v * 100);
-        var r = new EipRequest { DocId = d.Id, EftId = c.Str(1), TimeStamp = DateTime.Now.ToString("yyyyMMddHHmmss"), Cents = Cents(d.Total) };
+        var r = new EipRequest { DocId = d.Id, TimeStamp = DateTime.Now.ToString("yyyyMMddHHmmss"), Cents = Cents(d.Total) };
         var net = Cents(vat.Sum(v => v.Net));
         r.Signature = Sign($"{d.Uid};;{r.TimeStamp};{r.Cents};{net};{r.Cents - net};{r.Cents};{c.Str(1)}");
         EipRequests.RemoveAll(x => x.DocId == d.Id && x.Status == "requested");
@@ -229,10 +224,9 @@ public partial class Payments
             ?? throw new ServerError($"No payment was requested for document {d.Code}");
         if (string.IsNullOrEmpty(c.Str(7))) throw new ServerError("The payment has no transaction id");
         r.Status = "paid";
-        r.AadeTransactionId = c.Str(7);
         d.Uid = null;
         d.Notes.Add($"Card (phone app) transaction {c.Str(7)}");
-        Book(o, Method(o, c.Str(2)), c.Get<decimal?>(10) ?? r.Cents / 100m, null, c.Str(4), c, d.Id);
+        Book(o, Method(o, c.Str(2)), c.Get<decimal?>(10) ?? r.Cents / 100m, null, c.Str(4), d.Id);
         var doc = IssueReceipt(o, Method(o, c.Str(2)), d);
         if (c.Get<bool>(11) && o.Dto.BalanceDue <= 0) Close(o);
         else PushHub.TablesChanged();

@@ -1,4 +1,5 @@
 // Stands in for the back-office server: the master data it would keep in its database, read from seed.json.
+using GalteNo.Shared.Dtos.Eft;
 using GalteNo.Shared.Dtos.Server;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -22,6 +23,7 @@ public class Seed
     public List<JObject> Rooms { get; set; } = new();
     public List<SeedAction> Actions { get; set; } = new();
     public List<SeedSection> Sections { get; set; } = new();
+    public List<EftPosDeviceDto> EftTerminals { get; set; } = new();
 
     public static Seed Load(string path) => JsonConvert.DeserializeObject<Seed>(File.ReadAllText(path))!;
 
@@ -30,6 +32,7 @@ public class Seed
     public SeedCustomer? Customer(string? id) => Customers.FirstOrDefault(c => c.Id == id);
     public SeedPriceList? PriceList(string? id) => PriceLists.FirstOrDefault(p => p.Id == id);
     public SeedCategory? Category(string? id) => Categories.FirstOrDefault(c => c.Id == id);
+    public SeedStation? Station(string? name) => Stations.FirstOrDefault(s => string.Equals(s.Name, name, StringComparison.OrdinalIgnoreCase));
 
     /// <summary>Price of an item in a price list for a unit (null = base unit): the unit's own
     /// price, else the base price times the unit's factor; null when the list has no price.</summary>
@@ -68,4 +71,9 @@ public class SeedSpecGroup
 public class SeedCustomer { public string Id { get; set; } = ""; public string Code { get; set; } = ""; public string Name { get; set; } = ""; public string? Phone { get; set; } public string? Email { get; set; } public string? TIN { get; set; } public string? Address { get; set; } public string? PriceListId { get; set; } }
 public class SeedAction { public List<string> Names { get; set; } = new(); public short Visible { get; set; } public Dictionary<string, object?>? Params { get; set; } }
 public class SeedTable { public string Id { get; set; } = ""; public string Code { get; set; } = ""; }
-public class SeedSection { public string Id { get; set; } = ""; public string Code { get; set; } = ""; public string Name { get; set; } = ""; public List<SeedTable> Tables { get; set; } = new(); public JObject Setup { get; set; } = new(); }
+public class SeedSection
+{
+    public string Id { get; set; } = ""; public string Code { get; set; } = ""; public string Name { get; set; } = ""; public List<SeedTable> Tables { get; set; } = new(); public JObject Setup { get; set; } = new();
+    /// <summary>The price list the section sells from.</summary>
+    public string? PriceListId => (string?)Setup["DefaultPriceListId"] ?? (string?)Setup["DefaultSeriesPriceListId"];
+}
