@@ -1,11 +1,9 @@
 using AngleSharp.Dom;
 using Bunit;
-using GalteNo.Auth.Providers;
 using GalteNo.Components.Layout;
 using GalteNo.Components.Pages;
 using GalteNo.Helpers.Orders;
 using GalteNo.Models.Extensions.Orders;
-using GalteNo.Shared.Dtos.Login;
 using GalteNo.Shared.Dtos.Orders;
 using GalteNo.Shared.Dtos.Sections;
 using GalteNo.Shared.Dtos.Server;
@@ -100,12 +98,7 @@ public class OrderJobsTests(ServerFixture server)
         w.Ctx.Services.AddSingleton(w.App.GetRequiredService<IPdaActionManagerService>());
         w.Ctx.Services.AddFallbackServiceProvider(w.App);
         w.Ctx.Services.GetRequiredService<ICustomNavigationManager>().Initialize(new MainLayout());
-        Assert.True((await w.App.GetRequiredService<ILoginSettingsService>().SaveLoginSettingsAsync(new LoginSettingsDto
-        {
-            IpAddress = server.Host, Port = server.Port, StationName = "PDA1", ApplicationName = "Hercules.Restaurant.Start", DatabaseAlias = "main",
-            Company = "ΕΤΑΙ-001", Branch = "000001", Warehouse = "000001", HubIpAddress = "127.0.0.1", HubPort = 1,
-        })).Success);
-        Assert.Equal("", (await ((ExternalAuthStateProvider)w.App.GetRequiredService<AuthenticationStateProvider>()).LogInAsync(new LoginModelDto("waiter", "1234"))).Item2);
+        await server.SignIn(w.App, server.Settings(hubPort: 1));
         var init = await w.Call<InitialDataDto>("GetInitialData", "ΕΤΑΙ-001", "000001", "PDA1", "");
         // As Sections.CardClicked: the section's menu cached on its setup, its actions, the cashier.
         var setup = init.SectionsSetupList!.Single(s => s.SectionId == Section);

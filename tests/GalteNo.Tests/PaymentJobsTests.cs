@@ -1,12 +1,10 @@
 using System.Data;
 using Bunit;
-using GalteNo.Auth.Providers;
 using GalteNo.Helpers.Orders;
 using GalteNo.Models.Extensions;
 using GalteNo.Models.Extensions.Orders;
 using GalteNo.Server;
 using GalteNo.Shared.Dtos.Eft;
-using GalteNo.Shared.Dtos.Login;
 using GalteNo.Shared.Dtos.Orders;
 using GalteNo.Shared.Dtos.Print;
 using GalteNo.Shared.Dtos.Room;
@@ -18,7 +16,6 @@ using GalteNo.Shared.Services.Contracts;
 using GalteNo.Shared.Services.Contracts.Eft;
 using GalteNo.Shared.ViewModels.Items;
 using GalteNo.Shared.ViewModels.Orders;
-using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace GalteNo.Tests;
@@ -79,12 +76,7 @@ public class PaymentJobsTests
     {
         services ??= MauiProgram.CreateMauiApp().Services;
         services = services.CreateScope().ServiceProvider;
-        Assert.True((await services.GetRequiredService<ILoginSettingsService>().SaveLoginSettingsAsync(new LoginSettingsDto
-        {
-            IpAddress = server.Host, Port = server.Port, StationName = station, ApplicationName = "Hercules.Restaurant.Start", DatabaseAlias = "main",
-            Company = "ΕΤΑΙ-001", Branch = "000001", Warehouse = "000001", HubIpAddress = server.Host, HubPort = 13777,
-        })).Success);
-        Assert.Equal("", (await ((ExternalAuthStateProvider)services.GetRequiredService<AuthenticationStateProvider>()).LogInAsync(new LoginModelDto("waiter", "1234"))).Item2);
+        await server.SignIn(services, server.Settings(station));
         var till = new Till(services, section);
         till.Init = await till.Call<InitialDataDto>("GetInitialData", "ΕΤΑΙ-001", "000001", station, "");
         var cashier = await till.Call<Tuple<DataTable, bool, string>>("PDAShouldOpenCashier", till.Init, section);
