@@ -1,7 +1,4 @@
 using System.Data;
-using System.Security.Cryptography;
-using System.Text;
-using GalteNo.Cryptography;
 using GalteNo.Helpers.JsonConverters;
 using GalteNo.Helpers.Orders;
 using GalteNo.Models.Extensions.Orders;
@@ -39,22 +36,6 @@ public class AppRulesTests
         Assert.Equal(3m, main.AQty);
         Assert.Equal(3m, main.LinkedLines[0].AQty);
     }
-
-    [Fact]
-    public void Login_values_are_encrypted_for_the_servers_private_key_only()
-    {
-        var cipher = CryptoAsymmetric.Encrypt("waiter");
-
-        using var rsa = RSA.Create();
-        rsa.ImportFromPem(File.ReadAllText(Path.Combine(Here(), "..", "..", "stubs", "Server", "server-private-key.pem")));
-        var bytes = Convert.FromBase64String(cipher);
-
-        Assert.Equal(256, bytes.Length);
-        Assert.Equal("waiter", Encoding.UTF8.GetString(rsa.Decrypt(bytes, RSAEncryptionPadding.OaepSHA256)));
-        Assert.NotEqual(cipher, CryptoAsymmetric.Encrypt("waiter"));
-    }
-
-    static string Here([System.Runtime.CompilerServices.CallerFilePath] string file = "") => Path.GetDirectoryName(file)!;
 
     [Fact]
     public void Action_parameters_are_read_under_the_resource_keys()

@@ -1,20 +1,19 @@
 using Bunit;
-using GalteNo.Auth.Providers;
 using GalteNo.Components.Layout;
 using GalteNo.Components.Pages;
 using GalteNo.Server;
+using GalteNo.Shared.Dtos.Hub;
 using GalteNo.Services.Implementations;
-using GalteNo.Shared.Dtos.Login;
 using GalteNo.Shared.Dtos.Orders;
 using GalteNo.Shared.Dtos.Server;
 using GalteNo.Shared.Services.Contracts;
 using GalteNo.Shared.ViewModels;
-using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace GalteNo.Tests;
 
-/// <summary>Issue 8: the open tables page reloads its tables when the push hub says a table changed (opened, deleted).</summary>
+/// <summary>Issue 8: the push hub relays a tables update to every device, and the open tables page reloads its tables
+/// when the hub says a table changed (opened, deleted).</summary>
 [Collection("Server")]
 public class HubRefreshTests(ServerFixture server)
 {
@@ -22,14 +21,7 @@ public class HubRefreshTests(ServerFixture server)
     async Task<IServiceProvider> Device()
     {
         var app = MauiProgram.CreateMauiApp().Services;
-        var saved = await app.GetRequiredService<ILoginSettingsService>().SaveLoginSettingsAsync(new LoginSettingsDto
-        {
-            IpAddress = server.Host, Port = server.Port, StationName = "PDA1", ApplicationName = "Hercules.Restaurant.Start", DatabaseAlias = "main",
-            Company = "ΕΤΑΙ-001", Branch = "000001", Warehouse = "000001", HubIpAddress = "127.0.0.1", HubPort = new Uri(PushHub.Address!).Port,
-        });
-        Assert.True(saved.Success, saved.ErrorMessage);
-        var (_, error) = await ((ExternalAuthStateProvider)app.GetRequiredService<AuthenticationStateProvider>()).LogInAsync(new LoginModelDto("waiter", "1234"));
-        Assert.Equal("", error);
+        await server.SignIn(app, server.Settings(hubPort: new Uri(PushHub.Address!).Port));
         var init = await app.GetRequiredService<IPylonWebService<InitialDataDto>>().ServerRequest(
             new ServerRequestDto { Logic = "PDAServer", Operation = "GetInitialData", Args = ["ΕΤΑΙ-001", "000001", "PDA1", ""] }, default, false, false);
         Assert.True(init.Success, init.ErrorMessage);
@@ -72,5 +64,26 @@ public class HubRefreshTests(ServerFixture server)
         Assert.True(deleted.Success && deleted.Data, deleted.ErrorMessage);
         page.WaitForAssertion(() => Assert.Equal(before, Reserved()), TimeSpan.FromSeconds(10));
         Assert.True((await first.GetRequiredService<ISignalRHubService>().Disconnect()).Success);
+    }
+
+    [Fact]
+    public async Task Hub_relays_a_tables_update_to_every_tables_page()
+    {
+        var hubs = new[] { await Device(), await Device() }.Select(s => s.GetRequiredService<ISignalRHubService>()).ToArray();
+        var received = hubs.Select(_ => new TaskCompletionSource<HubMessageDto>()).ToArray();
+        for (var i = 0; i < hubs.Length; i++)
+        {
+            var n = i;
+            await hubs[i].InitializeHub();
+            hubs[i].OnMessageReceived += m => received[n].TrySetResult(m);
+            var connected = await hubs[i].Connect();
+            Assert.True(connected.Success, connected.ErrorMessage);
+        }
+        await hubs[0].SendUpdateMessage();
+        foreach (var r in received)
+            Assert.Equal("Restaurant.RefreshTables", (await r.Task.WaitAsync(TimeSpan.FromSeconds(10))).Target);
+
+        Assert.True((await hubs[1].Disconnect()).Success);
+        Assert.True((await hubs[0].Disconnect()).Success);
     }
 }
