@@ -1,6 +1,6 @@
 // Stands in for Blazorise's BaseComponent: the styling parameters every GalteNo call site may set, turned into
-// Bootstrap 5 classes, and the unmatched HTML attributes (onclick, hidden, id, class, a stray "Color" string) put on the
-// root element.
+// Bootstrap 5 classes, and the unmatched HTML attributes (onclick, hidden, id, a stray "Color" or "Columns" string) put
+// on the root element.
 using Blazorise.Extensions;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -60,7 +60,6 @@ public abstract class BaseComponent : ComponentBase
             Shadow == Shadow.Large ? "shadow-lg" : null,
             Visibility switch { Visibility.Visible => "visible", Visibility.Invisible => "invisible", _ => null },
             Class,
-            Attributes != null && Attributes.TryGetValue("class", out var extra) ? extra?.ToString() : null,
         };
         return classes.JoinClassNames();
     }
@@ -75,12 +74,4 @@ public abstract class BaseComponent : ComponentBase
         BuildContent(builder);
         builder.CloseElement();
     }
-}
-
-/// <summary>Components that only render a tag with classes.</summary>
-public abstract class SimpleComponent : BaseComponent
-{
-    protected virtual string FixedClass => null;
-
-    protected override string OwnClass => FixedClass;
 }

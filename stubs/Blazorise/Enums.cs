@@ -13,8 +13,6 @@ public sealed class Color
     public static Color Success { get; } = new("success");
     public static Color Info { get; } = new("info");
     public static Color Danger { get; } = new("danger");
-
-    public override string ToString() => Name;
 }
 
 /// <summary>text-{Name}.</summary>
@@ -30,8 +28,6 @@ public sealed class TextColor
     public static TextColor Light { get; } = new("light");
     public static TextColor Dark { get; } = new("dark");
     public static TextColor White { get; } = new("white");
-
-    public override string ToString() => Name;
 }
 
 /// <summary>bg-{Name}.</summary>
@@ -46,8 +42,6 @@ public sealed class Background
     public static Background Warning { get; } = new("warning");
     public static Background Light { get; } = new("light");
     public static Background Dark { get; } = new("dark");
-
-    public override string ToString() => Name;
 }
 
 public enum TextWeight { Default, Light, SemiBold, Bold }
@@ -101,7 +95,7 @@ internal static class Css
         _ => null,
     };
 
-    /// <summary>Font Awesome class of an icon name, or of a "fa-..." string, with the solid style.</summary>
+    /// <summary>Font Awesome class of an icon name, or of a "fa-..." string (BarIcon), with the solid style.</summary>
     public static string Icon(object name) => name switch
     {
         IconName.Delete => "fas fa-trash",
@@ -109,8 +103,7 @@ internal static class Css
         IconName.Euro => "fas fa-euro-sign",
         IconName.Dollar => "fas fa-dollar-sign",
         IconName icon => "fas fa-" + Kebab(icon.ToString()),
-        string s when s.StartsWith("fa-") => "fas " + s,
-        string s => s,
+        string s => "fas " + s,
         _ => null,
     };
 

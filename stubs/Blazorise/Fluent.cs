@@ -19,15 +19,12 @@ internal abstract class FluentRules : IFluentClass
     }
 
     protected readonly List<Rule> Rules = new();
-    protected readonly List<string> Fixed = new();
 
     protected Rule Last => Rules.Count > 0 ? Rules[^1] : null;
 
     protected void Add(string value) => Rules.Add(new Rule { Value = value });
 
     public abstract string Class(bool inGrid = false);
-
-    public override string ToString() => Class();
 
     protected static string Bp(string breakpoint) => string.IsNullOrEmpty(breakpoint) ? "" : breakpoint + "-";
 }
@@ -208,8 +205,6 @@ internal sealed class FluentClass : IFluentGap, IFluentDisplay, IFluentSizing, I
     public FluentClass(string cls) => _class = cls;
 
     public string Class(bool inGrid = false) => _class;
-
-    public override string ToString() => _class;
 }
 
 public static class Gap

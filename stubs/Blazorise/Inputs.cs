@@ -152,7 +152,6 @@ public class NumericPicker<TValue> : InputComponent<TValue>
     private bool _hasMin;
     private bool _hasMax;
 
-    protected override string InputType => "text";
     protected override TValue CurrentValue => Value;
     protected override LambdaExpression BoundExpression => ValueExpression;
 

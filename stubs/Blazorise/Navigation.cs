@@ -280,14 +280,11 @@ public class Step : BaseComponent, IDisposable
         builder.AddAttribute(21, "class", "step-container");
         builder.OpenElement(22, "div");
         builder.AddAttribute(23, "class", "step-circle");
-        if (Marker != null)
-            builder.AddContent(24, Marker);
-        else
-            builder.AddContent(25, ParentSteps?.IndexOf(Name));
+        builder.AddContent(24, Marker);
         builder.CloseElement();
-        builder.OpenElement(26, "div");
-        builder.AddAttribute(27, "class", "step-text");
-        builder.AddContent(28, Caption);
+        builder.OpenElement(25, "div");
+        builder.AddAttribute(26, "class", "step-text");
+        builder.AddContent(27, Caption);
         builder.CloseElement();
         builder.CloseElement();
     }

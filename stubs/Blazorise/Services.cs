@@ -15,10 +15,10 @@ namespace Blazorise
 
     public static class BlazoriseServiceCollectionExtensions
     {
-        public static IServiceCollection AddBlazorise(this IServiceCollection services, Action<BlazoriseOptions> configure = null)
+        public static IServiceCollection AddBlazorise(this IServiceCollection services, Action<BlazoriseOptions> configure)
         {
             var options = new BlazoriseOptions();
-            configure?.Invoke(options);
+            configure(options);
             services.AddSingleton(options);
             services.AddScoped<IToastService, ToastService>();
             return services;
@@ -27,18 +27,18 @@ namespace Blazorise
 
     public interface IToastService
     {
-        Task Success(string message, string title = null);
-        Task Error(string message, string title = null);
-        Task Warning(string message, string title = null);
+        Task Success(string message, string title);
+        Task Error(string message, string title);
+        Task Warning(string message, string title);
     }
 
     internal sealed class ToastService : IToastService
     {
         internal ToastProvider Provider { get; set; }
 
-        public Task Success(string message, string title = null) => Show("success", message, title);
-        public Task Error(string message, string title = null) => Show("danger", message, title);
-        public Task Warning(string message, string title = null) => Show("warning", message, title);
+        public Task Success(string message, string title) => Show("success", message, title);
+        public Task Error(string message, string title) => Show("danger", message, title);
+        public Task Warning(string message, string title) => Show("warning", message, title);
 
         private Task Show(string intent, string message, string title) =>
             Provider?.Add(intent, message, title) ?? Task.CompletedTask;
