@@ -94,7 +94,7 @@ public class TableItems : ComponentBase
         _sectionSetup =  _initialDataDto.SectionsSetupList.FirstOrDefault(x => x.SectionId.Equals(sectionID));
         _lastInsertedItem = DataTransferService.GetTransferData(true) as ItemViewModel;
 
-        // True only when a LineDiscountCombos action exists for this section and its IsVisible is
+        // True only when a LineDiscount action exists for this section and its IsVisible is
         // 0. A null action list or a missing entry leaves it false, which keeps the discount
         // button enabled.
         lineDiscountNoVisible = _initialDataDto.PdaRestActionsList?.FirstOrDefault(s => s.RsssID.Equals(sectionID) && s.PdaAction.Equals(PDARestActionsEnum.LineDiscount))?.IsVisible == 0;

@@ -101,7 +101,7 @@ namespace GalteNo.Components.Pages
             // PdaAction are left out.
             _actionVisibilityDict = _actionDtoList.Where(s => s.PdaAction != null).ToDictionary(s=>s.PdaAction.Value, s=>(short)s.IsVisible);
              if (_actionVisibilityDict.Count > 0) {
-                // If LineDiscountNo is not in the dictionary, FirstOrDefault returns a default
+                // If LineDiscount is not in the dictionary, FirstOrDefault returns a default
                 // pair whose Value is 0, so a missing entry also counts as hidden.
                 _lineDiscountNoVisible = _actionVisibilityDict.FirstOrDefault(s => s.Key.Equals(PDARestActionsEnum.LineDiscount)).Value == 0;
              }
