@@ -240,7 +240,7 @@ public partial class Payments(Backoffice bo)
         var setup = Setup(d.SectionId);
         var r = new PrintServerWebResultDto
         {
-            Filename = $"{d.Code}.txt", Stream = Encoding.UTF8.GetBytes(Render(d)), AuthenticationMode = d.Mode, DocID = d.Id, CopyNo = 1,
+            Filename = $"{d.Code}.txt", Stream = Encoding.UTF8.GetBytes(Render(d)), AuthenticationMode = d.Mode, DocID = d.Id,
             IsFiscal = (short)(d.Mode == AuthModeEnum.None ? 0 : 1),
         };
         if (d.Mode == AuthModeEnum.EIP)

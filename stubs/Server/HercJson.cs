@@ -1,6 +1,5 @@
 // Stands in for the back-office server's hercjson endpoints: login (secureloginculture) and the
 // operation envelope (externaljsoninvoke) with its nested JSON strings, cookie and errors-as-200.
-using System.Diagnostics;
 using System.Security.Cryptography;
 using System.Text;
 using Microsoft.AspNetCore.Builder;
@@ -84,10 +83,10 @@ public static class HercJson
     }
 
     static string ErrorReply(string error, string code) =>
-        new JObject { ["Status"] = "ERROR", ["Result"] = null, ["Error"] = error, ["ErrorCode"] = code, ["Benchmark"] = 0 }.ToString(Formatting.None);
+        new JObject { ["Status"] = "ERROR", ["Result"] = null, ["Error"] = error, ["ErrorCode"] = code }.ToString(Formatting.None);
 
     static string OkReply(string result) =>
-        new JObject { ["Status"] = "OK", ["Result"] = result, ["Error"] = null, ["ErrorCode"] = null, ["Benchmark"] = 0 }.ToString(Formatting.None);
+        new JObject { ["Status"] = "OK", ["Result"] = result, ["Error"] = null, ["ErrorCode"] = null }.ToString(Formatting.None);
 
     static string CookieInfo(Session s) => new JObject
     {
@@ -132,7 +131,6 @@ public static class HercJson
 
     static string Invoke(Backoffice bo, string body, HttpContext http)
     {
-        var watch = Stopwatch.StartNew();
         JObject inner;
         try
         {
@@ -172,7 +170,6 @@ public static class HercJson
             {
                 ["CookieInformation"] = CookieInfo(session),
                 ["Result"] = result == null ? JValue.CreateNull() : JToken.FromObject(result, Json.Serializer),
-                ["Duration"] = (int)watch.ElapsedMilliseconds
             };
             return OkReply(l1.ToString(Formatting.None));
         }

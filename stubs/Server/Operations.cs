@@ -129,27 +129,21 @@ public partial class Backoffice
     /// <summary>The item as the menu shows it, priced from the list (base unit when unitId is null).</summary>
     public PDAItemDto ItemDto(SeedItem i, string? priceListId, string? unitId = null) => new()
     {
-        Id = i.Id, ItemId = i.Id, Code = i.Code, Name = i.Name, ChangePrice = i.ChangePrice, RsmcId = i.Course, SalAlterMuPrice = 0,
-        MsntID = unitId ?? i.Unit, Color = 0, RetailTreeCatID = i.CategoryId, AutoSpecs = i.AutoSpecs, RunningTotal = 0, Price = Seed.Price(i, priceListId, unitId),
+        Id = i.Id, ItemId = i.Id, Code = i.Code, Name = i.Name, ChangePrice = i.ChangePrice, RsmcId = i.Course,
+        MsntID = unitId ?? i.Unit, RetailTreeCatID = i.CategoryId, AutoSpecs = i.AutoSpecs, Price = Seed.Price(i, priceListId, unitId),
     };
 
-    /// <summary>Flat list of the categories under the section's menu root that hold items, priced from the list.</summary>
+    /// <summary>Flat list of the categories under the section's menu root that hold items, priced from the list (the app reads
+    /// a category's id, name and items).</summary>
     List<PDACategoryDto> CategoriesAndItems(string? sectionId, string? rootId, string? priceListId)
     {
         var section = SectionOrError(sectionId);
         priceListId ??= section.PriceListId;
         rootId ??= (string?)section.Setup["CategoryId"];
-        int Depth(SeedCategory k) { int d = 0; for (var p = k; p != null && p.Id != rootId; p = Seed.Category(p.ParentId)) d++; return d; }
         bool Under(SeedCategory k) { for (var p = k; p != null; p = Seed.Category(p.ParentId)) if (p.Id == rootId) return true; return rootId == null; }
         var result = Seed.Categories.Where(Under).OrderBy(k => k.Order)
-            .Select(k => new PDACategoryDto
-            {
-                Id = k.Id, ParentId = k.ParentId, Code = k.Code, Name = k.Name, PDAName = k.Name, DisplayOrder = k.Order, PDADisplayOrder = k.Order,
-                Color = k.Color, Level = Depth(k), ForDelete = false,
-                Items = Seed.Items.Where(i => i.CategoryId == k.Id).Select(i => ItemDto(i, priceListId)).ToList(),
-            })
+            .Select(k => new PDACategoryDto { Id = k.Id, Name = k.Name, Items = Seed.Items.Where(i => i.CategoryId == k.Id).Select(i => ItemDto(i, priceListId)).ToList() })
             .Where(k => k.Items.Count > 0).ToList();
-        foreach (var k in result) k.ItemSum = k.Items.Count;
         if (result.Count == 0) throw new ServerError("The menu of this section has no items");
         return result;
     }
