@@ -10,8 +10,6 @@ namespace GalteNo.Host;
 
 public static class Launcher
 {
-    public const string DefaultUrl = "http://127.0.0.1:5000";
-
     /// <summary>Starts the app; e.g. Start("--urls", "http://127.0.0.1:5000"). Dispose the result to stop it.</summary>
     public static MauiApp Start(params string[] args)
     {
@@ -21,7 +19,7 @@ public static class Launcher
 
         if (!args.Any(a => a.StartsWith("--urls", StringComparison.Ordinal)) && Environment.GetEnvironmentVariable("ASPNETCORE_URLS") is null)
         {
-            args = [.. args, "--urls", DefaultUrl];
+            args = [.. args, "--urls", "http://127.0.0.1:5000"];
         }
         // The launcher's static web assets (Blazor's script, the libraries' _content) also when it runs in another process (tests).
         var manifest = Path.Combine(AppContext.BaseDirectory, $"{typeof(Launcher).Assembly.GetName().Name}.staticwebassets.runtime.json");
@@ -36,7 +34,4 @@ public static class Launcher
         ActivityThread.LaunchMainActivity(typeof(MainApplication).Assembly);
         return application.MauiApp!;
     }
-
-    /// <summary>Runs until the process is asked to stop (Ctrl+C).</summary>
-    public static Task WaitForShutdownAsync(MauiApp app) => app.Web.WaitForShutdownAsync();
 }

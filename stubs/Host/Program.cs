@@ -1,5 +1,5 @@
 // The launcher's entry point: dotnet run --project stubs/Host -- --urls http://127.0.0.1:5000
 using GalteNo.Host;
 
-await using var app = Launcher.Start(args);
-await Launcher.WaitForShutdownAsync(app);
+using var app = Launcher.Start(args);
+await app.Web.WaitForShutdownAsync();

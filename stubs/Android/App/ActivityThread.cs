@@ -20,7 +20,7 @@ public static class ActivityThread
         var activity = (Activity)Activator.CreateInstance(type)!;
         foreach (var filter in type.GetCustomAttributes<IntentFilterAttribute>())
         {
-            IntentResolver.Register(filter.Actions, filter.DataScheme, filter.DataHost, filter.DataMimeType, activity.PerformNewIntent);
+            IntentResolver.Register(filter.Actions, filter.DataScheme, filter.DataHost, null, activity.PerformNewIntent);
         }
         activity.PerformCreate();
         return activity;

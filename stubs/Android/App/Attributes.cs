@@ -27,5 +27,4 @@ public sealed class IntentFilterAttribute : Attribute
     public string[]? Categories { get; set; }
     public string? DataHost { get; set; }
     public string? DataScheme { get; set; }
-    public string? DataMimeType { get; set; }
 }

@@ -1,4 +1,5 @@
 // Stand-in for Android.Content.Intent and ActivityFlags, as VivaPayment, VersioningService and MainActivity use them.
+// The flags (new task, exclude from recents, grant URI read) mean nothing without Android's task stack: they are accepted.
 namespace Android.Content;
 
 public class Intent
@@ -18,19 +19,10 @@ public class Intent
     public string Action { get; }
     public Net.Uri? Data { get; private set; }
     public string? Type { get; private set; }
-    public ActivityFlags Flags { get; private set; }
 
-    public Intent SetFlags(ActivityFlags flags)
-    {
-        Flags = flags;
-        return this;
-    }
+    public Intent SetFlags(ActivityFlags flags) => this;
 
-    public Intent AddFlags(ActivityFlags flags)
-    {
-        Flags |= flags;
-        return this;
-    }
+    public Intent AddFlags(ActivityFlags flags) => this;
 
     public Intent SetDataAndType(Net.Uri? data, string? type)
     {

@@ -6,7 +6,6 @@ namespace Android.Runtime;
 public enum JniHandleOwnership
 {
     DoNotTransfer = 0,
-    TransferLocalRef = 1,
 }
 
 public sealed class RaiseThrowableEventArgs(Exception exception) : EventArgs

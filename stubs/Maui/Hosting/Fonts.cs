@@ -1,5 +1,5 @@
 // Stand-in for MAUI's font registration (ConfigureFonts / IFontCollection.AddFont). Fonts are native MAUI
-// resources; the Blazor UI does not use them, so they are only recorded.
+// resources; the Blazor UI does not use them, so they are ignored.
 namespace Microsoft.Maui.Hosting;
 
 public interface IFontCollection
@@ -15,12 +15,8 @@ public static class FontsMauiAppBuilderExtensions
         return builder;
     }
 
-    private sealed class FontCollection : List<(string File, string? Alias)>, IFontCollection
+    private sealed class FontCollection : IFontCollection
     {
-        public IFontCollection AddFont(string filename, string? alias = null)
-        {
-            Add((filename, alias));
-            return this;
-        }
+        public IFontCollection AddFont(string filename, string? alias = null) => this;
     }
 }

@@ -11,7 +11,7 @@ using Microsoft.Extensions.DependencyInjection;
 
 namespace Microsoft.Maui.Hosting;
 
-public sealed class MauiApp : IDisposable, IAsyncDisposable
+public sealed class MauiApp : IDisposable
 {
     internal MauiApp(WebApplication web, List<RootComponent> rootComponents)
     {
@@ -31,19 +31,10 @@ public sealed class MauiApp : IDisposable, IAsyncDisposable
 
     public static MauiAppBuilder CreateBuilder(bool useDefaults = true) => new();
 
-    public void Dispose() => DisposeAsync().AsTask().GetAwaiter().GetResult();
-
-    public async ValueTask DisposeAsync()
+    public void Dispose()
     {
-        try
-        {
-            await Web.StopAsync();
-        }
-        catch (InvalidOperationException)
-        {
-            // never started
-        }
-        await Web.DisposeAsync();
+        Web.StopAsync().GetAwaiter().GetResult();
+        ((IDisposable)Web).Dispose();
     }
 }
 

@@ -3,7 +3,6 @@ namespace Android.Content.PM;
 
 public enum LaunchMode
 {
-    Multiple = 0,
     SingleTop = 1,
 }
 
