@@ -49,9 +49,9 @@ public class Seed
         SpecificGroups.Where(g => g.Items.Contains(item.Id) || g.Categories.Contains(item.CategoryId)).OrderBy(g => g.DisplayOrder);
 }
 
-public class SeedCompany { public string Id { get; set; } = ""; public string Code { get; set; } = ""; public string Name { get; set; } = ""; public string? TIN { get; set; } public string? CmbrId { get; set; } public string Branch { get; set; } = ""; public string Warehouse { get; set; } = ""; }
+public class SeedCompany { public string Id { get; set; } = ""; public string Code { get; set; } = ""; public string Name { get; set; } = ""; public string? TIN { get; set; } public string? CmbrId { get; set; } }
 public class SeedUser { public string Username { get; set; } = ""; public string Password { get; set; } = ""; public string Name { get; set; } = ""; }
-public class SeedStation { public string Name { get; set; } = ""; public List<string> Sections { get; set; } = new(); public string? PDARoleId { get; set; } public string? SubnetKey { get; set; } public string? TipItemId { get; set; } public bool IsCompany1155 { get; set; } }
+public class SeedStation { public string Name { get; set; } = ""; public List<string> Sections { get; set; } = new(); public string? PDARoleId { get; set; } public string? SubnetKey { get; set; } public bool IsCompany1155 { get; set; } }
 public class SeedPriceList { public string Id { get; set; } = ""; public string Code { get; set; } = ""; public string Name { get; set; } = ""; public bool Active { get; set; } }
 public class SeedPrepCenter { public string Id { get; set; } = ""; public string PrinterName { get; set; } = ""; public string? PrinterAddress { get; set; } public short Channel { get; set; } }
 public class SeedCategory { public string Id { get; set; } = ""; public string? ParentId { get; set; } public string Code { get; set; } = ""; public string Name { get; set; } = ""; public short Order { get; set; } public int Color { get; set; } public string? PrepCenter { get; set; } }
