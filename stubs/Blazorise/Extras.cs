@@ -1,5 +1,5 @@
 // Stands in for Blazorise.Animate (Animate, Animations.ZoomIn), Blazorise.SpinKit (the wave spinner) and
-// Blazorise.Components (SelectList), as GalteNo uses them. Their CSS is in wwwroot/blazorise.css.
+// Blazorise.Components (SelectList, an input of Inputs.cs), as GalteNo uses them. Their CSS is in wwwroot/blazorise.css.
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 
@@ -69,9 +69,8 @@ namespace Blazorise.SpinKit
 namespace Blazorise.Components
 {
     /// <summary>select.form-select of Data, with a first option DefaultItemText for the default value.</summary>
-    public class SelectList<TItem, TValue> : BaseComponent, IDisposable
+    public class SelectList<TItem, TValue> : InputComponent<TValue>
     {
-        [CascadingParameter] internal Validation ParentValidation { get; set; }
         [Parameter] public IEnumerable<TItem> Data { get; set; }
         [Parameter] public Func<TItem, string> TextField { get; set; }
         [Parameter] public Func<TItem, TValue> ValueField { get; set; }
@@ -80,36 +79,25 @@ namespace Blazorise.Components
         [Parameter] public EventCallback<TValue> SelectedValueChanged { get; set; }
         [Parameter] public System.Linq.Expressions.Expression<Func<TValue>> SelectedValueExpression { get; set; }
 
-        protected override void OnInitialized()
-        {
-            if (ParentValidation == null)
-                return;
-            ParentValidation.SetField(SelectedValueExpression);
-            ParentValidation.StatusChanged += StateHasChanged;
-        }
-
-        public void Dispose()
-        {
-            if (ParentValidation != null)
-                ParentValidation.StatusChanged -= StateHasChanged;
-        }
-
         protected override string Tag => "select";
-        protected override string OwnClass => "form-select" + (ParentValidation?.IsInvalid == true ? " is-invalid" : "");
+        protected override string ControlClass => "form-select";
+        protected override TValue CurrentValue => SelectedValue;
+        protected override System.Linq.Expressions.LambdaExpression BoundExpression => SelectedValueExpression;
 
-        private Task OnChange(ChangeEventArgs e)
+        /// <summary>No value selects the DefaultItemText option.</summary>
+        protected override string Format(TValue value) => value?.ToString() ?? "";
+
+        protected override Task SetValue(TValue value)
         {
-            var text = e.Value?.ToString();
-            var item = (Data ?? []).FirstOrDefault(i => ValueField(i)?.ToString() == text);
-            SelectedValue = item is null ? default : ValueField(item);
-            return SelectedValueChanged.InvokeAsync(SelectedValue);
+            SelectedValue = value;
+            return SelectedValueChanged.InvokeAsync(value);
         }
 
-        protected override void BuildAttributes(RenderTreeBuilder builder)
+        protected override bool TryParse(string text, out TValue value)
         {
-            builder.AddAttribute(10, "value", SelectedValue?.ToString() ?? "");
-            builder.AddAttribute(11, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, OnChange));
-            builder.SetUpdatesAttributeName("value");
+            var item = (Data ?? []).FirstOrDefault(i => ValueField(i)?.ToString() == text);
+            value = item is null ? default : ValueField(item);
+            return true;
         }
 
         protected override void BuildContent(RenderTreeBuilder builder)
@@ -129,12 +117,6 @@ namespace Blazorise.Components
                 builder.AddContent(25, TextField(item));
                 builder.CloseElement();
             }
-        }
-
-        protected override void BuildRenderTree(RenderTreeBuilder builder)
-        {
-            base.BuildRenderTree(builder);
-            builder.AddContent(40, ChildContent);
         }
     }
 }

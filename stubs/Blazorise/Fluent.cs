@@ -153,11 +153,10 @@ internal sealed class FluentFlex : IFluentFlex, IFluentFlexJustifyContent, IFlue
         return this;
     }
 
-    internal static FluentFlex Of(string cls, bool flexed)
+    internal static FluentFlex Of(string cls)
     {
         var flex = new FluentFlex();
-        if (flexed)
-            flex._classes.Add("d-flex");
+        flex._classes.Add("d-flex");
         flex._classes.Add(cls);
         return flex;
     }
@@ -184,8 +183,8 @@ public static class Flex
 {
     public static IFluentFlexJustifyContent JustifyContent => new FluentFlex().JustifyContent;
     public static IFluentFlexAlignItems AlignItems => new FluentFlex().AlignItems;
-    public static IFluentFlex Row => FluentFlex.Of("flex-row", true);
-    public static IFluentFlex Column => FluentFlex.Of("flex-column", true);
+    public static IFluentFlex Row => FluentFlex.Of("flex-row");
+    public static IFluentFlex Column => FluentFlex.Of("flex-column");
     public static IFluentFlexGrow Grow => new FluentFlex().Grow();
 }
 

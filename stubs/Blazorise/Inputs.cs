@@ -49,8 +49,10 @@ public abstract class InputComponent<TValue> : BaseComponent, IDisposable
             ParentValidation.StatusChanged -= StateHasChanged;
     }
 
+    protected virtual string ControlClass => "form-control";
+
     protected override string Tag => "input";
-    protected override string OwnClass => "form-control" + (ParentValidation?.IsInvalid == true ? " is-invalid" : "");
+    protected override string OwnClass => ControlClass + (ParentValidation?.IsInvalid == true ? " is-invalid" : "");
 
     protected override void BuildAttributes(RenderTreeBuilder builder)
     {

@@ -18,8 +18,6 @@ public abstract class ParentComponent<TSelf> : BaseComponent where TSelf : Paren
     }
 
     protected virtual void BuildInner(RenderTreeBuilder builder) => builder.AddContent(0, ChildContent);
-
-    internal void Refresh() => InvokeAsync(StateHasChanged);
 }
 
 /// <summary>div.dropdown. VisibleChanged fires once per open and once per close.</summary>
@@ -212,7 +210,7 @@ public class Steps : ParentComponent<Steps>
         if (!_names.Contains(name))
         {
             _names.Add(name);
-            Refresh();
+            InvokeAsync(StateHasChanged);
         }
     }
 
@@ -305,17 +303,15 @@ public class StepPanel : BaseComponent
 }
 
 /// <summary>An accordion item or a collapse: something an AccordionToggle opens and closes.</summary>
-public abstract class Collapsible : BaseComponent, ICollapsible
+public abstract class Collapsible : BaseComponent
 {
     private bool? _visible;
 
     [Parameter] public bool Visible { get; set; }
 
-    bool ICollapsible.IsOpen => IsOpen;
+    internal bool IsOpen => _visible ?? Visible;
 
-    private bool IsOpen => _visible ?? Visible;
-
-    void ICollapsible.Toggle()
+    internal void Toggle()
     {
         _visible = !IsOpen;
         StateHasChanged();
@@ -323,18 +319,12 @@ public abstract class Collapsible : BaseComponent, ICollapsible
 
     protected override void BuildContent(RenderTreeBuilder builder)
     {
-        builder.OpenComponent<CascadingValue<ICollapsible>>(20);
+        builder.OpenComponent<CascadingValue<Collapsible>>(20);
         builder.AddComponentParameter(21, "Value", this);
         builder.AddComponentParameter(22, "IsFixed", true);
         builder.AddComponentParameter(23, "ChildContent", ChildContent);
         builder.CloseComponent();
     }
-}
-
-internal interface ICollapsible
-{
-    bool IsOpen { get; }
-    void Toggle();
 }
 
 public class Accordion : BaseComponent
@@ -355,7 +345,7 @@ public class AccordionHeader : BaseComponent
 
 public class AccordionBody : BaseComponent
 {
-    [CascadingParameter] internal ICollapsible Parent { get; set; }
+    [CascadingParameter] internal Collapsible Parent { get; set; }
 
     protected override string OwnClass => "accordion-collapse collapse" + (Parent?.IsOpen == true ? " show" : "");
 
@@ -371,7 +361,7 @@ public class AccordionBody : BaseComponent
 /// <summary>button.accordion-button that opens and closes the item or collapse it sits in.</summary>
 public class AccordionToggle : BaseComponent
 {
-    [CascadingParameter] internal ICollapsible Parent { get; set; }
+    [CascadingParameter] internal Collapsible Parent { get; set; }
 
     protected override string Tag => "button";
     protected override string OwnClass => "accordion-button" + (Parent?.IsOpen == true ? "" : " collapsed");
@@ -395,7 +385,7 @@ public class CollapseHeader : BaseComponent
 
 public class CollapseBody : BaseComponent
 {
-    [CascadingParameter] internal ICollapsible Parent { get; set; }
+    [CascadingParameter] internal Collapsible Parent { get; set; }
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
