@@ -2,7 +2,6 @@
 // copied next to the launcher as MAUI packs it into the app) as the site root, the referenced libraries' _content/...
 // files, Blazor Server's hub and script, and _framework/blazor.webview.js, which starts Blazor Server and attaches
 // the root components by selector (interactive, no prerendering). Every other path gets the host page.
-using System.Globalization;
 using System.Text.Json;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
@@ -17,10 +16,6 @@ internal static class BlazorWebViewHost
 
     public static void Show(MauiApp app, BlazorWebView webView)
     {
-        // The web view's UI thread: the app's culture (en-US) for every circuit.
-        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture;
-        CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.CurrentUICulture;
-
         app.RootComponents.AddRange(webView.RootComponents);
         var hostPage = Path.Combine(AppContext.BaseDirectory, webView.HostPage!);
         var files = new PhysicalFileProvider(Path.GetDirectoryName(hostPage)!);
