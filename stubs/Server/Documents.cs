@@ -2,9 +2,10 @@
 // prep-centre tickets, course firing, the unofficial check, order/receipt documents with their lines, totals
 // and VAT analysis rendered as text for the device manager, the fiscal signature embedded on request, the
 // fiscal-printer data set, and the e-invoicing provider (EIP) transmission. A document's authentication mode
-// follows its section: receipt series EIP -> 2, fiscal signature -> 1, else 0. The EIP stand-in transmits a
-// document at once, and rejects it when the customer's TIN fails the Greek TIN check digit; a rejected
-// document is kept as failed (OrderSelectionAndGetFailedEIPDocsAction) until it is printed and sent later.
+// follows its section: receipt series EIP -> 2, fiscal signature -> 1, IsReceiptSeriesFiscalPrinter (a seed field
+// only this server reads) -> 3, else 0. The EIP stand-in transmits a document at once, and rejects it when the
+// customer's TIN fails the Greek TIN check digit; a rejected document is kept as failed
+// (OrderSelectionAndGetFailedEIPDocsAction) until it is printed and sent later.
 using System.Globalization;
 using System.Security.Cryptography;
 using System.Text;
@@ -163,7 +164,8 @@ public partial class Payments(Backoffice bo)
             Id = Guid.NewGuid().ToString(), Code = $"{seriesId.Replace("ser-", "").ToUpperInvariant()}-{_numbers[seriesId]:000000}", Title = title, CmdType = cmdType,
             SeriesId = seriesId, OrderId = o.Dto.ID, SectionId = o.SectionId, CashierId = o.Dto.CashID, CustomerId = o.CustomerId, Date = DateTime.Now,
             Lines = lines, Total = total ?? lines.Sum(l => l.Total),
-            Mode = setup.IsReceiptSeriesEIP ? AuthModeEnum.EIP : setup.IsReceiptSeriesFiscalSignature ? AuthModeEnum.FiscalSignature : AuthModeEnum.None,
+            Mode = setup.IsReceiptSeriesEIP ? AuthModeEnum.EIP : setup.IsReceiptSeriesFiscalSignature ? AuthModeEnum.FiscalSignature
+                : (bool?)Seed.Section(o.SectionId)!.Setup["IsReceiptSeriesFiscalPrinter"] == true ? AuthModeEnum.FiscalPrinter : AuthModeEnum.None,
         };
         Docs.Add(doc);
         return doc;
@@ -296,13 +298,13 @@ public partial class Payments(Backoffice bo)
     }
 
     /// <summary>Send order (isReceipt false): prep tickets and an order document for the lines no document holds yet;
-    /// the order stays open. Send receipt: the rest is paid in cash, the receipt issued and the order closed.</summary>
+    /// the order stays open. Send receipt: the rest is paid in cash, the receipt issued and the order closed. Both answer the order.</summary>
     JObject Transform(Order o, string? cashierId, bool isReceipt, Call c)
     {
         o.Dto.CashID ??= cashierId;
         var prep = SendToPrep(o, c);
         var docs = new List<PrintServerWebResultDto>();
-        PDAOrderEntryDto? result = Orders.Recalc(o);
+        var result = Orders.Recalc(o);
         var setup = Setup(o.SectionId);
         if (!isReceipt)
         {
@@ -321,11 +323,10 @@ public partial class Payments(Backoffice bo)
             if (o.Dto.BalanceDue != 0) Book(o, cash, o.Dto.BalanceDue ?? 0, null, cashierId);
             docs.Add(PrintResult(IssueReceipt(o, cash, null)));
             Close(o);
-            result = null;
         }
         return new JObject
         {
-            ["Item1"] = result == null ? null : JToken.FromObject(result, Json.Serializer),
+            ["Item1"] = JToken.FromObject(result, Json.Serializer),
             ["Item2"] = JToken.FromObject(docs, Json.Serializer), ["Item3"] = JToken.FromObject(prep, Json.Serializer),
         };
     }

@@ -5,7 +5,6 @@ using GalteNo.Shared.Dtos.Orders;
 using GalteNo.Shared.Dtos.Sections;
 using GalteNo.Shared.Dtos.Server;
 using Newtonsoft.Json.Linq;
-using static GalteNo.Shared.Dtos.Server.ActionDto;
 
 namespace GalteNo.Server;
 
@@ -35,12 +34,8 @@ public partial class Backoffice
         var stationName = c.Str(2);
         var station = Seed.Station(stationName) ?? throw new ServerError($"Unknown station '{stationName}'");
         c.Session.Station = station.Name;
-        var actions = new List<ActionDto>();
-        foreach (var sectionId in station.Sections)
-            foreach (var action in Seed.Actions)
-                foreach (var name in action.Names)
-                    if (Enum.TryParse<PDARestActionsEnum>(name, out var value) && !actions.Any(a => a.RsssID == sectionId && a.PdaAction == value))
-                        actions.Add(new ActionDto { RsssID = sectionId, PdaAction = value, IsVisible = action.Visible, ParamData = action.Params });
+        var actions = station.Sections.SelectMany(sectionId => Seed.Actions.Select(action =>
+            new ActionDto { RsssID = sectionId, PdaAction = action.Name, IsVisible = action.Visible, ParamData = action.Params })).ToList();
         return new InitialDataDto
         {
             MaxEFTPosNumber = 1,

@@ -69,7 +69,7 @@ public class SeedSpecGroup
     public bool Mandatory { get; set; } public int AutoSpecs { get; set; } public List<string> Items { get; set; } = new(); public List<string> Categories { get; set; } = new(); public List<SeedSpecOption> Options { get; set; } = new();
 }
 public class SeedCustomer { public string Id { get; set; } = ""; public string Code { get; set; } = ""; public string Name { get; set; } = ""; public string? Phone { get; set; } public string? Email { get; set; } public string? TIN { get; set; } public string? Address { get; set; } public string? PriceListId { get; set; } }
-public class SeedAction { public List<string> Names { get; set; } = new(); public short Visible { get; set; } public Dictionary<string, object?>? Params { get; set; } }
+public class SeedAction { public ActionDto.PDARestActionsEnum Name { get; set; } public short Visible { get; set; } public Dictionary<string, object?>? Params { get; set; } }
 public class SeedTable { public string Id { get; set; } = ""; public string Code { get; set; } = ""; }
 public class SeedSection
 {
