@@ -47,7 +47,11 @@ namespace Blazorise
     /// <summary>Shows the toasts at the bottom end of the screen; each hides itself after five seconds.</summary>
     public class ToastProvider : ComponentBase, IDisposable
     {
-        private sealed record Toast(string Intent, string Message, string Title);
+        // Each toast has an id of its own, so two toasts with the same texts are still two toasts with two keys.
+        private sealed record Toast(string Intent, string Message, string Title)
+        {
+            public Guid Id { get; } = Guid.NewGuid();
+        }
 
         private readonly List<Toast> _toasts = new();
 

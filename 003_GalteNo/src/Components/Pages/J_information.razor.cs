@@ -1,3 +1,4 @@
+using GalteNo.Components;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
@@ -9,13 +10,24 @@ namespace GalteNo.Components.Pages
     [Route("/information")]
     public class Information : ComponentBase
     {
+        [Inject] protected ICustomNavigationManager Navigation { get; set; }
+
+        private async Task BackButtonPressed()
+        {
+            await Navigation.NavigateTo("/login");
+        }
+
         /// <summary>
-        /// Static page with a single markup frame; there is no state, so it never needs to
-        /// re-render.
+        /// Static page with the back bar and a single markup frame; there is no state, so it never
+        /// needs to re-render.
         /// </summary>
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            builder.AddMarkupContent(0, "<h3>Information</h3>");
+            builder.OpenComponent<InfoBar>(1);
+            builder.AddComponentParameter(2, "IsBackButtonVisible", true);
+            builder.AddComponentParameter(3, "OnBackButtonPressed", EventCallback.Factory.Create(this, BackButtonPressed));
+            builder.CloseComponent();
+            builder.AddMarkupContent(4, "<h3>Information</h3>");
         }
     }
 }
