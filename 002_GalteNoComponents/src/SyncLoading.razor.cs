@@ -35,7 +35,7 @@ namespace GalteNo.Components
 
         /// <summary>
         /// Runs once per component instance. If the download is not successful, no table is
-        /// written, no badge appears, progress stays 0, and neither callback is raised.
+        /// written, no badge appears, progress stays 0, and OnSyncFailed is raised.
         /// </summary>
         protected override async Task OnInitializedAsync()
         {
@@ -105,6 +105,10 @@ namespace GalteNo.Components
                 {
                     await OnProgresBarFinished.InvokeAsync();
                 }
+            }
+            else
+            {
+                await OnSyncFailed.InvokeAsync();
             }
         }
 

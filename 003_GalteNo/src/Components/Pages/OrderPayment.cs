@@ -348,16 +348,16 @@ namespace GalteNo.Components.Pages
         }
 
         /// <summary>
-        /// Called both by the numeric picker and by the quick-tender buttons. Prior payments are
-        /// taken off the entered value before the change is worked out.
+        /// Called both by the numeric picker and by the quick-tender buttons. The entered value is
+        /// the payment, and the change is what it exceeds the balance left after prior payments by.
         /// </summary>
         private void OnPaymentValueChanged(decimal? newValue)
         {
-            _currentPayment = (decimal?)newValue - (_sumPayments ?? 0);
+            _currentPayment = newValue;
 
             // Change is never negative. For example, 50 entered against a RunTotal of 32.40 with
-            // no prior payments gives a change of 17.60. An amount below the total gives 0.
-            var remainder = _currentPayment - Convert.ToDecimal(_pDAOrderEntryViewModel.RunTotal);
+            // no prior payments gives a change of 17.60. An amount below the balance gives 0.
+            var remainder = _currentPayment - (Convert.ToDecimal(_pDAOrderEntryViewModel.RunTotal) - (_sumPayments ?? 0));
 
             _change = remainder > 0 ? remainder : new decimal(0);
 
@@ -949,8 +949,8 @@ namespace GalteNo.Components.Pages
                         // payments exist.
                         fieldBuilder.AddComponentParameter(51, "Min", (decimal?)Convert.ToDecimal(_pDAOrderEntryViewModel.RunTotal));
                         fieldBuilder.AddComponentParameter(52, "Value", _currentPayment);
-                        // The picker reports the raw entered value, and OnPaymentValueChanged
-                        // takes prior payments off it.
+                        // The picker reports the raw entered value, which OnPaymentValueChanged
+                        // takes as the payment.
                         fieldBuilder.AddComponentParameter(53, "ValueChanged", EventCallback.Factory.Create<decimal?>(this, newValue => OnPaymentValueChanged(newValue)));
                         fieldBuilder.AddComponentParameter(54, "CurrencySymbol", "€");
                         fieldBuilder.AddComponentParameter(55, "Decimals", 2);

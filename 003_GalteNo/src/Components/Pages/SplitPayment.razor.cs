@@ -931,6 +931,7 @@ public class SplitPayment : ComponentBase, IDisposable
             if (!result.Success)
             {
                 await ReloadCurrentEntry();
+                return;
             }
 
             if (result is not null)

@@ -424,12 +424,13 @@ public class TableItems : ComponentBase
     /// </summary>
     void SearchItemOnAllCategories(string searchFilter)
     {
+        _itemsViewModelList = new List<ItemViewModel>();
         foreach (PDACategoryDto category in _categories)
         {
             List<PDAItemDto> itemsList = category.Items.Where(x => x.Name.ToLower().Contains(searchFilter)).ToList();
             if (itemsList.Count > 0)
             {
-                _itemsViewModelList = itemsList.ToItemViewModelList();
+                _itemsViewModelList.AddRange(itemsList.ToItemViewModelList());
             }
         }
         
