@@ -232,6 +232,13 @@ public class OrderJobsTests(ServerFixture server)
         await Tap(ByText(items, ".nav-link", "Drinks"));
         await Tap(ItemKey(items, "Beer", "plus"));
 
+        // A search lists the matches of every category: Baklava from Desserts and Bacon from Extras; none clears it.
+        items.Find(".search-filter-input").Change("ba");
+        await Tap(items.Find(".search-filter-input__container .search-filter-search-icon"));
+        Assert.Equal(2, items.FindAll(".product-item--plus").Count);
+        items.Find(".search-filter-input").Change("zzz");
+        await Tap(items.Find(".search-filter-input__container .search-filter-search-icon"));
+        Assert.Empty(items.FindAll(".product-item--plus"));
         items.Find(".search-filter-input").Change("moussa");
         await Tap(items.Find(".search-filter-input__container .search-filter-search-icon"));
         Assert.Single(items.FindAll(".product-item--plus"));

@@ -124,7 +124,7 @@ public class PaymentJobsTests
 
         order = sent.Item1.ToPDAOrderEntrySingleViewModel();
         var receipt = await till.Call<Tuple<PDAOrderEntryDto, List<PrintServerWebResultDto>, List<PrepCentersResultDto>>>("TransformPDAOrder", order, till.Cashier, till.Section, till.Init, true, "PDA", false, false, null);
-        Assert.Null(receipt.Item1);
+        Assert.Equal(0, receipt.Item1.BalanceDue);
         await till.Print(receipt.Item2, PrintEnumModel.Receipt);
         Assert.Contains(" 13%    11.06     1.44\nPaid Cash 12.50", Printed("RECEIPT RCPT-", Head(order, "3")));
         Assert.False(await till.IsOpen(order));
@@ -300,7 +300,18 @@ public class PaymentJobsTests
             restored.OrderLines.Single(l => l.ItemID == "it-beer").PaidStatus ?? 0, restored.TotalPayment ?? 0, restored.BalanceDue ?? 0));
 
         Assert.True((await till.Pay(order, "pm-cash", false, 1.75m, last: false)).Success); // two equal shares of the rest
-        Assert.Equal([18.00m, 1.75m], (await till.Call<DataTable>("GetResOrderPayments", order.ID)).Rows.Cast<DataRow>().Select(r => (decimal)r["HEPAYAMOUNT"]));
+        var payments = await till.Call<DataTable>("GetResOrderPayments", order.ID);
+        Assert.Equal([18.00m, 1.75m], payments.Rows.Cast<DataRow>().Select(r => (decimal)r["HEPAYAMOUNT"]));
+        // The payment page as the order page opens it now: 1.75 is due, and 2.00 tendered is the payment with 0.25 change.
+        till.Get<IGlobalDataService>().SetCurrentOrderEntryViewModel(order);
+        till.Get<IGlobalDataService>().SetTransferData(payments);
+        using (var context = Pages(till, out _))
+        {
+            var page = context.Render<GalteNo.Components.Pages.OrderPayment>();
+            page.WaitForAssertion(() => Assert.Contains("value=\"€1.75\"", page.Markup));
+            page.FindAll("button").First(b => b.TextContent.Trim() == "2.00 €").Click();
+            Assert.Equal(["€2.00", "€0.25"], page.FindAll("input.bg-light:not(.tips-input):not(.search-filter-input)").Select(i => i.GetAttribute("value")));
+        }
         var final = await till.Pay(order, "pm-cash", true, 1.75m);
         await till.Print(final.Data.Item1, PrintEnumModel.Receipt);
         Assert.Contains("Paid Card 18.00\nPaid Cash 1.75\nPaid Cash 1.75", Printed("RECEIPT", Head(order, "T4")));
@@ -315,6 +326,18 @@ public class PaymentJobsTests
         public void Initialize(object mainLayout) { }
     }
 
+    /// <summary>A page context on the till's services, with the navigation recorded.</summary>
+    static BunitContext Pages(Till till, out Navigation navigation)
+    {
+        var context = new BunitContext();
+        context.JSInterop.Mode = JSRuntimeMode.Loose;
+        navigation = new Navigation();
+        context.Services.AddSingleton<ICustomNavigationManager>(navigation);
+        context.Services.AddFallbackServiceProvider(till.Services);
+        context.Services.AddSingleton(till.Get<IVivaPayment>());
+        return context;
+    }
+
     [Fact]
     public async Task Split_into_equal_payments_starts_on_the_first_whose_lines_can_be_selected()
     {
@@ -322,12 +345,7 @@ public class PaymentJobsTests
         var order = await till.Order("t-23", "it-salad", "it-beer");
         till.Get<IGlobalDataService>().SetCurrentOrderEntryViewModel(order);
         till.Get<IGlobalDataService>().SetTransferData(2); // the count chosen on /splitPaymentNo
-        using var context = new BunitContext();
-        context.JSInterop.Mode = JSRuntimeMode.Loose;
-        var navigation = new Navigation();
-        context.Services.AddSingleton<ICustomNavigationManager>(navigation);
-        context.Services.AddFallbackServiceProvider(till.Services);
-        context.Services.AddSingleton(till.Get<IVivaPayment>());
+        using var context = Pages(till, out var navigation);
         var page = context.Render<GalteNo.Components.Pages.SplitPayment>();
         page.WaitForAssertion(() => Assert.Contains("€5.75", page.Markup));
         page.FindAll("button").Single(b => b.TextContent.Contains("Select Lines")).Click();

@@ -106,6 +106,11 @@ public class StartJobsTests(ServerFixture server)
         loading.WaitForAssertion(() => Assert.EndsWith("/sync", nav.Uri), TimeSpan.FromSeconds(15));
         Assert.Equal(["sec-1", "sec-2"], data.GetGlobalData().InitialDataDto.SectionIDList);
 
+        // A download the server refuses (a station it doesn't know) offers the way back to login.
+        await app.GetRequiredService<ILoginSettingsService>().SaveLoginSettingsAsync(server.Settings("PDA9"));
+        var sync = ctx.Render<Synchronisation>();
+        sync.WaitForAssertion(() => Assert.Contains("Failed to synchronise.", sync.Markup), TimeSpan.FromSeconds(15));
+
         ctx.Render<Logout>();
         Assert.EndsWith("/login", nav.Uri);
         Assert.Null(await auth.GetCookieAsync());
