@@ -65,11 +65,15 @@ namespace GalteNo.Components
         protected override async Task OnAfterRenderAsync(bool firstRender)
         {
             await base.OnAfterRenderAsync(firstRender);
-            // Runs after every render, not only the first, so focus is pulled back to the search
-            // box each time the component re-renders. The captured reference replaces the field
+            // Focus moves to the search box only on the render that follows opening the search
+            // area. The captured reference replaces the field
             // initializer's instance during the first render, so focus goes to the rendered
             // TextEdit.
-            await _searchTextEdit.Focus(focus: true);
+            if (_focusSearchBoxPending)
+            {
+                _focusSearchBoxPending = false;
+                await _searchTextEdit.Focus(focus: true);
+            }
         }
 
         private async Task ActionClicked(ActionDto.PDARestActionsEnum actionEnum)
@@ -98,6 +102,7 @@ namespace GalteNo.Components
             // previous value, so the two stay in step only if nothing else writes either field.
             _searchAreaIsHidden = !_searchAreaIsHidden;
             _searchAreaIconName = _searchAreaIconName == "fa-times" ? "fa-search" : "fa-times";
+            _focusSearchBoxPending = !_searchAreaIsHidden;
 
             // Closing the search area clears the text and still notifies the parent with an empty
             // string, so the parent drops any active filter instead of keeping a hidden one.
@@ -517,6 +522,7 @@ namespace GalteNo.Components
 
         private TextEdit _searchTextEdit = new TextEdit();
         private bool _searchAreaIsHidden = true;
+        private bool _focusSearchBoxPending;
         /// <summary>
         /// Public so a parent holding a component reference can read or reset the current filter
         /// text.
