@@ -95,11 +95,11 @@ namespace GalteNo.Components
             await OnQuantityMinus.InvokeAsync(ItemViewModel);
             CalculateQuantity();
 
-            // Only an exact result of 1 clears the highlight here; a result of 0 leaves the class
-            // as it was until OnParametersSetAsync recomputes it. Example: going from 2 to 1 sets
-            // "no-item-selected", while going from 1 to 0 does not change the class in this
+            // A result below 1 clears the highlight here; a result of 1 or more leaves the class
+            // as it was until OnParametersSetAsync recomputes it. Example: going from 1 to 0 sets
+            // "no-item-selected", while going from 2 to 1 does not change the class in this
             // method.
-            if (_itemQuantity == quantity)
+            if (_itemQuantity < quantity)
             {
                 _cardClass = "card-item__container no-item-selected";
             }
