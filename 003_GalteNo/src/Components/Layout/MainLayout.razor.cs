@@ -62,7 +62,7 @@ namespace GalteNo.Components.Layout
         {
             // The cascading task may be absent, so the await is guarded; an unauthenticated or
             // missing user leaves Username null.
-            ClaimsPrincipal? state = (await _authenticationStateTask)?.User;
+            ClaimsPrincipal? state = _authenticationStateTask is null ? null : (await _authenticationStateTask)?.User;
 
             if (state?.Identity?.IsAuthenticated is true)
             {
@@ -86,7 +86,7 @@ namespace GalteNo.Components.Layout
 
             // Re-reads authentication on each parameter change so the name follows login and
             // logout without recreating the layout.
-            ClaimsPrincipal? state = (await _authenticationStateTask)?.User;
+            ClaimsPrincipal? state = _authenticationStateTask is null ? null : (await _authenticationStateTask)?.User;
 
             if (state?.Identity?.IsAuthenticated is true)
             {
