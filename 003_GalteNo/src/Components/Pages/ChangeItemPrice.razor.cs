@@ -163,9 +163,12 @@ namespace GalteNo.Components.Pages
                 // buffer as if it were a digit.
                 if (newLine != null)
                 {
-                    // Convert.ToDecimal parses with the current culture, so the decimal separator
+                    // decimal.TryParse parses with the current culture, so the decimal separator
                     // typed on the numpad must match it.
-                    var priceAsDecimal = Convert.ToDecimal(currentPrice);
+                    if (!decimal.TryParse(currentPrice, out var priceAsDecimal))
+                    {
+                        return;
+                    }
                     // The previous price is kept as OriginPrice before it is overwritten.
                     newLine.OriginPrice = newLine.Price;
                     newLine.Price = priceAsDecimal;
