@@ -90,12 +90,11 @@ public class ChangeItemQuantity : ComponentBase
                 _qtySB.Clear();
                 _qtySB.Append("0");
             }
-            // Runs on the first press so the line already holds a value before any later keys;
-            // when the first key is not "c" this writes a quantity of zero to the line and its
-            // linked lines.
-            CalculateQuantity();
+            // Runs on the first press only when it is "c", so the line keeps its quantity until
+            // a value is confirmed.
             if (button.Equals("c"))
             {
+                CalculateQuantity();
                 await Navigation.NavigateTo("/tableOrder");
                 return;
             }
@@ -176,13 +175,11 @@ public class ChangeItemQuantity : ComponentBase
         }
         else
         {
-            // A leading "0" is removed before a key is appended so "0" then "5" reads "5". The
-            // last character is removed, which is the only one while the buffer is exactly "0";
-            // with a longer value starting with "0", such as "0.5", the last typed character is
-            // replaced instead.
+            // A lone "0" is removed before a digit key is appended so "0" then "5" reads "5", while
+            // "0" then "." reads "0." and "0.5" keeps its zero.
             if (_qtySB.Length > 0)
             {
-                if (_qtySB[0].Equals('0'))
+                if (_qtySB.Length == 1 && _qtySB[0].Equals('0') && !button.Equals("."))
                 {
                     _qtySB.Remove(_qtySB.Length - 1, 1);
                 }
