@@ -123,6 +123,7 @@ namespace GalteNo.Components.Pages
             if (button.Equals("c"))
             {
                 var globalData = DataTransferService.GetGlobalData();
+                ItemViewModel coverItem = null;
 
                 // Confirming with an empty buffer still saves the current stored count and moves
                 // on without adding a cover line.
@@ -134,6 +135,13 @@ namespace GalteNo.Components.Pages
                     {
                         await NotificationService.ShowErrorMessage(StringResources.sSeatError);
                         return;
+                    }
+
+                    if (!string.IsNullOrEmpty(_sectionSetup.CoverItemId))
+                    {
+                        coverItem = await GetCoverItem();
+                        if (coverItem == null)
+                            return;
                     }
 
                     // With a cover item configured, counts add up over repeated visits to this
@@ -163,7 +171,7 @@ namespace GalteNo.Components.Pages
                 // own line for the guests it added.
                 if (!string.IsNullOrEmpty(_sectionSetup.CoverItemId) && _coversSB.Length > 0)
                 {
-                    CreateNewOrderLine(await GetCoverItem(), currentOrderEntry, Convert.ToInt32(_coversSB.ToString()));
+                    CreateNewOrderLine(coverItem, currentOrderEntry, Convert.ToInt32(_coversSB.ToString()));
                 }
                 
                 DataTransferService.SetCurrentOrderEntryViewModel(currentOrderEntry);
