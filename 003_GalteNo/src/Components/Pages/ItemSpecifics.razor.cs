@@ -57,7 +57,8 @@ namespace GalteNo.Components.Pages
 
         protected override Task OnParametersSetAsync()
         {
-            SetItemSpecificDefaultsFromSetup();
+            if (_currentOrderLine is not null && _currentOrderLine.LinkedLines.Count == 0 && _currentOrderLine.SpecificsPerEntryLines.Count == 0)
+                SetItemSpecificDefaultsFromSetup();
 
             return base.OnParametersSetAsync();
         }
@@ -360,6 +361,10 @@ namespace GalteNo.Components.Pages
                     _orderEntryViewModel.CalculateOrderTotal();
 
                     DataTransferService.SetCurrentOrderEntryViewModel(_orderEntryViewModel!);
+                }
+                else
+                {
+                    return;
                 }
             }
 
