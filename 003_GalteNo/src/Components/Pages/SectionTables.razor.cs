@@ -624,6 +624,8 @@ public class SectionTables : ComponentBase, IDisposable
 
         bool isNewOrderSelection = false;
 
+        _selectedPDAOrderEntryViewModel = null;
+
         //If doesnt exists already
         if (string.IsNullOrEmpty(table.OrderID))
         {
