@@ -110,7 +110,7 @@ namespace GalteNo.Components.Pages
             // that follow.
             if (response.Success)
             {
-                _sections = response.Data?.ToSectionModelList();
+                _sections = response.Data?.ToSectionModelList() ?? new List<SectionViewModel>();
                 DataTransferService.SetSectionData(_sections);
             }
             else
