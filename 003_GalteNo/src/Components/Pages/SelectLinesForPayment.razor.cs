@@ -74,11 +74,11 @@ namespace GalteNo.Components.Pages
         }
         private void RefreshTotal()
         {
-            // The sum counts only selected lines whose PaidStatus is not 2, so lines already
-            // settled in an earlier split never add to the amount. For example, selected lines of
-            // 12.50 and 7.25 give 19.75.
+            // The sum counts only selected lines that the grid lists (no PaidStatus, or 0), so
+            // lines already settled in an earlier split never add to the amount. For example,
+            // selected lines of 12.50 and 7.25 give 19.75.
             _linePayAmount = _pDAOrderEntryViewModel.OrderLines
-            .Where(x => x.IsSelectedForGrid && x.PaidStatus != 2)
+            .Where(x => x.IsSelectedForGrid && (!x.PaidStatus.HasValue || x.PaidStatus == 0))
             .Sum(y => Convert.ToDecimal(y.TTotalVal));
         }
         private async Task OnApplyClicked()
@@ -87,7 +87,7 @@ namespace GalteNo.Components.Pages
             // it ran after that loop, every selected line would be left out and the amount passed
             // on would be 0.
             _linePayAmount = _pDAOrderEntryViewModel.OrderLines
-            .Where(x => x.IsSelectedForGrid && x.PaidStatus != 2)
+            .Where(x => x.IsSelectedForGrid && (!x.PaidStatus.HasValue || x.PaidStatus == 0))
             .Sum(y => Convert.ToDecimal(y.TTotalVal));
 
             // The amount goes into the transfer slot before the view model is stored and before
@@ -97,9 +97,9 @@ namespace GalteNo.Components.Pages
             // Record the items that have been paid.
             foreach (var item in _pDAOrderEntryViewModel.OrderLines)
             {
-                // Every selected line becomes paid, including hidden lines that "Select all" or a
-                // seat choice selected. Lines that already have status 2 keep it.
-                if (item.IsSelectedForGrid)
+                // Every selected line that the grid lists becomes paid. Hidden lines keep their
+                // status, even if "Select all" or a seat choice selected them.
+                if (item.IsSelectedForGrid && (!item.PaidStatus.HasValue || item.PaidStatus == 0))
                 {
                     item.PaidStatus = 2;
                 }
@@ -114,7 +114,7 @@ namespace GalteNo.Components.Pages
         private void SelectAllItemsClicked()
         {
             // This selects every order line, including those the grid hides because they have a
-            // non-zero PaidStatus. RefreshTotal still leaves status-2 lines out of the sum.
+            // non-zero PaidStatus. RefreshTotal still leaves those hidden lines out of the sum.
             foreach (var orderLine in _pDAOrderEntryViewModel.OrderLines)
             {
                 orderLine.IsSelectedForGrid = true;
@@ -218,7 +218,7 @@ namespace GalteNo.Components.Pages
                         foreach (var line in _pDAOrderEntryViewModel.OrderLines)
                         {
                             // Only lines with no status, or status 0, are listed. Any other value
-                            // hides the line, but only status 2 is left out of the total.
+                            // hides the line and leaves it out of the total.
                             if (line.PaidStatus.HasValue && line.PaidStatus != 0)
                             {
                                 continue;
