@@ -224,7 +224,7 @@ public class SetOrderDiscount : ComponentBase
       }
     }
 
-    // "b" deletes the last character and never leaves the text empty. The new total is not
+    // "b" deletes the last character and never leaves the text empty. The new total is
     // recalculated here.
     if (button.Equals("b"))
     {
@@ -238,6 +238,7 @@ public class SetOrderDiscount : ComponentBase
         _discountSB.Append("0");
       }
 
+      await CalculateDiscount();
       return;
     }
 
@@ -319,6 +320,11 @@ public class SetOrderDiscount : ComponentBase
           }
         }
       }
+    }
+
+    if (button.Equals(".") && _discountSB.ToString().Contains('.'))
+    {
+      return;
     }
 
     _discountSB.Append(button);
