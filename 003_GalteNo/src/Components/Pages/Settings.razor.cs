@@ -41,9 +41,9 @@ namespace GalteNo.Components.Pages
                 // empty, since the return skips it.
                 return;
             }
-            // A successful result with null Data leaves the model null, and the form binds its
+            // A successful result with null Data falls back to an empty model, since the form binds its
             // fields directly.
-            _loginSettingsModel = result.Data?.ToLoginSettingModel();
+            _loginSettingsModel = result.Data?.ToLoginSettingModel() ?? new LoginSettingsModel();
             // The select list class follows the stored "IsDarkMode" preference, read once at load;
             // it defaults to light when the key is absent.
             if (Preferences.Default.Get("IsDarkMode", false))
