@@ -593,31 +593,38 @@ public class SplitPayment : ComponentBase, IDisposable
     }
 
     /// <summary>
-    /// This is async void because it is an event handler, so exceptions here are not seen by the
-    /// caller. On failure, the document made for the phone payment is cancelled on the server using
+    /// This is async void because it is an event handler, so exceptions here are caught and shown:
+    /// the caller would not see them. On failure, the document made for the phone payment is cancelled on the server using
     /// the signature stored when it was requested.
     /// </summary>
     private async void _vivaNotificationHandler_OnPaymentReceived(ResponsePayment message)
     {
-        if (!message.Success)
+        try
         {
-            await NotificationService.ShowErrorMessage(message.Message);
-
-            var serverRequestModel = new ServerRequestDto
+            if (!message.Success)
             {
-                Domain = "Hercules",
-                Logic = "PDAServer",
-                Operation = "CancelPaymentFromEIP",
-                Args = [message.DocEntryId, _aadeEIPSignature]
-            };
+                await NotificationService.ShowErrorMessage(message.Message);
 
-            await _pylonBoolWebService.ServerRequest(
-                serverRequestModel
-            );
+                var serverRequestModel = new ServerRequestDto
+                {
+                    Domain = "Hercules",
+                    Logic = "PDAServer",
+                    Operation = "CancelPaymentFromEIP",
+                    Args = [message.DocEntryId, _aadeEIPSignature]
+                };
 
-            return;
+                await _pylonBoolWebService.ServerRequest(
+                    serverRequestModel
+                );
+
+                return;
+            }
+            await AddVivaPayment(message);
         }
-        await AddVivaPayment(message);
+        catch (Exception ex)
+        {
+            await NotificationService.ShowErrorMessage(ex.Message);
+        }
     }
 
     /// <summary>
@@ -881,6 +888,7 @@ public class SplitPayment : ComponentBase, IDisposable
         if (!responseResult.Success)
         {
             await ReloadCurrentEntry();
+            return;
         }
 
         var data = responseResult.Data;
@@ -934,7 +942,7 @@ public class SplitPayment : ComponentBase, IDisposable
                 return;
             }
 
-            if (result is not null)
+            if (result.Success)
             {
                 // The saved transaction ID is kept for a later void, or for DoAddPayment when the
                 // user confirms.
