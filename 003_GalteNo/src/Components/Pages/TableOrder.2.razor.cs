@@ -96,8 +96,11 @@ public partial class TableOrder
 
 			ResponseResult<PDAOrderEntryDto> orderViewModelResponseResult = await _pylonNewOrderWebService.ServerRequest(requestDto);
 
-			_pDAOrderEntryViewModel = orderViewModelResponseResult.Data.ToPDAOrderEntrySingleViewModel();
-			DataTransferService.SetCurrentOrderEntryViewModel(_pDAOrderEntryViewModel);
+			if (orderViewModelResponseResult.Success && orderViewModelResponseResult.Data is not null)
+			{
+				_pDAOrderEntryViewModel = orderViewModelResponseResult.Data.ToPDAOrderEntrySingleViewModel();
+				DataTransferService.SetCurrentOrderEntryViewModel(_pDAOrderEntryViewModel);
+			}
 
 			// The page is left only when no line has color 0; otherwise it stays on this screen
 			// and rerenders with the restored lines.
