@@ -189,7 +189,7 @@ namespace GalteNo.Helpers.Serializers
                 }
                 else
                 {
-                    object columnValue = reader.Value == null ? DBNull.Value : serializer.Deserialize(reader, column.DataType) ?? DBNull.Value;
+                    object columnValue = reader.TokenType == JsonToken.Null ? DBNull.Value : serializer.Deserialize(reader, column.DataType) ?? DBNull.Value;
                     dr[columnName] = columnValue;
                 }
 
