@@ -1,6 +1,7 @@
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
+using Android.OS;
 using GalteNo.Shared.Models.Viva;
 using GalteNo.Shared.Services.Contracts;
 using Microsoft.Extensions.DependencyInjection;
@@ -15,10 +16,24 @@ namespace GalteNo;
 [IntentFilter(new[] { Intent.ActionView }, Categories = new[] { Intent.CategoryDefault, Intent.CategoryBrowsable }, DataHost = "result", DataScheme = "vivapayclient_callback")]
 public class MainActivity : MauiAppCompatActivity
 {
+    protected override void OnCreate(Bundle? savedInstanceState)
+    {
+        base.OnCreate(savedInstanceState);
+
+        if (savedInstanceState is null)
+        {
+            HandleCallbackIntent(Intent);
+        }
+    }
+
     protected override void OnNewIntent(Intent intent)
     {
         base.OnNewIntent(intent);
+        HandleCallbackIntent(intent);
+    }
 
+    private void HandleCallbackIntent(Intent intent)
+    {
         var data = intent?.Data; // vivapayclient_callback://result?...
         if (data is null)
         {

@@ -4,6 +4,7 @@ namespace Android.Content;
 
 public class Intent
 {
+    public const string ActionMain = "android.intent.action.MAIN";
     public const string ActionView = "android.intent.action.VIEW";
     public const string CategoryDefault = "android.intent.category.DEFAULT";
     public const string CategoryBrowsable = "android.intent.category.BROWSABLE";

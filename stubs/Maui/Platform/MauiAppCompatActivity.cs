@@ -9,9 +9,9 @@ namespace Microsoft.Maui;
 
 public class MauiAppCompatActivity : Android.App.Activity
 {
-    protected override void OnCreate()
+    protected override void OnCreate(Android.OS.Bundle? savedInstanceState)
     {
-        base.OnCreate();
+        base.OnCreate(savedInstanceState);
         var platform = (MauiApplication)IPlatformApplication.Current!;
         var app = platform.Services.GetRequiredService<Application>();
         if (app.MainPage is ContentPage { Content: BlazorWebView webView })
