@@ -6,8 +6,8 @@ namespace GalteNo.Models.Extensions.DocEntries
     public static class RetDocEntriesModelExtensions
     {
         /// <summary>
-        /// Full header mapping. Every enum goes through Convert.ToInt16 and is cast by number, so a
-        /// null enum comes out as value 0, not null.
+        /// Full header mapping. Every enum goes through Convert.ToInt16 and is cast by number; a
+        /// null enum stays null.
         /// </summary>
         public static RetDocEntriesDto ToRetDocEntriesDto(this RetDocEntriesViewModel model)
         {
@@ -27,12 +27,12 @@ namespace GalteNo.Models.Extensions.DocEntries
                 OfficialDate = model.OfficialDate,
                 DocNum = model.DocNum,
                 DocCode = model.DocCode,
-                Status = (RetDocEntriesDto.RtdeStatusEnum?)Convert.ToInt16(model.Status),
+                Status = model.Status == null ? null : (RetDocEntriesDto.RtdeStatusEnum?)Convert.ToInt16(model.Status),
                 DcsrID = model.DcsrID,
                 CashID = model.CashID,
                 CracID = model.CracID,
                 TransCurrID = model.TransCurrID,
-                ExchangeRateType = (RetDocEntriesDto.ExchRateTypeEnum?)Convert.ToInt16(model.ExchangeRateType),
+                ExchangeRateType = model.ExchangeRateType == null ? null : (RetDocEntriesDto.ExchRateTypeEnum?)Convert.ToInt16(model.ExchangeRateType),
                 ExRateBook = model.ExRateBook,
                 VtstID = model.VtstID,
                 VtexID = model.VtexID,
@@ -42,7 +42,7 @@ namespace GalteNo.Models.Extensions.DocEntries
                 IsOfficial = model.IsOfficial,
                 IsPrinted = model.IsPrinted,
                 CmdtID = model.CmdtID,
-                CmdtType = (RetDocEntriesDto.CommTypeBehaviourEnum?)Convert.ToInt16(model.CmdtType),
+                CmdtType = model.CmdtType == null ? null : (RetDocEntriesDto.CommTypeBehaviourEnum?)Convert.ToInt16(model.CmdtType),
                 BillCsBrID = model.BillCsBrID,
                 BillCstmID = model.BillCstmID,
                 BillSpBrID = model.BillSpBrID,
@@ -50,9 +50,9 @@ namespace GalteNo.Models.Extensions.DocEntries
                 PrlsID = model.PrlsID,
                 TDiscTrdrPerc = model.TDiscTrdrPerc,
                 TTrdrDiscVal = model.TTrdrDiscVal,
-                TrdrDiscKind = (RetDocEntriesDto.DiscKindEnum?)Convert.ToInt16(model.TrdrDiscKind),
+                TrdrDiscKind = model.TrdrDiscKind == null ? null : (RetDocEntriesDto.DiscKindEnum?)Convert.ToInt16(model.TrdrDiscKind),
                 TLoyaltyDiscPerc = model.TLoyaltyDiscPerc,
-                LoyaltyDiscKind = (RetDocEntriesDto.DiscKindEnum?)Convert.ToInt16(model.LoyaltyDiscKind),
+                LoyaltyDiscKind = model.LoyaltyDiscKind == null ? null : (RetDocEntriesDto.DiscKindEnum?)Convert.ToInt16(model.LoyaltyDiscKind),
                 TDiscPerc = model.TDiscPerc,
                 TDiscVal = model.TDiscVal,
             };
@@ -60,7 +60,7 @@ namespace GalteNo.Models.Extensions.DocEntries
 
         /// <summary>
         /// Reverse of ToRetDocEntriesDto with the same field set and the same enum rules, so a
-        /// round trip turns null enums into 0.
+        /// null enum stays null.
         /// </summary>
         public static RetDocEntriesViewModel ToRetDocEntriesViewModel(this RetDocEntriesDto dto)
         {
@@ -80,12 +80,12 @@ namespace GalteNo.Models.Extensions.DocEntries
                 OfficialDate = dto.OfficialDate,
                 DocNum = dto.DocNum,
                 DocCode = dto.DocCode,
-                Status = (RetDocEntriesViewModel.RtdeStatusEnum?)Convert.ToInt16(dto.Status),
+                Status = dto.Status == null ? null : (RetDocEntriesViewModel.RtdeStatusEnum?)Convert.ToInt16(dto.Status),
                 DcsrID = dto.DcsrID,
                 CashID = dto.CashID,
                 CracID = dto.CracID,
                 TransCurrID = dto.TransCurrID,
-                ExchangeRateType = (RetDocEntriesViewModel.ExchRateTypeEnum?)Convert.ToInt16(dto.ExchangeRateType),
+                ExchangeRateType = dto.ExchangeRateType == null ? null : (RetDocEntriesViewModel.ExchRateTypeEnum?)Convert.ToInt16(dto.ExchangeRateType),
                 ExRateBook = dto.ExRateBook,
                 VtstID = dto.VtstID,
                 VtexID = dto.VtexID,
@@ -95,7 +95,7 @@ namespace GalteNo.Models.Extensions.DocEntries
                 IsOfficial = dto.IsOfficial,
                 IsPrinted = dto.IsPrinted,
                 CmdtID = dto.CmdtID,
-                CmdtType = (RetDocEntriesViewModel.CommTypeBehaviourEnum?)Convert.ToInt16(dto.CmdtType),
+                CmdtType = dto.CmdtType == null ? null : (RetDocEntriesViewModel.CommTypeBehaviourEnum?)Convert.ToInt16(dto.CmdtType),
                 BillCsBrID = dto.BillCsBrID,
                 BillCstmID = dto.BillCstmID,
                 BillSpBrID = dto.BillSpBrID,
@@ -103,9 +103,9 @@ namespace GalteNo.Models.Extensions.DocEntries
                 PrlsID = dto.PrlsID,
                 TDiscTrdrPerc = dto.TDiscTrdrPerc,
                 TTrdrDiscVal = dto.TTrdrDiscVal,
-                TrdrDiscKind = (RetDocEntriesViewModel.DiscKindEnum?)Convert.ToInt16(dto.TrdrDiscKind),
+                TrdrDiscKind = dto.TrdrDiscKind == null ? null : (RetDocEntriesViewModel.DiscKindEnum?)Convert.ToInt16(dto.TrdrDiscKind),
                 TLoyaltyDiscPerc = dto.TLoyaltyDiscPerc,
-                LoyaltyDiscKind = (RetDocEntriesViewModel.DiscKindEnum?)Convert.ToInt16(dto.LoyaltyDiscKind),
+                LoyaltyDiscKind = dto.LoyaltyDiscKind == null ? null : (RetDocEntriesViewModel.DiscKindEnum?)Convert.ToInt16(dto.LoyaltyDiscKind),
                 TDiscPerc = dto.TDiscPerc,
                 TDiscVal = dto.TDiscVal,
             };
