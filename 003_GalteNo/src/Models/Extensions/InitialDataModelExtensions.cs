@@ -20,12 +20,12 @@ namespace GalteNo.Models.Extensions
                 CompId = initialDataModel.CompId,
                 PDARoleId = initialDataModel.PDARoleId,
                 SubnetKey = initialDataModel.SubnetKey,
-                SectionIDList = JsonSerializer.Deserialize<List<string>>(initialDataModel.SectionIDList)?.ToList(),
-                SectionsSetupList = JsonSerializer.Deserialize<List<SectionsSetupDto>>(initialDataModel.SectionsSetupList),
-                RestaurantParams = JsonSerializer.Deserialize<RestaurantParamsDto>(initialDataModel.RestaurantParams),
-                CoursesList = JsonSerializer.Deserialize<List<CourceDto>>(initialDataModel.CoursesList),
-                MeasurementUnitList = JsonSerializer.Deserialize<List<MeasurementUnitDto>>(initialDataModel.MeasurementUnitList),
-                PdaRestActionsList = JsonSerializer.Deserialize<List<ActionDto>>(initialDataModel.PdaRestActionsList)
+                SectionIDList = JsonSerializer.Deserialize<List<string>>(initialDataModel.SectionIDList ?? "[]")?.ToList(),
+                SectionsSetupList = JsonSerializer.Deserialize<List<SectionsSetupDto>>(initialDataModel.SectionsSetupList ?? "[]"),
+                RestaurantParams = JsonSerializer.Deserialize<RestaurantParamsDto>(initialDataModel.RestaurantParams ?? "null"),
+                CoursesList = JsonSerializer.Deserialize<List<CourceDto>>(initialDataModel.CoursesList ?? "[]"),
+                MeasurementUnitList = JsonSerializer.Deserialize<List<MeasurementUnitDto>>(initialDataModel.MeasurementUnitList ?? "[]"),
+                PdaRestActionsList = JsonSerializer.Deserialize<List<ActionDto>>(initialDataModel.PdaRestActionsList ?? "[]")
             };
         }
 
