@@ -153,8 +153,8 @@ public static class PDAOrderLineViewModelExtensions
                 {
                     // Add-on lines get AQtyStr and PriceStr parsed and reformatted to two
                     // decimals, for example "3.5" becomes "3.50". Main lines keep both strings as
-                    // they came. A string that is not a number throws here, and a null string
-                    // turns into "0.00".
+                    // they came. A PriceStr of "-" is kept and counts as a price of 0. Any other
+                    // string that is not a number throws here, and a null string turns into "0.00".
                     filteredOrderLines.LinkedLines.Add(new PDAOrderLineEntryViewModel
                     {
                         AllowEdit = pdaOrderLineDto.AllowEdit,
@@ -178,9 +178,9 @@ public static class PDAOrderLineViewModelExtensions
                         MeasurementUnitDecimals = pdaOrderLineDto.MeasurementUnitDecimals,
                         PaidStatus = pdaOrderLineDto.PaidStatus,
                         PrepCommand = pdaOrderLineDto.PrepCommand,
-                        PriceStr = Convert.ToDecimal(pdaOrderLineDto.PriceStr).ToString("0.00"),
+                        PriceStr = pdaOrderLineDto.PriceStr != "-" ? Convert.ToDecimal(pdaOrderLineDto.PriceStr).ToString("0.00") : pdaOrderLineDto.PriceStr,
                         OriginPrice = pdaOrderLineDto.OriginPrice,
-                        Price = pdaOrderLineDto.Price ?? Convert.ToDecimal(pdaOrderLineDto.PriceStr),
+                        Price = pdaOrderLineDto.Price ?? (pdaOrderLineDto.PriceStr != "-" ? Convert.ToDecimal(pdaOrderLineDto.PriceStr) : 0),
                         RsmcCode = pdaOrderLineDto.RsmcCode,
                         RsmcID = pdaOrderLineDto.RsmcID,
                         RtdeID = pdaOrderLineDto.RtdeID,
