@@ -107,6 +107,7 @@ namespace GalteNo.Platforms.Android.Services.Versioning
                 else
                 {
                     responseResult.AddErrorMessage($"Failed to download with status code: {versionResponse.StatusCode}");
+                    return responseResult;
                 }
             }
 
