@@ -17,9 +17,9 @@ namespace GalteNo.Platforms.Android.Services.Viva
             url.Append($"&amount={request.Amount}");
             url.Append($"&tipAmount={request.TipAmount}");
             url.Append("&show_receipt=false&show_transaction_result=false&show_rating=false");
-            url.Append($"&aadeProviderId={request.ProviderId}");
-            url.Append($"&aadeProviderSignatureData={request.AadeProviderSignatureData}");
-            url.Append($"&aadeProviderSignature={request.AadeProviderSignature}");
+            url.Append($"&aadeProviderId={Uri.EscapeDataString(request.ProviderId ?? "")}");
+            url.Append($"&aadeProviderSignatureData={Uri.EscapeDataString(request.AadeProviderSignatureData ?? "")}");
+            url.Append($"&aadeProviderSignature={Uri.EscapeDataString(request.AadeProviderSignature ?? "")}");
             url.Append("&callback=vivapayclient_callback://result");
 
             var intent = new Intent(Intent.ActionView, global::Android.Net.Uri.Parse(url.ToString()));
