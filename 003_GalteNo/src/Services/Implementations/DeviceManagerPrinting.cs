@@ -198,10 +198,23 @@ namespace GalteNo.Services.Implementations
                 {
                     using (var printResponse = await httpClient.PostAsJsonAsync("/devicesmanager/web/api/FiscalPrinter/PrintToFiscal", printRequest, cancellationToken))
                     {
-                        // A 200 response body is not read, so errors the device service reports
-                        // inside a successful response are not surfaced here.
+                        // A 200 response body is read, so errors the device service reports
+                        // inside a successful response are surfaced here.
                         if (printResponse.StatusCode == HttpStatusCode.OK)
                         {
+                            using (var responseContent = printResponse.Content)
+                            {
+                                var contenString = await responseContent.ReadAsStringAsync();
+                                var deviceManagerResponse = JsonHelper.Deserialize<DeviceManagerResponseDto>(contenString);
+                                if (!deviceManagerResponse.Success)
+                                {
+                                    foreach (var error in deviceManagerResponse.Errors)
+                                    {
+                                        result.ErrorMessage += error + "\n";
+                                    }
+                                    return result;
+                                }
+                            }
 
                         }
                         else
