@@ -282,7 +282,7 @@ namespace GalteNo.Services.Implementations
 
                         AlterPriceType = row["HEALTERPRICETYPE"] != DBNull.Value ? Convert.ToInt32(row["HEALTERPRICETYPE"]) : null,
                         AlterPercVal = row["HEALTERPERCVAL"] != DBNull.Value ? Convert.ToDecimal(row["HEALTERPERCVAL"]) : null,
-                        RetailAlterPriceType = row["HEALTERPRICETYPE"] != DBNull.Value ? Convert.ToInt32(row["HEALTERPRICETYPE"]) : null,
+                        RetailAlterPriceType = row["HERETAILALTERPRICETYPE"] != DBNull.Value ? Convert.ToInt32(row["HERETAILALTERPRICETYPE"]) : null,
                         RetailAlterPercVal = row["HERETAILALTERPERCVAL"] != DBNull.Value ? Convert.ToDecimal(row["HERETAILALTERPERCVAL"]) : null,
                         GiftAction = row["HEGIFTACTION"] != DBNull.Value ? Convert.ToInt32(row["HEGIFTACTION"]) : null,
                         ETGiftAction = row["HERETGIFTACTION"] != DBNull.Value ? Convert.ToInt32(row["HERETGIFTACTION"]) : null,
