@@ -162,7 +162,6 @@ namespace GalteNo.Services.Implementations
                                     return result;
                                 }
                             }
-                            return result;
                         }
                     }
                     catch (HttpRequestException ex)
