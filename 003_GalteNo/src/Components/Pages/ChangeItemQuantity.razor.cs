@@ -185,6 +185,11 @@ public class ChangeItemQuantity : ComponentBase
                 }
             }
 
+            if (button.Equals(".") && _qtySB.ToString().Contains('.'))
+            {
+                return;
+            }
+
             _qtySB.Append(button);
         }
     }

@@ -179,7 +179,8 @@ public class SetItemDiscount : ComponentBase
             }
         }
 
-        // Backspace never leaves the text empty. Removing the last digit puts "0" back.
+        // Backspace never leaves the text empty. Removing the last digit puts "0" back, and the
+        // total follows the shorter text.
         if (button.Equals("b"))
         {
             if (_priceSB.Length > 0)
@@ -191,6 +192,8 @@ public class SetItemDiscount : ComponentBase
             {
                 _priceSB.Append("0");
             }
+
+            await CalculateDiscount();
         }
         else
         {
@@ -368,6 +371,11 @@ public class SetItemDiscount : ComponentBase
                         }
                     }
                 }
+            }
+
+            if (button.Equals(".") && _priceSB.ToString().Contains('.'))
+            {
+                return;
             }
 
             _priceSB.Append(button);
