@@ -254,37 +254,44 @@ namespace GalteNo.Components.Pages
         }
 
         /// <summary>
-        /// async void event handler, so exceptions thrown here are not seen by the caller that
-        /// raised the event. The result arrives some time after SaleRequest in PaymentMethodClicked
-        /// and depends on the fields set there.
+        /// async void event handler, so exceptions thrown here are caught and shown: the caller
+        /// that raised the event would not see them. The result arrives some time after SaleRequest
+        /// in PaymentMethodClicked and depends on the fields set there.
         /// </summary>
         private async void _vivaNotificationHandler_OnPaymentReceived(ResponsePayment message)
         {
-            if (!message.Success)
+            try
             {
-                await NotificationService.ShowErrorMessage(message.Message);
-
-                // A failed app payment is cancelled on the server by document entry and by the
-                // signature stored when the EIP payment was requested. The user is then sent back
-                // to the table list.
-                var request = new ServerRequestDto()
+                if (!message.Success)
                 {
-                    Domain = "Hercules",
-                    Logic = "PDAServer",
-                    Operation = "CancelPaymentFromEIP",
-                    Args = [message.DocEntryId, _aadeEIPSignature]
-                };
+                    await NotificationService.ShowErrorMessage(message.Message);
 
-                await _pylonBoolWebService.ServerRequest(
-                    request: request,
-                    cancellationToken: default!,
-                    showLoading: true);
+                    // A failed app payment is cancelled on the server by document entry and by the
+                    // signature stored when the EIP payment was requested. The user is then sent back
+                    // to the table list.
+                    var request = new ServerRequestDto()
+                    {
+                        Domain = "Hercules",
+                        Logic = "PDAServer",
+                        Operation = "CancelPaymentFromEIP",
+                        Args = [message.DocEntryId, _aadeEIPSignature]
+                    };
 
-                await Navigation.NavigateTo("/sectionTables");
-                return;
+                    await _pylonBoolWebService.ServerRequest(
+                        request: request,
+                        cancellationToken: default!,
+                        showLoading: true);
+
+                    await Navigation.NavigateTo("/sectionTables");
+                    return;
+                }
+
+                await AddVivaPayment(message);
             }
-
-            await AddVivaPayment(message);
+            catch (Exception ex)
+            {
+                await NotificationService.ShowErrorMessage(ex.Message);
+            }
         }
         #endregion
 
@@ -568,14 +575,14 @@ namespace GalteNo.Components.Pages
                         cancellationToken: default!,
                         showLoading: true);
 
-                    // A failed save reloads the order, but the code below still runs and takes
-                    // Data as the transaction id.
+                    // A failed save reloads the order and stops there.
                     if (!saveEftResponse.Success)
                     {
                         await ReloadCurrentEntry();
+                        return;
                     }
 
-                    if (saveEftResponse != null)
+                    if (saveEftResponse.Success)
                     {
                         _eftPosTransId = Convert.ToString(saveEftResponse.Data);
 
