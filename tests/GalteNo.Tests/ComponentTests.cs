@@ -148,6 +148,30 @@ public class ComponentTests
 
         bar.Find(".dropdown-item").Click();
         Assert.Equal(new[] { ActionDto.PDARestActionsEnum.Transfer }, pressed);
+
+        // The search box takes the focus when the search opens, not on every render.
+        int Focused() => context.JSInterop.Invocations.Count(i => i.Identifier.Contains("focus"));
+        bar.Render(p => p.Add(c => c.IsSearchButtonVisible, true));
+        Assert.Equal(0, Focused());
+        bar.Find(".button-search").Click();
+        bar.Render(p => p.Add(c => c.Title, "Tables"));
+        Assert.Equal(1, Focused());
+    }
+
+    [Fact]
+    public void Item_stays_highlighted_while_some_of_it_is_still_ordered()
+    {
+        using var context = NewContext();
+        var order = new PDAOrderEntryViewModel { OrderLines = [new() { ItemID = "it-beer", AQty = 2, Color = 0 }] };
+        var card = context.Render<Item>(p => p
+            .Add(c => c.ItemViewModel, new() { Id = "it-beer", Name = "Beer", Price = "3.50" })
+            .Add(c => c.CurrentPDAOrderEntry, order)
+            .Add(c => c.OnQuantityMinus, _ => order.OrderLines[0].AQty--));
+
+        card.Find(".product-item--minus").Click();
+        Assert.DoesNotContain("no-item-selected", card.Find(".card").ClassName);
+        card.Find(".product-item--minus").Click();
+        Assert.Contains("no-item-selected", card.Find(".card").ClassName);
     }
 
     [Fact]

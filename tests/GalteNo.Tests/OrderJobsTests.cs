@@ -112,13 +112,13 @@ public class OrderJobsTests(ServerFixture server)
 
     static IElement Button<T>(IRenderedComponent<T> page, string text) where T : IComponent => ByText(page, "button", text);
 
-    /// <summary>Presses Numpad keys: digits, "." and "C" by their text, "✓" the confirm key.</summary>
+    /// <summary>Presses Numpad keys: digits, "." and "C" by their text, "✓" the confirm key, "⌫" backspace.</summary>
     static async Task Keys<T>(IRenderedComponent<T> page, string keys) where T : IComponent
     {
         foreach (var key in keys)
         {
             var buttons = page.FindAll(".numpad button");
-            await (key == '✓' ? buttons[^1] : buttons.First(b => b.TextContent.Trim() == key.ToString())).ClickAsync(new MouseEventArgs());
+            await (key == '✓' ? buttons[^1] : key == '⌫' ? buttons[9] : buttons.First(b => b.TextContent.Trim() == key.ToString())).ClickAsync(new MouseEventArgs());
         }
     }
 
@@ -293,9 +293,22 @@ public class OrderJobsTests(ServerFixture server)
         var steak = Line(await w.Stored(), "it-steak");
         Assert.Equal(("Medium", "Bacon"), (steak.GetComments(), steak.LinkedLines.Single().ItemDescription));
 
+        // A key pressed and then left with back keeps the quantity; 0.5 is taken as typed, without a second ".".
         order = w.Render<TableOrder>();
         await Select(order, 1, LineAction.Quantity);
         var quantity = w.Render<ChangeItemQuantity>();
+        await Keys(quantity, "2");
+        await Tap(quantity.Find(".button-back"));
+        Assert.Equal(1m, Line(w.Order, "it-beer").AQty);
+        order = w.Render<TableOrder>();
+        await Select(order, 1, LineAction.Quantity);
+        quantity = w.Render<ChangeItemQuantity>();
+        await Keys(quantity, "C0..5✓");
+        await w.Went("/tableOrder");
+        Assert.Equal("1.75", Line(await w.Stored(), "it-beer").TTotalVal);
+        order = w.Render<TableOrder>();
+        await Select(order, 1, LineAction.Quantity);
+        quantity = w.Render<ChangeItemQuantity>();
         await Keys(quantity, "C3✓");
         await w.Went("/tableOrder");
         Assert.Equal("10.50", Line(await w.Stored(), "it-beer").TTotalVal);
@@ -315,6 +328,9 @@ public class OrderJobsTests(ServerFixture server)
         await Select(order, 1, LineAction.Price);
         await w.Went("/changeItemPrice");
         var price = w.Render<ChangeItemPrice>();
+        // A lone "." is no price: the page stays.
+        await Keys(price, "C.✓");
+        Assert.EndsWith("/changeItemPrice", w.Uri);
         await Keys(price, "C4.5✓");
         await w.Went("/tableOrder");
         Assert.Equal("13.50", Line(await w.Stored(), "it-beer").TTotalVal);
@@ -343,7 +359,10 @@ public class OrderJobsTests(ServerFixture server)
         await w.Went("/setItemDiscount");
         var discount = w.Render<SetItemDiscount>();
         discount.Find("input[type=checkbox]").Change(false);
-        await Keys(discount, "2✓");
+        // Backspace works the new total out again; a second "." is not taken.
+        await Keys(discount, "1.5⌫");
+        Assert.Contains("New Total: 2.50", discount.Markup);
+        await Keys(discount, "⌫⌫2..✓");
         await w.Went("/tableOrder");
         var stored = await w.Stored();
         Assert.Equal(("16.20", "1.50", 25.70m), (Line(stored, "it-steak").TTotalVal, Line(stored, "it-beer").TTotalVal, stored.RunTotal));
@@ -359,7 +378,9 @@ public class OrderJobsTests(ServerFixture server)
         await w.Went("/setOrderDiscount");
         var orderDiscount = w.Render<SetOrderDiscount>();
         orderDiscount.Find("input[type=checkbox]").Change(false);
-        await Keys(orderDiscount, "C5✓");
+        await Keys(orderDiscount, "C12⌫");
+        Assert.Contains("New Total: 28.50", orderDiscount.Markup);
+        await Keys(orderDiscount, "⌫5..✓");
         await w.Went("/tableOrder");
         stored = await w.Stored();
         Assert.Equal((24.50m, 5.00m), (stored.RunTotal, stored.TotalDiscount));
