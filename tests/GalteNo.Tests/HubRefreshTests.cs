@@ -12,7 +12,7 @@ using Microsoft.Extensions.DependencyInjection;
 
 namespace GalteNo.Tests;
 
-/// <summary>Issue 8: the push hub relays a tables update to every device, and the open tables page reloads its tables
+/// <summary>The push hub relays a tables update to every device, and the open tables page reloads its tables
 /// when the hub says a table changed (opened, deleted).</summary>
 [Collection("Server")]
 public class HubRefreshTests(ServerFixture server)

@@ -21,7 +21,7 @@ using System.Data;
 
 namespace GalteNo.Tests;
 
-/// <summary>The ordering jobs (issue 6) as the pages run them, rendered with bUnit on the app's own services
+/// <summary>The ordering jobs as the pages run them, rendered with bUnit on the app's own services
 /// (MauiProgram's DI), against stubs/Server; each checks what the server then holds.</summary>
 [Collection("Server")]
 public class OrderJobsTests(ServerFixture server)

@@ -20,7 +20,7 @@ using Microsoft.Extensions.DependencyInjection;
 
 namespace GalteNo.Tests;
 
-/// <summary>The sending, printing and paying jobs (J20, J27–J38): the operations the app's pages send, through the app's
+/// <summary>The sending, printing and paying jobs: the operations the app's pages send, through the app's
 /// own services (MauiProgram's DI), against stubs/Server; printed documents are read back from the printouts folder.</summary>
 [Collection("Server")]
 public class PaymentJobsTests
@@ -133,7 +133,7 @@ public class PaymentJobsTests
     [Fact]
     public async Task Documents_print_in_each_authentication_mode_of_the_section()
     {
-        // e-invoicing section: transmitted (UID) and marked printed; a customer whose TIN fails is kept as a failed document (J38).
+        // e-invoicing section: transmitted (UID) and marked printed; a customer whose TIN fails is kept as a failed document.
         var eip = await SignIn("PDA2", "sec-3");
         var order = await eip.Order("t-31", "it-beer");
         var docs = (await eip.Call<Tuple<PDAOrderEntryDto, List<PrintServerWebResultDto>, List<PrepCentersResultDto>>>("TransformPDAOrder", order, eip.Cashier, eip.Section, eip.Init, false, "PDA", false, false, null)).Item2;
@@ -293,7 +293,7 @@ public class PaymentJobsTests
     {
         var till = await SignIn("PDA1", "sec-2");
         var order = await till.Order("t-24", "it-steak", "it-beer");
-        order.OrderLines!.Single(l => l.ItemID == "it-steak").PaidStatus = 2; // the lines selected for this payment (J37)
+        order.OrderLines!.Single(l => l.ItemID == "it-steak").PaidStatus = 2; // the lines selected for this payment
         Assert.Empty((await till.Pay(order, "pm-card", false, 18.00m, last: false)).Data.Item1);
         var restored = await till.Call<PDAOrderEntryDto>("RestoreOrderPDANew", order.ID, null, till.Init);
         Assert.Equal(((short)2, (short)0, 18.00m, 3.50m), (restored.OrderLines.Single(l => l.ItemID == "it-steak").PaidStatus ?? 0,

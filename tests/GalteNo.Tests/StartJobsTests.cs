@@ -22,7 +22,7 @@ using Microsoft.Extensions.DependencyInjection;
 namespace GalteNo.Tests;
 
 /// <summary>The start jobs as the pages run them (sign-in page, loading screen, log-out page) and the update check
-/// (issue 9), through the app's own services (MauiProgram's DI) against stubs/Server.</summary>
+/// through the app's own services (MauiProgram's DI) against stubs/Server.</summary>
 [Collection("Server")]
 public class StartJobsTests(ServerFixture server)
 {
