@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Components.Rendering;
 
 // Stands in for the helper Razor generates from TableOrder.razor's DataGrid columns (that markup is not
-// in the project; TableOrder.4.razor.cs calls the helper).
+// in the project; TableOrder.Rendering.razor.cs calls the helper).
 namespace __Blazor.GalteNo.Components.Pages.TableOrder
 {
     internal static class TypeInference
