@@ -7,13 +7,13 @@ using Newtonsoft.Json;
 using System.Text;
 namespace GalteNo.Services.Implementations
 {
-    public class TordaNo : ITordaNo
+    public class SpoolerPrintService : ISpoolerPrintService
     {
         private readonly IHttpClientFactory _httpClientFactory;
         private IGlobalDataService _dataTransferService { get; set; }
         private Blazorise.LoadingIndicator.ILoadingIndicatorService _applicationLoadingIndicatorService { get; set; }
 
-        public TordaNo(IRepository<Models.Entities.InitialDataModel> initialDataRepository, IGlobalDataService dataTransferService, IHttpClientFactory httpClientFactory, Blazorise.LoadingIndicator.ILoadingIndicatorService ApplicationLoadingIndicatorService)
+        public SpoolerPrintService(IRepository<Models.Entities.InitialDataModel> initialDataRepository, IGlobalDataService dataTransferService, IHttpClientFactory httpClientFactory, Blazorise.LoadingIndicator.ILoadingIndicatorService ApplicationLoadingIndicatorService)
         {
             _dataTransferService = dataTransferService;
             _httpClientFactory = httpClientFactory;

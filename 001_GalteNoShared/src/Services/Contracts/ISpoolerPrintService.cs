@@ -6,7 +6,7 @@ namespace GalteNo.Shared.Services.Contracts
     /// <summary>
     /// Same print method signatures as IDeviceManagerService, so either can serve the same callers.
     /// </summary>
-    public interface ITordaNo
+    public interface ISpoolerPrintService
     {
         public Task<ResponseResult<bool>> SendDocumentForPrintAsync(List<PrintServerWebResultDto> data, PrintEnumModel printEnum, CancellationToken cancellationToken = default, bool showLoading = true);
 
