@@ -56,7 +56,7 @@ namespace GalteNo.Components.Pages
         Dictionary<ActionDto.PDARestActionsEnum, short> _actionVisibilityDict = new Dictionary<ActionDto.PDARestActionsEnum, short>() { };
 
         #region Razor
-        private void BlazoriseDecoratingMesg(RenderTreeBuilder __builder8)
+        private void RenderArrival(RenderTreeBuilder __builder8)
         {
             // Sequence numbers must stay fixed and unique within this builder so the diff
             // algorithm can match frames between renders.
@@ -68,7 +68,7 @@ namespace GalteNo.Components.Pages
             __builder8.AddContent(867, _pDAOrderEntryViewModel.RoomInfo?.Arrival == DateTime.MinValue ? null : _pDAOrderEntryViewModel.RoomInfo?.Arrival.ToShortDateString());
         }
 
-        private void BlazoriseDecoratingMesg2(RenderTreeBuilder __builder8)
+        private void RenderDeparture(RenderTreeBuilder __builder8)
         {
             __builder8.AddContent(872, StringResources.sDeparture);
             __builder8.AddContent(873, ": ");

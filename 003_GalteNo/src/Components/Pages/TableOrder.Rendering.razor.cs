@@ -1836,7 +1836,7 @@ _modalDiscCatRef = (Blazorise.Modal)__value;
                                 __builder7.AddComponentParameter(863, "Class", (object)"information-item-accordion");
                                 __builder7.AddAttribute(864, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder8) =>
                                 {
-                                    BlazoriseDecoratingMesg(__builder8);
+                                    RenderArrival(__builder8);
                                 }
                                 ));
                                 __builder7.CloseComponent();
@@ -1845,7 +1845,7 @@ _modalDiscCatRef = (Blazorise.Modal)__value;
                                 __builder7.AddComponentParameter(870, "Class", (object)"information-item-accordion");
                                 __builder7.AddAttribute(871, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder8) =>
                                 {
-                                    BlazoriseDecoratingMesg2(__builder8);
+                                    RenderDeparture(__builder8);
                                 }
                                 ));
                                 __builder7.CloseComponent();
