@@ -226,7 +226,7 @@ public static class PDAOrderLineViewModelExtensions
                     IsSentToPrepCenter = pdaOrderLineDto.IsSentToPrepCenter,
                     PriceStr = pdaOrderLineDto.PriceStr,
                     OriginPrice = pdaOrderLineDto.OriginPrice,
-                    Price = pdaOrderLineDto.Price ?? Convert.ToDecimal(pdaOrderLineDto.PriceStr),
+                    Price = pdaOrderLineDto.Price ?? (pdaOrderLineDto.PriceStr != "-" ? Convert.ToDecimal(pdaOrderLineDto.PriceStr) : 0),
                     RsmcCode = pdaOrderLineDto.RsmcCode,
                     RsmcID = pdaOrderLineDto.RsmcID,
                     RtdeID = pdaOrderLineDto.RtdeID,
