@@ -67,19 +67,19 @@ namespace GalteNo.Components
         private void TableAdjustment()
         {
             //Reserved and non colored
-            if (TablePerSection.IsReserved == Convert.ToInt16(1) && TablePerSection.Color == null)
+            if (TablePerSection.IsReserved == 1 && TablePerSection.Color == null)
             {
                 ReservedNonColoredTable();
                 DecideElementsVisibility(true, false, true, true, false);
             }
             //Non Reserved and Colored
-            else if (TablePerSection.IsReserved == Convert.ToInt16(0) && TablePerSection.Color != null)
+            else if (TablePerSection.IsReserved == 0 && TablePerSection.Color != null)
             {
                 NonReservedColoredTable();
                 DecideElementsVisibility(true, true, true, true, true);
             }
             //Reserved and Colored
-            else if (TablePerSection.IsReserved == Convert.ToInt16(1) && TablePerSection.Color != null)
+            else if (TablePerSection.IsReserved == 1 && TablePerSection.Color != null)
             {
                 ReservedColoredTable();
                 DecideElementsVisibility(true, true, true, true, true);
