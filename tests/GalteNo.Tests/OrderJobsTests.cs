@@ -396,6 +396,15 @@ public class OrderJobsTests(ServerFixture server)
         await w.Went("/tableItems");
         var added = w.Order.OrderLines!.Last();
         Assert.Equal(((short?)2, 1m), (added.DiscKindLine, added.TDiscLineVal));
+
+        // A category discount on that new, unsaved line is kept on it and saved with the order.
+        order = w.Render<TableOrder>();
+        await Select(order, 3, LineAction.Discount);
+        await Tap(Button(order, "10%"));
+        Assert.Equal("3.15", w.Order.OrderLines!.Last().TTotalVal);
+        await Tap(order.Find(".button-back"));
+        await w.Went("/sectionTables");
+        Assert.Equal("3.15", (await w.Stored()).OrderLines!.Last().TTotalVal);
     }
 
     [Fact]

@@ -189,8 +189,8 @@ namespace GalteNo.Components.Pages
         private async Task SetLineDiscountByCategory(decimal discCatPercent)
         {
             // Only lines already saved on the server go through the server discount call; a new
-            // line skips it and keeps its current values, with only the order total recalculated
-            // below.
+            // line takes the percent itself, as the manual discount page sets it, and the server
+            // applies it when the order is saved.
             if (!_selectedLine.IsNewLine)
             {
                 var globalData = DataTransferService.GetGlobalData();
@@ -207,6 +207,13 @@ namespace GalteNo.Components.Pages
                 var response = await _pylonNewOrderWebService.ServerRequest(serverRequest);
                 if (response.Success)
                     _pDAOrderEntryViewModel = response.Data.ToPDAOrderEntrySingleViewModel();
+            }
+            else
+            {
+                _selectedLine.TDiscLineVal = null;
+                _selectedLine.TDiscLinePerc = discCatPercent;
+                _selectedLine.DiscKindLine = 1;
+                _selectedLine.TTotalVal = (Convert.ToDecimal(_selectedLine.AQty * _selectedLine.Price) * (100 - discCatPercent) / 100).ToString("0.00");
             }
 
             // Totals are recalculated in both cases, after any server reply, before the order is
