@@ -267,6 +267,13 @@ public class OrderJobsTests(ServerFixture server)
         items = w.Render<TableItems>();
         Assert.Contains("Order Total: 31.00", items.Markup);
 
+        // An item added and taken off again leaves no last item: the footer then opens no actions.
+        await Tap(ByText(items, ".nav-link", "Desserts"));
+        await Tap(ItemKey(items, "Baklava", "plus"));
+        await Tap(ItemKey(items, "Baklava", "minus"));
+        await Tap(items.Find(".order-single-item"));
+        Assert.Empty(items.FindAll(".modal.show"));
+
         await Tap(items.Find(".button-back"));
         await w.Went("/sectionTables");
         var stored = await w.Stored();

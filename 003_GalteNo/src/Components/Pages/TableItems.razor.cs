@@ -338,6 +338,9 @@ public class TableItems : ComponentBase
 
     async Task LastItemClicked()
     {
+       // After a removal there is no last item for the modal's actions to work on.
+       if (_lastInsertedItem == null)
+           return;
        await ShowMainModal();
     }
 
