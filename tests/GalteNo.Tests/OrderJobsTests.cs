@@ -480,6 +480,15 @@ public class OrderJobsTests(ServerFixture server)
         var panel = order.Find(".offcanvas.show").TextContent;
         Assert.Contains("Main price list", panel);
         Assert.Contains("23.00", panel);
+
+        // The items page reloads the menu at the order's price list; when the server cannot be
+        // reached it shows no menu.
+        await w.App.GetRequiredService<ILoginSettingsService>().SaveLoginSettingsAsync(server.Settings(hubPort: 1, ipAddress: ""));
+        var items = w.Render<TableItems>();
+        var crash = w.Ctx.Renderer.UnhandledException;
+        Assert.NotSame(crash, await Task.WhenAny(crash, Task.Delay(1000)));
+        await w.App.GetRequiredService<ILoginSettingsService>().SaveLoginSettingsAsync(server.Settings(hubPort: 1));
+        Assert.Empty(items.FindAll(".product-item--plus"));
     }
 
     [Fact]

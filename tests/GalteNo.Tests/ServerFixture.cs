@@ -28,9 +28,9 @@ public sealed class ServerFixture : IDisposable
     }
 
     /// <summary>The app's sign-in settings for this server.</summary>
-    public LoginSettingsDto Settings(string station = "PDA1", int hubPort = 13777) => new()
+    public LoginSettingsDto Settings(string station = "PDA1", int hubPort = 13777, string? ipAddress = null) => new()
     {
-        IpAddress = Host, Port = Port, StationName = station, ApplicationName = "Hercules.Restaurant.Start", DatabaseAlias = "main",
+        IpAddress = ipAddress ?? Host, Port = Port, StationName = station, ApplicationName = "Hercules.Restaurant.Start", DatabaseAlias = "main",
         Company = "ΕΤΑΙ-001", Branch = "000001", Warehouse = "000001", HubIpAddress = "127.0.0.1", HubPort = hubPort,
     };
 

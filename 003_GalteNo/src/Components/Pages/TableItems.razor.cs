@@ -104,9 +104,11 @@ public class TableItems : ComponentBase
         
         ResponseResult<LoginSettingsDto> loginSettings = await _loginSettingsService.GetLoginSettingsAsync();
         _useItemsAsList = loginSettings.Data.UseItemList;
-        // Assumes the section has at least one category. _categories[0] below is read whenever no
-        // category was selected earlier.
+        // _categories[0] below is read whenever no category was selected earlier. A failed reload
+        // has shown its error and left no categories, and the page then shows none.
         await SetCategoriesByPriceList();
+        if (_categories.Count == 0)
+            return;
 
         if (string.IsNullOrEmpty(_globalData.SelectedCategoryID))
         {
