@@ -486,8 +486,9 @@ public class OrderJobsTests(ServerFixture server)
         await w.App.GetRequiredService<ILoginSettingsService>().SaveLoginSettingsAsync(server.Settings(hubPort: 1, ipAddress: ""));
         var items = w.Render<TableItems>();
         var crash = w.Ctx.Renderer.UnhandledException;
-        Assert.NotSame(crash, await Task.WhenAny(crash, Task.Delay(1000)));
+        var settled = await Task.WhenAny(crash, Task.Delay(1000));
         await w.App.GetRequiredService<ILoginSettingsService>().SaveLoginSettingsAsync(server.Settings(hubPort: 1));
+        Assert.NotSame(crash, settled);
         Assert.Empty(items.FindAll(".product-item--plus"));
     }
 
